@@ -1,0 +1,4 @@
+public class Nullable
+{
+	public static implicit operator bool ( Nullable o ) => o != null;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PluginCalls : MonoBehaviour
+{
+	public static void SendEmail ( string subject, string body ) {}
+}
