@@ -6,20 +6,6 @@ using System.Collections.Generic;
 
 
 
-public enum HumanType
-
-{
-
-    Cow,
-
-    Chicken,
-
-    Pig
-
-}
-
-
-
 /// <summary>
 /// Entity driven by the HumanIdle, HumanMoving and HumanShot states, and paired with a Human
 /// component on the same transform, which it reaches through cachedHuman.
