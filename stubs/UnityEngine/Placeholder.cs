@@ -1,4 +1,0 @@
-// Stand-in for the Unity engine (filled in by the engine stand-in).
-namespace UnityEngine
-{
-}
