@@ -385,7 +385,7 @@ public class AttackZoneBull : MonoBehaviour
 		}
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
-			if (GameManager.Current.controlType == GameManager.ControlType.Gyro)
+			if (GameManager.Current.controlType == ControlsType.Tilt)
 			{
 				// Time.deltaTime inside FixedUpdate is the fixed step. At a step of 0.02 and
 				// TiltSpeed 5 the factor is 0.1, so |acceleration.x| must exceed 0.1 to move the

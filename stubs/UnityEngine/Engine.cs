@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly List<Object> s_PendingDestroy = new List<Object>();
 		static readonly List<MonoBehaviour> s_PendingAwake = new List<MonoBehaviour>();
 		static int s_Loading;
+		static readonly List<Action> s_Later = new List<Action>();
 		static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 
 		/// <summary>Every line the engine, the stand-ins and the scripts logged since the last Reset.</summary>
@@ -39,6 +40,9 @@ namespace UnityEngine
 			log.Add(line);
 			if (output != null) output(line);
 		}
+
+		/// <summary>Runs an action at the start of the next frame, as a plug-in's answer arrives.</summary>
+		public static void Later(Action action) { s_Later.Add(action); }
 
 		public static void Seed(int seed) { Random.s_Generator = new System.Random(seed); }
 
@@ -71,6 +75,7 @@ namespace UnityEngine
 			s_PendingDestroy.Clear();
 			s_PendingAwake.Clear();
 			s_Touching.Clear();
+			s_Later.Clear();
 			s_Loading = 0;
 			log.Clear();
 			s_Time = s_FixedTime = s_RealTime = 0;
@@ -107,6 +112,13 @@ namespace UnityEngine
 			s_RealTime += frameTime;
 			s_Time += frameTime * Time.timeScale;
 
+			var later = s_Later.ToList();
+			s_Later.Clear();
+			foreach (Action a in later)
+			{
+				try { a(); }
+				catch (Exception e) { LogException(e); }
+			}
 			RunStarts();
 			while (s_FixedTime + Time.fixedDeltaTime <= s_Time + 1e-9 && Time.fixedDeltaTime > 0)
 			{
