@@ -4,6 +4,7 @@ using UnityEngine;
 /// A quad whose four corners take their own colours, used as the dark fade behind dialogs and as
 /// the full-screen fade. Setting color gives all four corners that colour.
 /// </summary>
+[RequireComponent(typeof(MeshRenderer))]
 public class FourVertexGradient : tk2dGuiElement
 {
 	#region Public Variables

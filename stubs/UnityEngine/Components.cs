@@ -60,7 +60,8 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
-		public Vector3 size = Vector3.one;
+		/// <summary>The engine fits a new box to the mesh; blank art has none, so it starts empty.</summary>
+		public Vector3 size;
 
 		/// <summary>The world box around the collider's eight transformed corners.</summary>
 		public override Bounds bounds
@@ -131,7 +132,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
+		public float length = 1;
 		public AudioClip() { Engine.s_Assets.Add(this); }
 	}
 
@@ -141,10 +142,13 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool mute, loop, playOnAwake;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		bool m_Playing;
+		double m_Started;
+		/// <summary>A clip plays for its length, or for ever when it loops.</summary>
+		public bool isPlaying { get { return m_Playing && clip != null && (loop || Engine.s_RealTime - m_Started < clip.length); } }
+		public void Play() { m_Playing = true; m_Started = Engine.s_RealTime; }
+		public void Stop() { m_Playing = false; }
+		public void Pause() { m_Playing = false; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}

@@ -57,6 +57,7 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			Log("Scene loaded: " + name);
 			s_Loading++;
 			try { build(); }
 			finally { s_Loading--; }
@@ -223,7 +224,9 @@ namespace UnityEngine
 
 		internal static void LogException(Exception e)
 		{
-			Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+			string stack = string.Join("\n", (e.StackTrace ?? "").Split('\n')
+				.Where(l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_") && !l.Contains(" UnityEngine.Engine.")));
+			Log(e.GetType().Name + ": " + e.Message + "\n" + stack.TrimEnd());
 		}
 
 		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)
@@ -473,18 +476,22 @@ namespace UnityEngine
 				foreach (GameObject d in Tree(child.gameObject)) yield return d;
 		}
 
+		/// <summary>
+		/// An active object by name; a path "A/B" finds a B under an A anywhere, "/A/B" from a root.
+		/// </summary>
 		internal static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
+			string[] parts = name.TrimStart('/').Split('/');
+			foreach (GameObject g in AllObjects())
 			{
-				string[] parts = name.TrimStart('/').Split('/');
-				GameObject root = s_Roots.FirstOrDefault(r => r && r.activeInHierarchy && r.name == parts[0]);
-				Transform t = root != null ? root.transform : null;
+				if (!g || !g.activeInHierarchy || g.name != parts[0]) continue;
+				if (name.StartsWith("/") && !ReferenceEquals(g.transform.parent, null)) continue;
+				Transform t = g.transform;
 				for (int i = 1; i < parts.Length && t != null; i++)
 					t = t.m_Children.FirstOrDefault(c => c && c.name == parts[i] && c.gameObject.activeInHierarchy);
-				return t != null ? t.gameObject : null;
+				if (t != null) return t.gameObject;
 			}
-			return AllObjects().FirstOrDefault(g => g && g.activeInHierarchy && g.name == name);
+			return null;
 		}
 
 		internal static IEnumerable<Object> FindObjects(Type type)

@@ -37,11 +37,13 @@ public class tk2dButton : tk2dGuiElement
 
 	/// <summary>
 	/// What a touch on the button does: down, pressed (with the message to the target), up. A toggle
-	/// raises its events before it flips. A disabled or hidden button ignores it.
+	/// raises its events before it flips. A disabled or hidden button, or one whose collider
+	/// a modal screen switched off, ignores it.
 	/// </summary>
 	public bool Press()
 	{
-		if (!enabled || !gameObject.activeInHierarchy)
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (!enabled || !gameObject.activeInHierarchy || box != null && !box.enabled)
 		{
 			Engine.Log("Button " + name + " ignores the press (disabled)");
 			return false;

@@ -114,7 +114,15 @@ public class tk2dTextMesh : tk2dGuiElement
 	public float _maxLineWidth;
 
 	/// <summary>The text as last committed, which is what shows.</summary>
-	public string shownText { get; private set; }
+	public string shownText { get; private set; } = "";
 
-	public void Commit() { shownText = text; }
+	/// <summary>Shows the text; a change of what shows is logged, as the screen's only output.</summary>
+	public void Commit()
+	{
+		if (shownText == text) return;
+		shownText = text;
+		string path = name;
+		for (Transform t = transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		Engine.Log("Text " + path + ": \"" + text + "\"");
+	}
 }

@@ -1,0 +1,219 @@
+using UnityEngine;
+
+/// <summary>
+/// The five scenes, registered with the engine stand-in. Each holds only what the code can't make
+/// itself: its root objects, the scripts on them, and the inspector values and references that the
+/// scripts read and no line sets. Every other child is a blank placeholder.
+/// </summary>
+public static class Scenes
+{
+	public const string First = "ParentMenuScene";
+
+	public static void Register()
+	{
+		Engine.RegisterScene(First, FirstScene);
+		Engine.RegisterScene("MainMenu", MainMenuScene);
+		Engine.RegisterScene("LoadingScene", LoadingScene);
+		Engine.RegisterScene("GameScene", () => GameScene(false));
+	}
+
+	static readonly string[] s_SoundEffects = {
+		"button-pressed", "BullRage", "CoinCollected", "HumanHit", "PickUpCollected", "WeaponHit", "crate-smashed",
+		"fell-in-hole", "person-hit-1", "person-hit-2", "weapon-appear", "StabbyManScream", "horse-shoe-hit",
+		"golden-hoof", "horse-in-it", "load-a-bull", "stomping-time", "the-horn", "extra-life", "time-challenge" };
+	static readonly string[] s_Music = { "normal", "time-challenge" };
+
+	#region First scene
+	/// <summary>The splash screen, and the managers that live across scenes.</summary>
+	static void FirstScene()
+	{
+		GameObject parent = Build.Root("ParentMenuScene");
+		GameObject splash = Build.Node(parent.transform, "SplashScreen", typeof(tk2dSprite), typeof(SplashScreen));
+		Build.Sprite(splash.transform, "BG");
+
+		Build.Root("GameManager", typeof(GameManager));
+		Build.Root("Ads", typeof(Ads));
+
+		GameObject sound = Build.Root("SoundManager", typeof(AudioSource), typeof(SoundManager), typeof(SoundBox));
+		foreach (string source in new[] { "BullRunningSound", "BackgroundDrumRoll", "BackgroundWind", "BackgroundSoundEffect" })
+			Build.Node<AudioSource>(sound.transform, source);
+		SoundBox box = sound.GetComponent<SoundBox>();
+		foreach (string key in s_SoundEffects)
+		{
+			box.soundEffectKeys.Add(key);
+			box.soundEffectVals.Add(Build.Clip(key));
+		}
+		foreach (string key in s_Music)
+		{
+			box.musicKeys.Add(key);
+			box.musicVals.Add(Build.Clip(key));
+		}
+
+		GameObject edge = Build.Root("ScreenEdge", typeof(ScreenEdge));
+		ScreenEdge screenEdge = edge.GetComponent<ScreenEdge>();
+		screenEdge.leftSide = Build.Node(edge.transform, "LeftSide").transform;
+		screenEdge.rightSide = Build.Node(edge.transform, "RightSide").transform;
+
+		GameObject social = Build.Root("SocialManager", typeof(SocialManager));
+		social.GetComponent<SocialManager>().leaderboardIDs = new TextAsset("");
+		social.GetComponent<SocialManager>().achievementIDs = new TextAsset("");
+
+		GameObject network = Build.Root("SocialNetwork");
+		SocialNetwork socialNetwork = network.AddComponent<SocialNetwork>();
+		socialNetwork.facebookUsernameText = Build.Text(network.transform, "FacebookUsername");
+		socialNetwork.twitterUsernameText = Build.Text(network.transform, "TwitterUsername");
+
+		GameObject spinnerObject = Build.Root("Spinner");
+		Spinner spinner = spinnerObject.AddComponent<Spinner>();
+		spinner.spinner = Build.Sprite(spinnerObject.transform, "Spinner");
+		spinner.spinnerText = Build.Text(spinnerObject.transform, "SpinnerText");
+		spinner.whiteFade = Build.Node<tk2dSlicedSprite>(spinnerObject.transform, "WhiteFade");
+
+		GameObject alertObject = Build.Root("Alert");
+		Alert alert = alertObject.AddComponent<Alert>();
+		alert.fade = Build.Node<FourVertexGradient>(alertObject.transform, "Fade");
+		alert.alertBacking = Build.Button(alert.fade.transform, "AlertBacking", alertObject, "DismissAlert");
+		alert.alertText = Build.Text(alert.fade.transform, "AlertText");
+
+		GameObject dialogObject = Build.Root("GameDialog");
+		GameDialog dialog = dialogObject.AddComponent<GameDialog>();
+		dialog.fade = Build.Node<FourVertexGradient>(dialogObject.transform, "Fade");
+		dialog.dialogBacking = Build.Sprite(dialogObject.transform, "DialogBacking");
+		dialog.dialogText = Build.Text(dialogObject.transform, "DialogText");
+		dialog.dialogYesButton = Build.Button(dialogObject.transform, "Yes", null, "");
+		dialog.dialogNoButton = Build.Button(dialogObject.transform, "No", null, "");
+		dialog.yesSprite = Build.Sprite(dialogObject.transform, "Yes/Sprite");
+		dialog.noSprite = Build.Sprite(dialogObject.transform, "No/Sprite");
+	}
+	#endregion
+
+	#region Main menu
+	static void MainMenuScene()
+	{
+		GameObject root = Build.Root("MainMenu");
+		MainMenu menu = root.AddComponent<MainMenu>();
+		menu.yPos = 768.0f;
+		root.AddComponent<ExternalLinks>();
+		Transform t = root.transform;
+
+		GameObject cam = Build.Node(t, "MenuCamera", typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.GetComponent<Camera>().orthographic = true;
+		cam.GetComponent<Camera>().orthographicSize = 768.0f;
+		cam.transform.localPosition = new Vector3(0.0f, 0.0f, -1000.0f);
+	}
+	#endregion
+
+	#region Loading scene
+	static void LoadingScene()
+	{
+		GameObject root = Build.Root("LoadingScene");
+		root.AddComponent<LoadingScene>().clip = Build.Clip("normal");
+		tk2dSprite background = Build.Sprite(root.transform, "Background");
+		Build.Text(background.transform, "TipBackground/DYK/Tip");
+
+		GameObject cam = Build.Root("Main Camera", typeof(Camera));
+		cam.GetComponent<Camera>().orthographic = true;
+		cam.GetComponent<Camera>().orthographicSize = 768.0f;
+		cam.GetComponent<Camera>().enabled = false;
+		cam.transform.localPosition = new Vector3(0.0f, 0.0f, -2000.0f);
+	}
+	#endregion
+
+	#region Game scene
+	/// <summary>
+	/// The game scene and the tutorial scene share their layout, both rooted at "GameScene"; the
+	/// tutorial's bull carries TutorialBull.
+	/// </summary>
+	static void GameScene(bool tutorial)
+	{
+		GameObject root = Build.Root("GameScene");
+		GameMaster master = root.AddComponent<GameMaster>();
+		master.mats = new Material[] { new Material { name = "CurvedWorld" } };
+		Transform t = root.transform;
+
+		Camera ortho = Build.Node<Camera>(t, "Cameras/Orthographic");
+		ortho.orthographic = true;
+		ortho.orthographicSize = 768.0f;
+		ortho.tag = "MainCamera";
+		ortho.enabled = false;
+		Camera persp = Build.Node<Camera>(t, "Cameras/Perspective");
+		persp.fieldOfView = 83.0f;
+		persp.transform.localPosition = new Vector3(0.0f, -140.0f, -1000.0f);
+		persp.enabled = false;
+		Camera ui = Build.Node<Camera>(t, "Cameras/UICamera");
+		ui.orthographic = true;
+		ui.orthographicSize = 768.0f;
+		ui.enabled = false;
+
+		// The parallax layers: tiles named "<prefix>nd<k>" show sprites "<prefix>nds<k>", three to a
+		// layer, enough for the screen.
+		TiledLevelController level = Build.Node<TiledLevelController>(t, "2DStuff/Background/Level");
+		level.m_Background = Tiles(level.transform, "Background");
+		level.m_HillOne = Tiles(level.transform, "HillOneGround");
+		level.m_HillTwo = Tiles(level.transform, "HillTwoGround");
+		level.m_HillThree = Tiles(level.transform, "HillThreeGround");
+		level.m_HillFour = Tiles(level.transform, "HillFourGround");
+		level.m_Foreground = Tiles(level.transform, "Foreground");
+		level.enabled = false;
+
+		// The road that moves the world towards the bull.
+		CloudTiler road = Build.Node<CloudTiler>(t, "3DStuff/Road");
+		road.repeatAxis = CloudTiler.RepeatAxis.Z;
+		road.distanceBetweenObjects = 2000.0f;
+		road.objectsToTile = new Transform[] { Build.Node(road.transform, "Road1").transform, Build.Node(road.transform, "Road2").transform };
+		road.enabled = false;
+
+		GameObject gui = Build.Node(t, "2DStuff/CustomGUI");
+		CustomGUI customGUI = gui.AddComponent<CustomGUI>();
+		customGUI.gameMaster = master;
+		customGUI.levelController = level;
+		customGUI.perspCam = persp;
+		customGUI.enabled = false;
+		master.customGUI = customGUI;
+		Build.Node<FourVertexGradient>(t, "2DStuff/BigFade1");
+		Build.Sprite(t, "2DStuff/BigFade1/BeginText");
+
+		GameObject bull = Build.Node(t, "3DStuff/Bull", typeof(BoxCollider), typeof(Rigidbody));
+		bull.GetComponent<BoxCollider>().isTrigger = true;
+		bull.GetComponent<BoxCollider>().size = new Vector3(250.0f, 200.0f, 200.0f);
+		bull.GetComponent<Rigidbody>().isKinematic = true;
+		bull.transform.localPosition = new Vector3(0.0f, -490.0f, 0.0f);
+		TestBullMover mover = bull.AddComponent<TestBullMover>();
+		mover.level = level;
+		mover.tileMover = road;
+		mover.hornButton = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
+		mover.rageBull = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
+		mover.bloodEffect = Build.Node<ParticleEmitter>(bull.transform, "BloodEffect");
+		mover.trampledEffect = Build.Node<ParticleEmitter>(bull.transform, "TrampledEffect");
+		mover.jumpEffect = Build.Node<ParticleEmitter>(bull.transform, "JumpEffect");
+		mover.sparksEffect = Build.Node<ParticleEmitter>(bull.transform, "SparksEffect");
+		mover.stompingMat = new Material { name = "stomping" };
+		mover.coinCollected = new Material { name = "coinCollected" };
+		mover.normal = new Material { name = "normal" };
+		mover.normal2 = new Material { name = "normal2" };
+		mover.crate = new Material { name = "crate" };
+		mover.crate2 = new Material { name = "crate2" };
+
+		GameObject zoneBull = Build.Node(bull.transform, "AttackZoneBull", typeof(BoxCollider));
+		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
+		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
+
+		Build.Node<TiledAttackZoneController>(t, "AttackZone").enabled = false;
+		Build.Node<ScreenBorders>(t, "2DStuff/ScreenBorders").enabled = false;
+	}
+	#endregion
+
+	static System.Collections.Generic.List<GameObject> Tiles(Transform parent, string name)
+	{
+		var tiles = new System.Collections.Generic.List<GameObject>();
+		for (int i = 1; i <= 3; i++)
+		{
+			tk2dSprite tile = Build.Sprite(parent, name + i);
+			tile.spriteId = tile.GetSpriteIdByName(name + "s" + i);
+			tile.transform.localPosition = new Vector3((i - 2) * 1024.0f, 0.0f, 0.0f);
+			tiles.Add(tile.gameObject);
+		}
+		return tiles;
+	}
+}

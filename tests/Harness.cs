@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through the host's own registration, in a folder of its own.</summary>
+public static class Harness
+{
+	public static string NewDataPath()
+	{
+		string path = Path.Combine(Path.GetTempPath(), "bullrun-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(path);
+		return path;
+	}
+
+	/// <summary>Starts at the splash screen with these PlayerPrefs saved, and runs to the main menu.</summary>
+	public static void ToMainMenu(params (string key, int value)[] prefs)
+	{
+		string data = NewDataPath();
+		Engine.Reset(data);
+		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+		PlayerPrefs.SetInt("VideoPlayed", 1);
+		PlayerPrefs.Save();
+		Program.Start(data);
+		Engine.RunSeconds(2.5f);
+	}
+
+	public static void Tap(string path) { Assert.True(HostInput.Tap(path), "press on " + path); }
+
+	public static T Find<T>(string path) where T : Component { return Engine.Lookup(path).GetComponent<T>(); }
+
+	public static string[] Exceptions() { return Engine.log.Where(l => l.Contains("Exception:")).ToArray(); }
+}
