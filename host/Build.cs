@@ -56,6 +56,12 @@ public static class Build
 		return Node<tk2dSprite>(parent, path);
 	}
 
+	/// <summary>A legacy particle system: the emitter and its renderer.</summary>
+	public static ParticleEmitter Emitter(Transform parent, string path)
+	{
+		return Node(parent, path, typeof(ParticleEmitter), typeof(MeshRenderer)).GetComponent<ParticleEmitter>();
+	}
+
 	public static AudioClip Clip(string name)
 	{
 		return new AudioClip { name = name };

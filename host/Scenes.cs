@@ -161,7 +161,17 @@ public static class Scenes
 		CloudTiler road = Build.Node<CloudTiler>(t, "3DStuff/Road");
 		road.repeatAxis = CloudTiler.RepeatAxis.Z;
 		road.distanceBetweenObjects = 2000.0f;
-		road.objectsToTile = new Transform[] { Build.Node(road.transform, "Road1").transform, Build.Node(road.transform, "Road2").transform };
+		road.moveSpeed = -800.0f;
+		road.increaseSpeedBy = -10.0f;
+		road.minimumValue = -2000.0f;
+		road.transform.localPosition = new Vector3(0.0f, -490.0f, 0.0f);
+		road.objectsToTile = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			road.objectsToTile[i] = Build.Node(road.transform, "Road" + (i + 1)).transform;
+			road.objectsToTile[i].localPosition = new Vector3(0.0f, 0.0f, 2000.0f * i);
+			road.objectsToTile[i].localScale = new Vector3(1100.0f, 1.0f, 1.0f);
+		}
 		road.enabled = false;
 
 		GameObject gui = Build.Node(t, "2DStuff/CustomGUI");
@@ -184,10 +194,10 @@ public static class Scenes
 		mover.tileMover = road;
 		mover.hornButton = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
 		mover.rageBull = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
-		mover.bloodEffect = Build.Node<ParticleEmitter>(bull.transform, "BloodEffect");
-		mover.trampledEffect = Build.Node<ParticleEmitter>(bull.transform, "TrampledEffect");
-		mover.jumpEffect = Build.Node<ParticleEmitter>(bull.transform, "JumpEffect");
-		mover.sparksEffect = Build.Node<ParticleEmitter>(bull.transform, "SparksEffect");
+		mover.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
+		mover.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
+		mover.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
+		mover.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
 		mover.stompingMat = new Material { name = "stomping" };
 		mover.coinCollected = new Material { name = "coinCollected" };
 		mover.normal = new Material { name = "normal" };
@@ -199,10 +209,114 @@ public static class Scenes
 		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
 
+		Pools(t, road, mover);
+		Build.Sprite(t, "2DStuff/ScoreFlash/ScoreSprite");
+
 		Build.Node<TiledAttackZoneController>(t, "AttackZone").enabled = false;
 		Build.Node<ScreenBorders>(t, "2DStuff/ScreenBorders").enabled = false;
 	}
 	#endregion
+
+	/// <summary>
+	/// The pools a run needs: humans on their lane, food, skull coins, pickups and holes on the road
+	/// segments, weapons in the bull's plane, and the attack zone's weapons.
+	/// </summary>
+	static void Pools(Transform t, CloudTiler road, TestBullMover bull)
+	{
+		HumanType[] types = { HumanType.Normal, HumanType.African, HumanType.Trucker, HumanType.Fat, HumanType.Small };
+		int[] values = { 100, 300, 500, 800, 1000 };
+		Transform humans = Build.Node(t, "3DStuff/Humans").transform;
+		humans.localPosition = new Vector3(0.0f, -170.0f, 0.0f);
+		for (int i = 0; i < types.Length; i++)
+		{
+			GameObject go = Build.Node(humans, "Human" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
+			go.GetComponent<BoxCollider>().size = new Vector3(120.0f, 250.0f, 40.0f);
+			Build.Sprite(go.transform, "Body");
+			Build.Sprite(go.transform, "Body/Shadow");
+			Build.Sprite(go.transform, go.name + "HorseShoe").transform.localPosition = new Vector3(0.0f, 10000.0f, 0.0f);
+			Human human = go.AddComponent<Human>();
+			human.bloodEffect = Build.Emitter(go.transform, "Blood");
+			HumanController controller = go.AddComponent<HumanController>();
+			controller.humanType = types[i];
+			controller.val = values[i];
+			controller.emitter = Build.Emitter(go.transform, "Emitter");
+			go.transform.localPosition = new Vector3(-200.0f + 100.0f * i, -320.0f, 30.0f);
+		}
+
+		for (int i = 0; i < road.objectsToTile.Length; i++)
+		{
+			Transform segment = road.objectsToTile[i];
+			Transform foodGroup = Build.Node(segment, "Food").transform;
+			GameObject food = Build.Node(foodGroup, "Burger", typeof(tk2dSprite), typeof(BoxCollider));
+			food.GetComponent<tk2dSprite>().boxCollider = food.GetComponent<BoxCollider>();
+			FoodController f = food.AddComponent<FoodController>();
+			f.emitter = Build.Emitter(food.transform, "Emitter");
+			f.effect1 = Build.Emitter(food.transform, "Effect1");
+			f.effect2 = Build.Emitter(food.transform, "Effect2");
+			f.shadow = Build.Sprite(food.transform, "Shadow");
+
+			Transform skulls = Build.Node(segment, "Skulls").transform;
+			skulls.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
+			skulls.localPosition = new Vector3(0.0f, 0.0f, 700.0f);
+			GameObject skull = Build.Node(skulls, "Row/Skull", typeof(tk2dSprite), typeof(BoxCollider));
+			skull.GetComponent<BoxCollider>().size = new Vector3(120.0f, 120.0f, 40.0f);
+			skull.GetComponent<tk2dSprite>().boxCollider = skull.GetComponent<BoxCollider>();
+			SkullController s = skull.AddComponent<SkullController>();
+			s.emitter = Build.Emitter(skull.transform, "Emitter");
+			s.effect1 = Build.Emitter(skull.transform, "Effect1");
+			s.effect2 = Build.Emitter(skull.transform, "Effect2");
+
+			Transform pickups = Build.Node(segment, "PickUps").transform;
+			pickups.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
+			pickups.localPosition = new Vector3(0.0f, 0.0f, 1300.0f);
+			GameObject pickup = Build.Node(pickups, "Row/PickUp", typeof(tk2dSprite), typeof(BoxCollider));
+			pickup.GetComponent<BoxCollider>().size = new Vector3(150.0f, 150.0f, 40.0f);
+			pickup.GetComponent<tk2dSprite>().boxCollider = pickup.GetComponent<BoxCollider>();
+			PickUpController p = pickup.AddComponent<PickUpController>();
+			p.emitter = Build.Emitter(pickup.transform, "Emitter");
+			p.effect1 = Build.Emitter(pickup.transform, "Effect1");
+			p.effect2 = Build.Emitter(pickup.transform, "Effect2");
+
+			if (i == 3)
+			{
+				Transform holes = Build.Node(segment, "Holes").transform;
+				holes.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
+				holes.localPosition = new Vector3(0.0f, 0.0f, 1000.0f);
+				GameObject hole = Build.Node(holes, "Row/Hole", typeof(tk2dSprite), typeof(BoxCollider));
+				hole.GetComponent<BoxCollider>().size = new Vector3(200.0f, 100.0f, 40.0f);
+				hole.transform.localPosition = new Vector3(250.0f, 0.0f, 0.0f);
+				hole.GetComponent<tk2dSprite>().boxCollider = hole.GetComponent<BoxCollider>();
+				HoleController h = hole.AddComponent<HoleController>();
+				h.size = 1.0f;
+				h.emitter = Build.Emitter(hole.transform, "Emitter");
+			}
+		}
+
+		Transform weapons = Build.Node(t, "3DStuff/Weapons").transform;
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject weapon = Build.Node(weapons, "Weapon" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
+			weapon.GetComponent<tk2dSprite>().boxCollider = weapon.GetComponent<BoxCollider>();
+			WeaponController w = weapon.AddComponent<WeaponController>();
+			w.emitter = Build.Emitter(weapon.transform, "Emitter");
+			WeaponPointer pointer = Build.Node(t, "2DStuff/Pointers/Pointer" + (i + 1), typeof(tk2dSprite), typeof(WeaponPointer)).GetComponent<WeaponPointer>();
+			pointer.target = weapon.transform;
+			w.weaponPointer = pointer;
+		}
+
+		Transform zoneWeapons = Build.Node(t, "AttackZone/Weapons").transform;
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject weapon = Build.Node(zoneWeapons, "ATWeapon" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
+			weapon.GetComponent<tk2dSprite>().boxCollider = weapon.GetComponent<BoxCollider>();
+			ATWeaponController w = weapon.AddComponent<ATWeaponController>();
+			w.emitter = Build.Emitter(weapon.transform, "Emitter");
+			ATWeaponPointer pointer = Build.Node(t, "AttackZone/Pointers/Pointer" + (i + 1), typeof(tk2dSprite), typeof(ATWeaponPointer)).GetComponent<ATWeaponPointer>();
+			pointer.target = weapon.transform;
+			w.weaponPointer = pointer;
+			weapon.GetComponent<ATWeaponController>().enabled = false;
+		}
+	}
 
 	static System.Collections.Generic.List<GameObject> Tiles(Transform parent, string name)
 	{

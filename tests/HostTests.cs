@@ -17,4 +17,22 @@ public class HostTests
 		Assert.True(Harness.Find<tk2dButton>("MainMenu/MenuSprites/MenuButtons/PlayButton").enabled);
 		Assert.Empty(Harness.Exceptions());
 	}
+
+	[Fact]
+	public void PlayGoesThroughTheLoadingScreenIntoARun()
+	{
+		Harness.ToMainMenu(("Tutorial", 1));
+		Harness.Tap("MainMenu/MenuSprites/MenuButtons/PlayButton");
+		Engine.RunSeconds(8.0f);
+
+		Assert.Contains(Engine.log, l => l.StartsWith("Text LoadingScene/Background/TipBackground/DYK/Tip: "));
+		Assert.Contains("Chartboost: interstitial shown at Default", Engine.log);
+		Assert.Contains("Scene loaded: GameScene", Engine.log);
+		Assert.Null(Engine.Lookup("MainMenu"));
+		Assert.Null(Engine.Lookup("LoadingScene"));
+		TestBullMover bull = Harness.Find<TestBullMover>("GameScene/3DStuff/Bull");
+		Assert.True(bull.gameHasBegun);
+		Assert.Equal(9, GameManager.Current.backID);
+		Assert.Empty(Harness.Exceptions());
+	}
 }
