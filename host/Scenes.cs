@@ -15,6 +15,7 @@ public static class Scenes
 		Engine.RegisterScene("MainMenu", MainMenuScene);
 		Engine.RegisterScene("LoadingScene", LoadingScene);
 		Engine.RegisterScene("GameScene", () => GameScene(false));
+		Engine.RegisterScene("TutorialScene", () => GameScene(true));
 	}
 
 	static readonly string[] s_SoundEffects = {
@@ -189,27 +190,52 @@ public static class Scenes
 		bull.GetComponent<BoxCollider>().size = new Vector3(250.0f, 200.0f, 200.0f);
 		bull.GetComponent<Rigidbody>().isKinematic = true;
 		bull.transform.localPosition = new Vector3(0.0f, -490.0f, 0.0f);
-		TestBullMover mover = bull.AddComponent<TestBullMover>();
-		mover.level = level;
-		mover.tileMover = road;
-		mover.hornButton = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
-		mover.rageBull = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
-		mover.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
-		mover.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
-		mover.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
-		mover.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
-		mover.stompingMat = new Material { name = "stomping" };
-		mover.coinCollected = new Material { name = "coinCollected" };
-		mover.normal = new Material { name = "normal" };
-		mover.normal2 = new Material { name = "normal2" };
-		mover.crate = new Material { name = "crate" };
-		mover.crate2 = new Material { name = "crate2" };
+		tk2dButton horn = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
+		tk2dButton rage = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
+		TestBullMover mover = null;
+		if (tutorial)
+		{
+			TutorialBull tutorialBull = bull.AddComponent<TutorialBull>();
+			tutorialBull.level = level;
+			tutorialBull.tileMover = road;
+			tutorialBull.hornButton = horn;
+			tutorialBull.rageBull = rage;
+			tutorialBull.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
+			tutorialBull.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
+			tutorialBull.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
+			tutorialBull.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
+			tutorialBull.stompingMat = new Material { name = "stomping" };
+			tutorialBull.coinCollected = new Material { name = "coinCollected" };
+			tutorialBull.normal = new Material { name = "normal" };
+			tutorialBull.normal2 = new Material { name = "normal2" };
+			tutorialBull.crate = new Material { name = "crate" };
+			tutorialBull.crate2 = new Material { name = "crate2" };
+			Build.Button(gui.transform, "Feedback/Background", bull, "BeginTutorial");
+		}
+		else
+		{
+			mover = bull.AddComponent<TestBullMover>();
+			mover.level = level;
+			mover.tileMover = road;
+			mover.hornButton = horn;
+			mover.rageBull = rage;
+			mover.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
+			mover.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
+			mover.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
+			mover.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
+			mover.stompingMat = new Material { name = "stomping" };
+			mover.coinCollected = new Material { name = "coinCollected" };
+			mover.normal = new Material { name = "normal" };
+			mover.normal2 = new Material { name = "normal2" };
+			mover.crate = new Material { name = "crate" };
+			mover.crate2 = new Material { name = "crate2" };
+		}
 
 		GameObject zoneBull = Build.Node(bull.transform, "AttackZoneBull", typeof(BoxCollider));
 		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
 
-		Pools(t, road, mover);
+		Pools(t, road);
 		Build.Sprite(t, "2DStuff/ScoreFlash/ScoreSprite");
 
 		Build.Node<TiledAttackZoneController>(t, "AttackZone").enabled = false;
@@ -221,7 +247,7 @@ public static class Scenes
 	/// The pools a run needs: humans on their lane, food, skull coins, pickups and holes on the road
 	/// segments, weapons in the bull's plane, and the attack zone's weapons.
 	/// </summary>
-	static void Pools(Transform t, CloudTiler road, TestBullMover bull)
+	static void Pools(Transform t, CloudTiler road)
 	{
 		HumanType[] types = { HumanType.Normal, HumanType.African, HumanType.Trucker, HumanType.Fat, HumanType.Small };
 		int[] values = { 100, 300, 500, 800, 1000 };
