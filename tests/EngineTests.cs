@@ -1,0 +1,91 @@
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EngineTests
+{
+	[Fact]
+	public void SoundManagerTakesTheSavedVolumeAndMuteIntoItsSources()
+	{
+		Engine.Reset(Harness.NewDataPath());
+		PlayerPrefs.SetFloat("music_volume", 0.5f);
+		PlayerPrefs.SetInt("sound_muted", 1);
+		GameObject go = new GameObject("SoundManager");
+		AudioSource music = go.AddComponent<AudioSource>();
+		SoundManager sound = go.AddComponent<SoundManager>();
+		Engine.Step();
+
+		Assert.Same(sound, SoundManager.Current);
+		Assert.Equal(0.5f, music.volume);
+		Assert.True(music.mute);
+		Assert.Equal(0.2f, sound.cachedBullRunningSound.volume, 3);
+		AudioSource[] channels = go.GetComponentsInChildren<AudioSource>().Where(a => a.name.StartsWith("Channel")).ToArray();
+		Assert.Equal(4, channels.Length);
+		Assert.All(channels, c => Assert.True(c.mute));
+	}
+
+	[Fact]
+	public void TheSplashWaitsHalfASecondAfterTheMenuLoadsBeforeShowingIt()
+	{
+		Engine.Reset(Harness.NewDataPath());
+		Program.Start(Harness.NewDataPath());
+		while (!Engine.log.Contains("Scene loaded: MainMenu")) Engine.Step();
+		int loaded = Engine.frameCount;
+		while (GameManager.Current.backID != 1) Engine.Step();
+
+		Assert.Equal(31, Engine.frameCount - loaded);
+		Assert.NotNull(Engine.Lookup("ParentMenuScene"));
+		Engine.RunSeconds(1.1f);
+		Assert.Null(Engine.Lookup("ParentMenuScene"));
+	}
+
+	class Routines : MonoBehaviour
+	{
+		public int named, plain;
+		IEnumerator Count(bool byName)
+		{
+			while (true)
+			{
+				if (byName) named++; else plain++;
+				yield return null;
+			}
+		}
+	}
+
+	[Fact]
+	public void StopCoroutineByNameStopsOnlyThoseStartedByName()
+	{
+		Engine.Reset(Harness.NewDataPath());
+		Routines r = new GameObject("R").AddComponent<Routines>();
+		r.StartCoroutine("Count", true);
+		r.StartCoroutine((IEnumerator)typeof(Routines).GetMethod("Count", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(r, new object[] { false }));
+		r.StopCoroutine("Count");
+		Engine.Step(3);
+
+		Assert.Equal(1, r.named);
+		Assert.Equal(4, r.plain);
+		r.StopAllCoroutines();
+		Engine.Step();
+		Assert.Equal(4, r.plain);
+	}
+
+	class Broken : MonoBehaviour
+	{
+		void Start() { throw new System.InvalidOperationException("broken"); }
+	}
+
+	[Fact]
+	public void AScriptsExceptionIsLoggedAndTheFrameGoesOn()
+	{
+		Engine.Reset(Harness.NewDataPath());
+		new GameObject("Broken").AddComponent<Broken>();
+		GameObject go = new GameObject("Sound");
+		go.AddComponent<AudioSource>();
+		go.AddComponent<SoundManager>();
+		Engine.Step();
+
+		Assert.Contains(Engine.log, l => l.StartsWith("InvalidOperationException: broken"));
+		Assert.Equal(4, go.GetComponentsInChildren<AudioSource>().Count(a => a.name.StartsWith("Channel")));
+	}
+}
