@@ -14,8 +14,8 @@ public static class Build
 	}
 
 	/// <summary>
-	/// A new object at path under parent, with the given components. The objects along the path
-	/// that the scene does not otherwise hold are blank placeholders.
+	/// The object at path under parent (a new one unless it is there), with the given components.
+	/// The objects along the path that the scene does not otherwise hold are blank placeholders.
 	/// </summary>
 	public static GameObject Node(Transform parent, string path, params System.Type[] components)
 	{
@@ -25,8 +25,14 @@ public static class Build
 			parent = parent.FindChild(path.Substring(0, slash));
 			path = path.Substring(slash + 1);
 		}
-		GameObject go = new GameObject(path);
-		go.transform.SetParent(parent, false);
+		GameObject go = null;
+		foreach (Transform child in parent)
+			if (child.name == path) go = child.gameObject;
+		if (go == null)
+		{
+			go = new GameObject(path);
+			go.transform.SetParent(parent, false);
+		}
 		foreach (System.Type t in components) go.AddComponent(t);
 		return go;
 	}

@@ -102,6 +102,86 @@ public static class Scenes
 		cam.GetComponent<Camera>().orthographic = true;
 		cam.GetComponent<Camera>().orthographicSize = 768.0f;
 		cam.transform.localPosition = new Vector3(0.0f, 0.0f, -1000.0f);
+
+		MenuContent(t, root);
+	}
+
+	static readonly (string name, ItemType type, int price)[] s_ShopItems = {
+		("Revive 3 pack", ItemType.Revive3x, 10000), ("Revive 5 pack", ItemType.Revive5x, 15000),
+		("Revive 10 pack", ItemType.Revive10x, 27500), ("Revive 20 pack", ItemType.Revive20x, 50000),
+		("Rage 15", ItemType.Rage15, 5000), ("Rage 30", ItemType.Rage30, 9000), ("Rage 60", ItemType.Rage60, 15000),
+		("Steak and Chips", ItemType.SteakAndChips, 2500), ("Double Up", ItemType.DoubleUp, 12500),
+		("Dress Up", ItemType.DressUp, 20000), ("Full On", ItemType.FullOn, 7500), ("Vile", ItemType.Vile, 30000),
+		("Skip Objective", ItemType.SkipCurrentObjective, 60000) };
+
+	static readonly string[] s_CoinPacks = { "20,000", "50,000", "100,000", "250,000", "500,000", "750,000", "1,000,000" };
+
+	/// <summary>
+	/// The shop's items (type and price), its dialog, feedback and coin counter, and the buttons
+	/// whose messages the scene sets: shared by the main menu and the in-game shop, each sending
+	/// to its own screen script.
+	/// </summary>
+	static void ShopContent(Transform locker, GameObject target)
+	{
+		foreach (var item in s_ShopItems)
+		{
+			GameObject entry = Build.Node(locker, "IAP/" + item.name, typeof(ShopItems));
+			entry.GetComponent<ShopItems>().itemType = item.type;
+			entry.GetComponent<ShopItems>().price = item.price;
+			Build.Button(entry.transform, "Background", target, "ItemPressed");
+			Build.Text(entry.transform, "Background/Amount");
+		}
+		foreach (string pack in s_CoinPacks)
+			Build.Button(locker, "IAPCoins/" + pack + "/Button", target, "CoinPackPressed");
+		Build.Button(locker, "ShopDialog/Background", target, "");
+		Build.Text(locker, "ShopDialog/Background/TextMesh");
+		Build.Button(locker, "ShopDialog/Yes", target, "ConfirmBuy");
+		Build.Text(locker, "ShopDialog/Yes/TextMesh");
+		Build.Button(locker, "ShopDialog/No", target, "CancelBuy");
+		Build.Text(locker, "ShopDialog/No/TextMesh");
+		Build.Button(locker, "IAPFeedback/Background", target, "");
+		Build.Text(locker, "IAPFeedback/TextMesh");
+		Build.Button(locker, "CurrentCoins/Background", target, "");
+		Build.Text(locker, "CurrentCoins/Amount");
+	}
+
+	static void MenuContent(Transform t, GameObject menu)
+	{
+		Transform sprites = t.FindChild("MenuSprites");
+		Build.Node(sprites, "Settings", typeof(SettingsMenu));
+		Build.Button(sprites, "CornerStuff/UpperLeftTrans/BackButton", menu, "BackPressed");
+		Build.Button(sprites, "Settings/BloodSetting/Button", menu, "BloodPressed");
+		Build.Button(sprites, "Settings/VibrateSetting/Button", menu, "VibratePressed");
+		Build.Button(sprites, "Settings/Controls/Button", menu, "ToggleControls");
+		Build.Button(sprites, "Settings/Replay Video/Button", menu, "PlayTrailer");
+		foreach (string text in new[] { "Settings/BloodSetting", "Settings/VibrateSetting", "Settings/Controls" })
+			Build.Text(sprites, text);
+		Build.Node(sprites, "Settings/MusicVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+		Build.Node(sprites, "Settings/EffectsVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+
+		Build.Button(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/FacebookButton", menu, "FacebookLogin");
+		Build.Text(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/FacebookButton/Status");
+		Build.Button(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/TwitterButton", menu, "TwitterLogin");
+		Build.Text(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/TwitterButton/Status");
+		Build.Button(sprites, "Share/FacebookButton", menu, "FacebookShare");
+		Build.Button(sprites, "Share/TwitterButton", menu, "TwitterShare");
+		Build.Button(sprites, "Share/EmailButton", menu, "EmailPressed");
+		Build.Button(sprites, "SocialFeedback/Background", menu, "");
+		Build.Text(sprites, "SocialFeedback/Background/Feedback");
+		Build.Button(sprites, "RemoveAds/Button", menu, "RemoveAds");
+
+		Transform locker = Build.Node(sprites, "MeatLockerEntered").transform;
+		Tiler hooks = Build.Node<Tiler>(locker, "Hooks");
+		hooks.m_ObjectToTile = new System.Collections.Generic.List<GameObject>();
+		for (int i = 1; i <= 11; i++)
+		{
+			tk2dSprite hook = Build.Sprite(hooks.transform, "Hook " + i);
+			hook.transform.localPosition = new Vector3(-1150.0f + 230.0f * (i - 1), 0.0f, 0.0f);
+			hooks.m_ObjectToTile.Add(hook.gameObject);
+		}
+		Mist(locker, "MetalBottom", 3);
+		ShopContent(locker, menu);
+		Build.Button(locker, "Achievements/SideMenu/StatsBackground", menu, "coStatsPressed");
 	}
 	#endregion
 
@@ -342,6 +422,21 @@ public static class Scenes
 			w.weaponPointer = pointer;
 			weapon.GetComponent<ATWeaponController>().enabled = false;
 		}
+	}
+
+	/// <summary>A strip of count sprites that a CloudTiler scrolls along x.</summary>
+	static CloudTiler Mist(Transform parent, string path, int count)
+	{
+		CloudTiler tiler = Build.Node(parent, path, typeof(tk2dSprite), typeof(CloudTiler)).GetComponent<CloudTiler>();
+		tiler.repeatAxis = CloudTiler.RepeatAxis.X;
+		tiler.distanceBetweenObjects = 1024.0f;
+		tiler.minimumValue = -2048.0f;
+		tiler.moveSpeed = -100.0f;
+		tiler.objectsToTile = new Transform[count];
+		for (int i = 0; i < count; i++)
+			tiler.objectsToTile[i] = Build.Sprite(tiler.transform, path.Substring(path.LastIndexOf('/') + 1) + (i + 1)).transform;
+		tiler.enabled = false;
+		return tiler;
 	}
 
 	static System.Collections.Generic.List<GameObject> Tiles(Transform parent, string name)

@@ -30,6 +30,24 @@ public static class Harness
 
 	public static void Tap(string path) { Assert.True(HostInput.Tap(path), "press on " + path); }
 
+	/// <summary>Taps the button at path, then lets the seconds pass.</summary>
+	public static void Tap(string path, float seconds)
+	{
+		Tap(path);
+		Engine.RunSeconds(seconds);
+	}
+
+	/// <summary>The back key, then the seconds.</summary>
+	public static void Back(float seconds)
+	{
+		new HostInput { action = "key", arguments = new[] { "Escape" } }.Apply();
+		Engine.RunSeconds(seconds);
+	}
+
+	public static string Text(string path) { return Find<tk2dTextMesh>(path).shownText; }
+
+	public static string SpriteName(string path) { return Find<tk2dSprite>(path).spriteName; }
+
 	public static T Find<T>(string path) where T : Component { return Engine.Lookup(path).GetComponent<T>(); }
 
 	public static string[] Exceptions() { return Engine.log.Where(l => l.Contains("Exception:")).ToArray(); }
