@@ -121,7 +121,7 @@ public static class Scenes
 	/// whose messages the scene sets: shared by the main menu and the in-game shop, each sending
 	/// to its own screen script.
 	/// </summary>
-	static void ShopContent(Transform locker, GameObject target)
+	static void ShopContent(Transform locker, Transform dialogs, GameObject target)
 	{
 		foreach (var item in s_ShopItems)
 		{
@@ -133,16 +133,16 @@ public static class Scenes
 		}
 		foreach (string pack in s_CoinPacks)
 			Build.Button(locker, "IAPCoins/" + pack + "/Button", target, "CoinPackPressed");
-		Build.Button(locker, "ShopDialog/Background", target, "");
-		Build.Text(locker, "ShopDialog/Background/TextMesh");
-		Build.Button(locker, "ShopDialog/Yes", target, "ConfirmBuy");
-		Build.Text(locker, "ShopDialog/Yes/TextMesh");
-		Build.Button(locker, "ShopDialog/No", target, "CancelBuy");
-		Build.Text(locker, "ShopDialog/No/TextMesh");
-		Build.Button(locker, "IAPFeedback/Background", target, "");
-		Build.Text(locker, "IAPFeedback/TextMesh");
-		Build.Button(locker, "CurrentCoins/Background", target, "");
-		Build.Text(locker, "CurrentCoins/Amount");
+		Build.Button(dialogs, "ShopDialog/Background", target, "");
+		Build.Text(dialogs, "ShopDialog/Background/TextMesh");
+		Build.Button(dialogs, "ShopDialog/Yes", target, "ConfirmBuy");
+		Build.Text(dialogs, "ShopDialog/Yes/TextMesh");
+		Build.Button(dialogs, "ShopDialog/No", target, "CancelBuy");
+		Build.Text(dialogs, "ShopDialog/No/TextMesh");
+		Build.Button(dialogs, "IAPFeedback/Background", target, "");
+		Build.Text(dialogs, "IAPFeedback/TextMesh");
+		Build.Button(dialogs, "CurrentCoins/Background", target, "");
+		Build.Text(dialogs, "CurrentCoins/Amount");
 	}
 
 	static void MenuContent(Transform t, GameObject menu)
@@ -180,7 +180,7 @@ public static class Scenes
 			hooks.m_ObjectToTile.Add(hook.gameObject);
 		}
 		Mist(locker, "MetalBottom", 3);
-		ShopContent(locker, menu);
+		ShopContent(locker, locker, menu);
 		Build.Button(locker, "Achievements/SideMenu/StatsBackground", menu, "coStatsPressed");
 	}
 	#endregion
@@ -269,7 +269,7 @@ public static class Scenes
 		bull.GetComponent<BoxCollider>().isTrigger = true;
 		bull.GetComponent<BoxCollider>().size = new Vector3(250.0f, 200.0f, 200.0f);
 		bull.GetComponent<Rigidbody>().isKinematic = true;
-		bull.transform.localPosition = new Vector3(0.0f, -490.0f, 0.0f);
+		bull.transform.localPosition = new Vector3(0.0f, -490.0f, -300.0f);
 		tk2dButton horn = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
 		tk2dButton rage = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
 		TestBullMover mover = null;
@@ -311,6 +311,8 @@ public static class Scenes
 			mover.crate2 = new Material { name = "crate2" };
 		}
 
+		GameGui(gui, bull, tutorial);
+
 		GameObject zoneBull = Build.Node(bull.transform, "AttackZoneBull", typeof(BoxCollider));
 		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
@@ -325,7 +327,8 @@ public static class Scenes
 
 	/// <summary>
 	/// The pools a run needs: humans on their lane, food, skull coins, pickups and holes on the road
-	/// segments, weapons in the bull's plane, and the attack zone's weapons.
+	/// segments, weapons in the bull's plane, and the attack zone's weapons. Humans, food and
+	/// weapons wait, disabled, until the run begins.
 	/// </summary>
 	static void Pools(Transform t, CloudTiler road)
 	{
@@ -346,6 +349,7 @@ public static class Scenes
 			controller.humanType = types[i];
 			controller.val = values[i];
 			controller.emitter = Build.Emitter(go.transform, "Emitter");
+			human.enabled = controller.enabled = false;
 			go.transform.localPosition = new Vector3(-200.0f + 100.0f * i, -320.0f, 30.0f);
 		}
 
@@ -360,6 +364,7 @@ public static class Scenes
 			f.effect1 = Build.Emitter(food.transform, "Effect1");
 			f.effect2 = Build.Emitter(food.transform, "Effect2");
 			f.shadow = Build.Sprite(food.transform, "Shadow");
+			f.enabled = false;
 
 			Transform skulls = Build.Node(segment, "Skulls").transform;
 			skulls.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
@@ -408,6 +413,7 @@ public static class Scenes
 			WeaponPointer pointer = Build.Node(t, "2DStuff/Pointers/Pointer" + (i + 1), typeof(tk2dSprite), typeof(WeaponPointer)).GetComponent<WeaponPointer>();
 			pointer.target = weapon.transform;
 			w.weaponPointer = pointer;
+			w.enabled = false;
 		}
 
 		Transform zoneWeapons = Build.Node(t, "AttackZone/Weapons").transform;
@@ -422,6 +428,50 @@ public static class Scenes
 			w.weaponPointer = pointer;
 			weapon.GetComponent<ATWeaponController>().enabled = false;
 		}
+	}
+
+	/// <summary>
+	/// The in-game GUI's buttons and the messages the scene gives them: pause menu, its pages and
+	/// shop, game over, continue offer, pickup slots and hat choice.
+	/// </summary>
+	static void GameGui(GameObject gui, GameObject bull, bool tutorial)
+	{
+		Transform g = gui.transform;
+		Build.Button(g, "TopRight/Fence/PauseButton", gui, "PausePressed");
+		Build.Button(g, "TopRight/Fence/SoundButton", gui, "");
+		Build.Button(g, "PauseMenu/Buttons/Resume", gui, "ResumePressed");
+		Build.Button(g, "PauseMenu/Buttons/Quit", gui, "QuitPressed");
+		Build.Button(g, "PauseMenu/Buttons/HighScore", gui, "HighscorePressed");
+		Build.Button(g, "PauseMenu/Buttons/Settings", gui, "SettingsPressed");
+		Build.Button(g, "PauseMenu/Buttons/Achievements", gui, "AchievmentsPressed");
+		Build.Button(g, "PauseMenu/Buttons/ShopButton", gui, "OpenShop");
+		Build.Button(g, "PauseMenu/Buttons/Back", gui, "BackPressed");
+		Build.Button(g, "PauseMenu/Settings/BloodSetting/Button", gui, "BloodPressed");
+		Build.Button(g, "PauseMenu/Settings/VibrateSetting/Button", gui, "VibratePressed");
+		Build.Button(g, "PauseMenu/Settings/Controls/Button", gui, "ToggleControls");
+		foreach (string text in new[] { "PauseMenu/Settings/BloodSetting", "PauseMenu/Settings/VibrateSetting", "PauseMenu/Settings/Controls" })
+			Build.Text(g, text);
+		Build.Node(g, "PauseMenu/Settings/MusicVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+		Build.Node(g, "PauseMenu/Settings/EffectsVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+		Build.Button(g, "PauseMenu/Achievements/SideMenu/StatsBackground", gui, "coStatsPressed");
+		Build.Button(g, "GameOverMenu/GameOver/Quit", gui, "QuitPressed");
+		Build.Button(g, "GameOverMenu/GameOver/PlayAgain", gui, "PlayAgain");
+		Build.Button(g, "GameOverMenu/GameOver/DoubleUpButton", gui, "DoubleUpPressed");
+		Build.Button(g, "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton", gui, "");
+		if (!tutorial) Build.Button(g, "Feedback/Background", gui, "");
+		Build.Text(g, "Feedback/Background/TextMesh");
+		Mist(g, "GeneralAssets/Mist", 3);
+		ShopContent(Build.Node(g, "MeatLockerEntered").transform, g, gui);
+		Build.Button(g, "CurrentCoins/Background", gui, "BuyMoreCoins");
+		for (int i = 1; i <= 3; i++)
+			Build.Button(g, "BottomLeft/Fence/BullHornBacking/BullHorn/Pickup" + i, bull, "coPickupPressed");
+		for (int i = 1; i <= 4; i++)
+		{
+			tk2dButton hat = Build.Button(g.parent, "HatSelection/Hat" + i, bull, "HatSelected");
+			tk2dSprite hatSprite = Build.Sprite(hat.transform, "Hat");
+			hatSprite.spriteId = hatSprite.GetSpriteIdByName(i.ToString());
+		}
+		Build.Button(g.parent, "HatSelection/Random", bull, "RandomiseHatSelection");
 	}
 
 	/// <summary>A strip of count sprites that a CloudTiler scrolls along x.</summary>

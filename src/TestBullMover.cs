@@ -3724,6 +3724,7 @@ public class TestBullMover : MonoBehaviour
 			
 			GameManager.Current.backID = 0;
 
+			this.cachedGUI.PlayerDead();
 		}
 		
 		/// <summary>

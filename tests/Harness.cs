@@ -44,6 +44,27 @@ public static class Harness
 		Engine.RunSeconds(seconds);
 	}
 
+	public const string Gui = "GameScene/2DStuff/CustomGUI/";
+
+	public static TestBullMover Bull { get { return Find<TestBullMover>("GameScene/3DStuff/Bull"); } }
+
+	/// <summary>From the splash screen through Play (the tutorial done) until the run begins.</summary>
+	public static TestBullMover ToRun(params (string key, int value)[] prefs)
+	{
+		ToMainMenu(prefs.Concat(new[] { ("Tutorial", 1) }).ToArray());
+		Tap("MainMenu/MenuSprites/MenuButtons/PlayButton");
+		for (int i = 0; i < 60 * 20 && !(Engine.Lookup("GameScene/3DStuff/Bull") != null && Bull.gameHasBegun); i++) Engine.Step();
+		Assert.True(Bull.gameHasBegun, "the run began");
+		return Bull;
+	}
+
+	/// <summary>Puts an entity where the bull is, so that the next fixed step makes them meet.</summary>
+	public static void OntoBull(Component entity)
+	{
+		entity.transform.position = Bull.transform.position;
+		Engine.Step(3);
+	}
+
 	public static string Text(string path) { return Find<tk2dTextMesh>(path).shownText; }
 
 	public static string SpriteName(string path) { return Find<tk2dSprite>(path).spriteName; }
