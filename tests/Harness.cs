@@ -58,10 +58,17 @@ public static class Harness
 		return Bull;
 	}
 
-	/// <summary>Puts an entity where the bull is, so that the next fixed step makes them meet.</summary>
+	/// <summary>Puts an entity, with its collider on, where the bull is, so that the next fixed steps make them meet.</summary>
 	public static void OntoBull(Component entity)
 	{
+		entity.transform.position = new Vector3(-100000, 0, 0);
+		Engine.Step(2);
+		entity.GetComponent<Collider>().enabled = true;
 		entity.transform.position = Bull.transform.position;
+		// Road items keep their depth on the road: the segment carrying them moves instead.
+		float dz = Bull.transform.position.z - entity.transform.position.z;
+		for (Transform t = entity.transform; t.parent != null; t = t.parent)
+			if (t.parent.GetComponents<CloudTiler>().Length > 0) t.position += new Vector3(0, 0, dz);
 		Engine.Step(3);
 	}
 

@@ -58,4 +58,93 @@ public class RunTests
 		Engine.RunSeconds(1.0f);
 		Assert.True(bull.transform.localPosition.x < 400f);
 	}
+
+	[Fact]
+	public void TramplingScoresByTypeTimesTheMultiplierAndCounts()
+	{
+		TestBullMover bull = Harness.ToRun(("HUMANS_HIT", 7));
+		var points = new (HumanType type, int points)[] {
+			(HumanType.Normal, 100), (HumanType.African, 300), (HumanType.Trucker, 500), (HumanType.Fat, 800), (HumanType.Small, 1000) };
+		float gauge = Harness.Find<tk2dSlicedSprite>(Gui + "TopCenter/Fence/ScoreBacking/RageGauge/Rage").borderRight;
+		bull.scoreMultiplier = 2;
+		bull.tileMover.enabled = false;
+		int hits = 0;
+		foreach (var p in points)
+		{
+			float before = bull.score;
+			Harness.OntoBull(Pool<HumanController>(h => h.humanType == p.type));
+			hits++;
+			Assert.Equal(before + p.points * 2, bull.score);
+			Assert.Equal(1, PlayerPrefs.GetInt(p.type.ToString()));
+			Assert.Equal(7 + hits, PlayerPrefs.GetInt("HUMANS_HIT"));
+			Assert.Equal(hits, bull.humansKilled);
+		}
+		Assert.Equal(hits.ToString(), Harness.Text(Gui + "TopLeft/Fence/PersonBacking/Score"));
+		Engine.RunSeconds(1.0f);
+		Assert.True(Harness.Find<tk2dSlicedSprite>(Gui + "TopCenter/Fence/ScoreBacking/RageGauge/Rage").borderRight > gauge);
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
+	public void FoodAndSkullCoinsScoreAndCount()
+	{
+		TestBullMover bull = Harness.ToRun();
+		bull.scoreMultiplier = 3;
+		foreach (HumanController h in Object.FindObjectsOfType(typeof(HumanController))) h.enabled = false;
+		float before = bull.score;
+		int food = PlayerPrefs.GetInt("FOOD_COLLECTED");
+		FoodController burger = Pool<FoodController>(f => f.GetComponent<Collider>().enabled && f.obstacleType != FoodController.FoodType.Crate);
+		Harness.OntoBull(burger);
+
+		Assert.Equal(before + 150, bull.score);
+		Assert.Equal(food + 1, PlayerPrefs.GetInt("FOOD_COLLECTED"));
+
+		int coins = PlayerPrefs.GetInt("coins");
+		Harness.OntoBull(Pool<SkullController>(k => k.GetComponent<Collider>().enabled));
+		Assert.Equal(before + 180, bull.score);
+		Assert.Equal(coins + 1, PlayerPrefs.GetInt("coins"));
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
+	public void WeaponsCostLivesAndTheLastOneEndsTheRunWithTheContinueOffer()
+	{
+		TestBullMover bull = Harness.ToRun();
+		Assert.Equal(3, bull.lifesAvailable.Count);
+		WeaponController weapon = Pool<WeaponController>();
+		int avoided = PlayerPrefs.GetInt("WEAPONS_AVOIDED");
+		weapon.transform.position = new Vector3(0, -5000, 0);
+		Engine.Step(2);
+		Assert.Equal(avoided + 1, PlayerPrefs.GetInt("WEAPONS_AVOIDED"));
+
+		for (int i = 0; i < 3; i++)
+		{
+			Harness.OntoBull(weapon);
+		}
+		Assert.Empty(bull.lifesAvailable);
+		Assert.Equal("", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
+		Harness.OntoBull(weapon);
+		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
+		Assert.Equal(0, GameManager.Current.backID);
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
+	public void AJumpClearsAHoleAndAHoleOnTheGroundEndsTheRun()
+	{
+		TestBullMover bull = Harness.ToRun();
+		HoleController hole = Pool<HoleController>();
+		Harness.Find<tk2dButton>(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn").Press();
+		Engine.Step();
+		Assert.True(bull.isJumping);
+		Harness.OntoBull(hole);
+		Assert.Equal(1, PlayerPrefs.GetInt("HoleAvoided"));
+		Assert.True(bull.gameHasBegun);
+
+		Engine.RunSeconds(1.0f);
+		Assert.False(bull.isJumping);
+		Harness.OntoBull(hole);
+		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
+		Assert.Empty(Harness.Exceptions());
+	}
 }
