@@ -122,7 +122,7 @@ public class RunTests
 			Harness.OntoBull(weapon);
 		}
 		Assert.Empty(bull.lifesAvailable);
-		Assert.Equal("", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
+		Assert.Equal(9, GameManager.Current.backID);
 		Harness.OntoBull(weapon);
 		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
 		Assert.Equal(0, GameManager.Current.backID);
