@@ -216,7 +216,6 @@ public static class Scenes
 		Camera ortho = Build.Node<Camera>(t, "Cameras/Orthographic");
 		ortho.orthographic = true;
 		ortho.orthographicSize = 768.0f;
-		ortho.tag = "MainCamera";
 		ortho.enabled = false;
 		Camera persp = Build.Node<Camera>(t, "Cameras/Perspective");
 		persp.fieldOfView = 83.0f;
@@ -225,7 +224,7 @@ public static class Scenes
 		Camera ui = Build.Node<Camera>(t, "Cameras/UICamera");
 		ui.orthographic = true;
 		ui.orthographicSize = 768.0f;
-		ui.enabled = false;
+		ui.tag = "MainCamera";
 
 		// The parallax layers: tiles named "<prefix>nd<k>" show sprites "<prefix>nds<k>", three to a
 		// layer, enough for the screen.
@@ -272,6 +271,9 @@ public static class Scenes
 		bull.transform.localPosition = new Vector3(0.0f, -490.0f, -300.0f);
 		tk2dButton horn = Build.Button(gui.transform, "BottomLeft/Fence/BullHornBacking/BullHorn", null, "");
 		tk2dButton rage = Build.Button(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/RageButton", null, "");
+		rage.enabled = false;
+		Build.Sprite(rage.transform, "Glow");
+		Build.Node<tk2dSlicedSprite>(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/Rage").dimensions = new Vector2(279.0f, 40.0f);
 		TestBullMover mover = null;
 		if (tutorial)
 		{
@@ -320,7 +322,15 @@ public static class Scenes
 		Pools(t, road);
 		Build.Sprite(t, "2DStuff/ScoreFlash/ScoreSprite");
 
-		Build.Node<TiledAttackZoneController>(t, "AttackZone").enabled = false;
+		// The time challenge's scrolling background and its counters.
+		TiledAttackZoneController zone = Build.Node<TiledAttackZoneController>(t, "AttackZone");
+		zone.m_Background = Tiles(zone.transform, "ZoneBackground");
+		zone.enabled = false;
+		Build.Text(zone.transform, "Countdown");
+		Build.Text(zone.transform, "Avoided");
+		Build.Text(zone.transform, "Avoided/Count");
+		Build.Text(zone.transform, "Hit");
+		Build.Text(zone.transform, "Hit/Count");
 		Build.Node<ScreenBorders>(t, "2DStuff/ScreenBorders").enabled = false;
 	}
 	#endregion
@@ -380,7 +390,8 @@ public static class Scenes
 			Transform pickups = Build.Node(segment, "PickUps").transform;
 			pickups.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
 			pickups.localPosition = new Vector3(0.0f, 0.0f, 1300.0f);
-			GameObject pickup = Build.Node(pickups, "Row/PickUp", typeof(tk2dSprite), typeof(BoxCollider));
+			string[] names = { "golden-hoof", "horse-in-it", "load-a-bull", "stomping-time" };
+			GameObject pickup = Build.Node(pickups, "Row/" + names[i], typeof(tk2dSprite), typeof(BoxCollider));
 			pickup.GetComponent<BoxCollider>().size = new Vector3(150.0f, 150.0f, 40.0f);
 			pickup.GetComponent<tk2dSprite>().boxCollider = pickup.GetComponent<BoxCollider>();
 			PickUpController p = pickup.AddComponent<PickUpController>();
@@ -407,6 +418,7 @@ public static class Scenes
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject weapon = Build.Node(weapons, "Weapon" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
+			weapon.GetComponent<BoxCollider>().size = new Vector3(430.0f, 180.0f, 0.001f);
 			weapon.GetComponent<tk2dSprite>().boxCollider = weapon.GetComponent<BoxCollider>();
 			WeaponController w = weapon.AddComponent<WeaponController>();
 			w.emitter = Build.Emitter(weapon.transform, "Emitter");

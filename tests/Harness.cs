@@ -64,9 +64,9 @@ public static class Harness
 		entity.transform.position = new Vector3(-100000, 0, 0);
 		Engine.Step(2);
 		entity.GetComponent<Collider>().enabled = true;
-		entity.transform.position = Bull.transform.position;
+		entity.transform.position = Bull.GetComponent<BoxCollider>().bounds.center;
 		// Road items keep their depth on the road: the segment carrying them moves instead.
-		float dz = Bull.transform.position.z - entity.transform.position.z;
+		float dz = Bull.GetComponent<BoxCollider>().bounds.center.z - entity.transform.position.z;
 		for (Transform t = entity.transform; t.parent != null; t = t.parent)
 			if (t.parent.GetComponents<CloudTiler>().Length > 0) t.position += new Vector3(0, 0, dz);
 		Engine.Step(3);

@@ -147,4 +147,92 @@ public class RunTests
 		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
 		Assert.Empty(Harness.Exceptions());
 	}
+
+	[Fact]
+	public void AFullRageGaugeArmsTheButtonAndRageMultipliesTheScoreByFour()
+	{
+		TestBullMover bull = Harness.ToRun(("FULLON", 1));
+		bull.tileMover.enabled = false;
+		tk2dButton rage = Harness.Find<tk2dButton>(Gui + "TopCenter/Fence/ScoreBacking/RageGauge/RageButton");
+		HumanController human = Pool<HumanController>();
+		Assert.False(rage.enabled);
+		for (int i = 0; i < 14 && !rage.enabled; i++)
+		{
+			Harness.OntoBull(human);
+			Engine.Step(6);
+		}
+		Assert.True(rage.enabled);
+		Assert.True(bull.full);
+
+		rage.Press();
+		Engine.RunSeconds(1.0f);
+		Assert.Equal(4f, bull.scoreMultiplier);
+		float before = bull.score;
+		Harness.OntoBull(Pool<HumanController>(h => h.humanType == HumanType.Fat));
+		Assert.Equal(before + 3200, bull.score);
+		Engine.RunSeconds(12.0f);
+		Assert.Equal(1f, bull.scoreMultiplier);
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	static tk2dButton CollectPickup(string name)
+	{
+		PickUpController pickup = Pool<PickUpController>();
+		pickup.name = name;
+		Harness.OntoBull(pickup);
+		Engine.RunSeconds(1.0f);
+		return Harness.Find<tk2dButton>(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn/" + name);
+	}
+
+	[Fact]
+	public void EachPickupGoesIntoASlotAndWorksWhenItsSlotIsPressed()
+	{
+		TestBullMover bull = Harness.ToRun();
+		Social.localUser.Authenticate(null);
+		bull.tileMover.enabled = false;
+
+		WeaponController weapon = Pool<WeaponController>();
+		Harness.OntoBull(weapon);
+		Assert.Equal(2, bull.lifesAvailable.Count);
+		foreach (WeaponController w in Object.FindObjectsOfType(typeof(WeaponController))) w.enabled = false;
+		CollectPickup("extra-life").Press();
+		Engine.RunSeconds(2.0f);
+		Assert.Equal(3, bull.lifesAvailable.Count);
+
+		CollectPickup("the-horn").Press();
+		Engine.RunSeconds(0.5f);
+		Assert.All(Object.FindObjectsOfType(typeof(FoodController)).Cast<FoodController>(), f => Assert.True(f.moveToPlayer));
+		Engine.RunSeconds(21.0f);
+
+		float before = bull.score;
+		foreach (HumanController h in Object.FindObjectsOfType(typeof(HumanController))) h.transform.localPosition = new Vector3(0, -320, 2000);
+		CollectPickup("horse-in-it").Press();
+		Engine.RunSeconds(3.0f);
+		Assert.True(bull.score > before);
+
+		before = bull.score;
+		CollectPickup("stomping-time").Press();
+		Engine.RunSeconds(3.0f);
+		Assert.True(bull.score > before);
+
+		CollectPickup("golden-hoof").Press();
+		Engine.RunSeconds(2.0f);
+		Assert.Equal(2f, bull.scoreMultiplier);
+		Engine.RunSeconds(30.0f);
+		Assert.Equal(1f, bull.scoreMultiplier);
+
+		CollectPickup("load-a-bull").Press();
+		for (int i = 0; i < 60 * 15 && bull.scoreMultiplier != 2f; i++) Engine.Step();
+		Assert.Equal(2f, bull.scoreMultiplier);
+		Engine.RunSeconds(30.0f);
+
+		CollectPickup("time-challenge").Press();
+		Engine.RunSeconds(3.0f);
+		Assert.True(Harness.Find<AttackZoneBull>("GameScene/3DStuff/Bull/AttackZoneBull").enabled);
+		Assert.Equal(1, bull.attackZones);
+
+		foreach (string id in new[] { "extralife", "thehorn", "horseinit", "stompingtime", "goldenhoof", "bullloader", "timechallenge" })
+			Assert.Contains(Engine.log, l => l.StartsWith("Social.ReportProgress: " + id + " "));
+		Assert.Empty(Harness.Exceptions());
+	}
 }
