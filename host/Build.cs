@@ -45,7 +45,13 @@ public static class Build
 	/// <summary>A button with its sprite, sending message to target when pressed.</summary>
 	public static tk2dButton Button(Transform parent, string path, GameObject target, string message)
 	{
-		GameObject go = Node(parent, path, typeof(tk2dSprite), typeof(tk2dButton));
+		return Button<tk2dSprite>(parent, path, target, message);
+	}
+
+	/// <summary>A button on a sprite of the given kind.</summary>
+	public static tk2dButton Button<TSprite>(Transform parent, string path, GameObject target, string message) where TSprite : tk2dBaseSprite
+	{
+		GameObject go = Node(parent, path, typeof(TSprite), typeof(tk2dButton));
 		tk2dButton button = go.GetComponent<tk2dButton>();
 		button.targetObject = target;
 		button.messageName = message ?? "";

@@ -292,7 +292,7 @@ public static class Scenes
 			tutorialBull.normal2 = new Material { name = "normal2" };
 			tutorialBull.crate = new Material { name = "crate" };
 			tutorialBull.crate2 = new Material { name = "crate2" };
-			Build.Button(gui.transform, "Feedback/Background", bull, "BeginTutorial");
+			Build.Button<tk2dSlicedSprite>(gui.transform, "Feedback/Background", bull, "BeginTutorial");
 		}
 		else
 		{
@@ -470,7 +470,7 @@ public static class Scenes
 		Build.Button(g, "GameOverMenu/GameOver/PlayAgain", gui, "PlayAgain");
 		Build.Button(g, "GameOverMenu/GameOver/DoubleUpButton", gui, "DoubleUpPressed");
 		Build.Button(g, "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton", gui, "");
-		if (!tutorial) Build.Button(g, "Feedback/Background", gui, "");
+		if (!tutorial) Build.Button<tk2dSlicedSprite>(g, "Feedback/Background", gui, "");
 		Build.Text(g, "Feedback/Background/TextMesh");
 		Mist(g, "GeneralAssets/Mist", 3);
 		ShopContent(Build.Node(g, "MeatLockerEntered").transform, g, gui);
