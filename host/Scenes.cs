@@ -319,7 +319,7 @@ public static class Scenes
 		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
 
-		Pools(t, road);
+		Pools(t, road, tutorial);
 		Build.Sprite(t, "2DStuff/ScoreFlash/ScoreSprite");
 
 		// The time challenge's scrolling background and its counters.
@@ -338,9 +338,10 @@ public static class Scenes
 	/// <summary>
 	/// The pools a run needs: humans on their lane, food, skull coins, pickups and holes on the road
 	/// segments, weapons in the bull's plane, and the attack zone's weapons. Humans, food and
-	/// weapons wait, disabled, until the run begins.
+	/// weapons wait, disabled, until the run begins; the tutorial, which starts no run, has its
+	/// humans walking from the start.
 	/// </summary>
-	static void Pools(Transform t, CloudTiler road)
+	static void Pools(Transform t, CloudTiler road, bool tutorial)
 	{
 		HumanType[] types = { HumanType.Normal, HumanType.African, HumanType.Trucker, HumanType.Fat, HumanType.Small };
 		int[] values = { 100, 300, 500, 800, 1000 };
@@ -359,7 +360,7 @@ public static class Scenes
 			controller.humanType = types[i];
 			controller.val = values[i];
 			controller.emitter = Build.Emitter(go.transform, "Emitter");
-			human.enabled = controller.enabled = false;
+			human.enabled = controller.enabled = tutorial;
 			go.transform.localPosition = new Vector3(-200.0f + 100.0f * i, -320.0f, 30.0f);
 		}
 
