@@ -1993,6 +1993,7 @@ public class MainMenu : MonoBehaviour
 	{
 		string message = string.Empty;
 		message = "Been Playing BullHit! Its Awesome! My Personal Best is: " + PlayerPrefs.GetInt ("PB").ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat) + ". Get it here: http://play.google.com/store/apps/details?id=uk.co.solvofen.BullHit #Bullhit";
+		SocialManager.Current.postCompleted = completionHandler;
 		SocialManager.Current.FacebookPressed (message);
 	}
 
@@ -2078,6 +2079,8 @@ public class MainMenu : MonoBehaviour
 
 	void Tweet (string message)
 	{
+		TwitterManager.requestDidFinishEvent += requestSucceededEvent;
+		TwitterManager.requestDidFailEvent += HandleTwitterAndroidManagerrequestFailedEvent;
 		SocialManager.Current.TwitterPressed (message);
 	}
 

@@ -21,6 +21,8 @@ public class SocialManager : MonoBehaviour
 
 	// Message to Post on FB
 	private string messageToSend;
+	// Told how each Facebook post ended
+	public Action<string, object> postCompleted;
 
 	// Store these here
 	public Dictionary<string, string> dictionaryOfLeaderboardIDs = new Dictionary<string, string>();
@@ -91,6 +93,7 @@ public class SocialManager : MonoBehaviour
 	// Facebook Stuff
 	void completionHandler(string error, object result)
 	{
+		if(postCompleted != null) postCompleted(error, result);
 		if (error != null)
 		{
 			Spinner.Current.ToggleSpinner(false, "Message Not Posted!");

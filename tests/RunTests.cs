@@ -187,8 +187,8 @@ public class RunTests
 	[Fact]
 	public void EachPickupGoesIntoASlotAndWorksWhenItsSlotIsPressed()
 	{
-		TestBullMover bull = Harness.ToRun();
-		Social.localUser.Authenticate(null);
+		TestBullMover bull = Harness.ToRun(("alreadySignedInToGP", 1));
+		Assert.True(Social.localUser.authenticated);
 		bull.tileMover.enabled = false;
 
 		WeaponController weapon = Pool<WeaponController>();
