@@ -142,6 +142,20 @@ public class RunTests
 		Assert.True(bull.gameHasBegun);
 
 		Engine.RunSeconds(1.0f);
+		Input.acceleration = new Vector3(0, 0, 0.3f);
+		Engine.RunSeconds(0.2f);
+		Input.acceleration = new Vector3(0, 0, 0.8f);
+		Engine.RunSeconds(0.1f);
+		Assert.False(bull.isJumping);
+		Input.acceleration = new Vector3(0, 0, -0.1f);
+		Engine.RunSeconds(0.1f);
+		Input.acceleration = new Vector3(0, 0, 0.8f);
+		Engine.RunSeconds(0.1f);
+		Assert.True(bull.isJumping);
+		Harness.OntoBull(hole);
+		Assert.Equal(2, PlayerPrefs.GetInt("HoleAvoided"));
+
+		Engine.RunSeconds(1.0f);
 		Assert.False(bull.isJumping);
 		Harness.OntoBull(hole);
 		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
