@@ -274,49 +274,28 @@ public static class Scenes
 		rage.enabled = false;
 		Build.Sprite(rage.transform, "Glow");
 		Build.Node<tk2dSlicedSprite>(gui.transform, "TopCenter/Fence/ScoreBacking/RageGauge/Rage").dimensions = new Vector2(279.0f, 40.0f);
-		TestBullMover mover = null;
-		if (tutorial)
-		{
-			TutorialBull tutorialBull = bull.AddComponent<TutorialBull>();
-			tutorialBull.level = level;
-			tutorialBull.tileMover = road;
-			tutorialBull.hornButton = horn;
-			tutorialBull.rageBull = rage;
-			tutorialBull.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
-			tutorialBull.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
-			tutorialBull.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
-			tutorialBull.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
-			tutorialBull.stompingMat = new Material { name = "stomping" };
-			tutorialBull.coinCollected = new Material { name = "coinCollected" };
-			tutorialBull.normal = new Material { name = "normal" };
-			tutorialBull.normal2 = new Material { name = "normal2" };
-			tutorialBull.crate = new Material { name = "crate" };
-			tutorialBull.crate2 = new Material { name = "crate2" };
-			Build.Button<tk2dSlicedSprite>(gui.transform, "Feedback/Background", bull, "BeginTutorial");
-		}
-		else
-		{
-			mover = bull.AddComponent<TestBullMover>();
-			mover.level = level;
-			mover.tileMover = road;
-			mover.hornButton = horn;
-			mover.rageBull = rage;
-			mover.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
-			mover.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
-			mover.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
-			mover.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
-			mover.stompingMat = new Material { name = "stomping" };
-			mover.coinCollected = new Material { name = "coinCollected" };
-			mover.normal = new Material { name = "normal" };
-			mover.normal2 = new Material { name = "normal2" };
-			mover.crate = new Material { name = "crate" };
-			mover.crate2 = new Material { name = "crate2" };
-		}
+		// TutorialBull and TestBullMover take the same inspector fields.
+		dynamic mover = tutorial ? (MonoBehaviour)bull.AddComponent<TutorialBull>() : bull.AddComponent<TestBullMover>();
+		mover.level = level;
+		mover.tileMover = road;
+		mover.hornButton = horn;
+		mover.rageBull = rage;
+		mover.bloodEffect = Build.Emitter(bull.transform, "BloodEffect");
+		mover.trampledEffect = Build.Emitter(bull.transform, "TrampledEffect");
+		mover.jumpEffect = Build.Emitter(bull.transform, "JumpEffect");
+		mover.sparksEffect = Build.Emitter(bull.transform, "SparksEffect");
+		mover.stompingMat = new Material { name = "stomping" };
+		mover.coinCollected = new Material { name = "coinCollected" };
+		mover.normal = new Material { name = "normal" };
+		mover.normal2 = new Material { name = "normal2" };
+		mover.crate = new Material { name = "crate" };
+		mover.crate2 = new Material { name = "crate2" };
+		if (tutorial) Build.Button<tk2dSlicedSprite>(gui.transform, "Feedback/Background", bull, "BeginTutorial");
 
 		GameGui(gui, bull, tutorial);
 
 		GameObject zoneBull = Build.Node(bull.transform, "AttackZoneBull", typeof(BoxCollider));
-		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover;
+		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover as TestBullMover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
 
 		Pools(t, road, tutorial);

@@ -190,23 +190,11 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void ApplyItem(ItemType item)
 	{
-		switch (item)
+		if (item == ItemType.SkipCurrentObjective)
 		{
-			case ItemType.Revive3x: LIVES += 3; break;
-			case ItemType.Revive5x: LIVES += 5; break;
-			case ItemType.Revive10x: LIVES += 10; break;
-			case ItemType.Revive20x: LIVES += 20; break;
-			case ItemType.Rage15: RAGESECONDS_15++; break;
-			case ItemType.Rage30: RAGESECONDS_30++; break;
-			case ItemType.Rage60: RAGESECONDS_60++; break;
-			case ItemType.SteakAndChips: STEAKANDCHIPS++; break;
-			case ItemType.DoubleUp: DOUBLEUP++; break;
-			case ItemType.DressUp: PLAYDRESSUP++; break;
-			case ItemType.FullOn: FULLON++; break;
-			case ItemType.Vile: VILE++; break;
-			case ItemType.SkipCurrentObjective: CompleteObjective(); break;
+			CompleteObjective();
 		}
-		SaveItems();
+		ChangeItem(item, 1);
 	}
 
 	/// <summary>
@@ -214,20 +202,29 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void UseItem(ItemType item)
 	{
+		ChangeItem(item, -1);
+	}
+
+	/// <summary>
+	/// Changes the count of item by times its size (a Revive pack's lives, else 1), never below 0,
+	/// and saves the counts.
+	/// </summary>
+	void ChangeItem(ItemType item, int times)
+	{
 		switch (item)
 		{
-			case ItemType.Revive3x: LIVES = Mathf.Max(0, LIVES - 3); break;
-			case ItemType.Revive5x: LIVES = Mathf.Max(0, LIVES - 5); break;
-			case ItemType.Revive10x: LIVES = Mathf.Max(0, LIVES - 10); break;
-			case ItemType.Revive20x: LIVES = Mathf.Max(0, LIVES - 20); break;
-			case ItemType.Rage15: RAGESECONDS_15 = Mathf.Max(0, RAGESECONDS_15 - 1); break;
-			case ItemType.Rage30: RAGESECONDS_30 = Mathf.Max(0, RAGESECONDS_30 - 1); break;
-			case ItemType.Rage60: RAGESECONDS_60 = Mathf.Max(0, RAGESECONDS_60 - 1); break;
-			case ItemType.SteakAndChips: STEAKANDCHIPS = Mathf.Max(0, STEAKANDCHIPS - 1); break;
-			case ItemType.DoubleUp: DOUBLEUP = Mathf.Max(0, DOUBLEUP - 1); break;
-			case ItemType.DressUp: PLAYDRESSUP = Mathf.Max(0, PLAYDRESSUP - 1); break;
-			case ItemType.FullOn: FULLON = Mathf.Max(0, FULLON - 1); break;
-			case ItemType.Vile: VILE = Mathf.Max(0, VILE - 1); break;
+			case ItemType.Revive3x: LIVES = Mathf.Max(0, LIVES + 3 * times); break;
+			case ItemType.Revive5x: LIVES = Mathf.Max(0, LIVES + 5 * times); break;
+			case ItemType.Revive10x: LIVES = Mathf.Max(0, LIVES + 10 * times); break;
+			case ItemType.Revive20x: LIVES = Mathf.Max(0, LIVES + 20 * times); break;
+			case ItemType.Rage15: RAGESECONDS_15 = Mathf.Max(0, RAGESECONDS_15 + times); break;
+			case ItemType.Rage30: RAGESECONDS_30 = Mathf.Max(0, RAGESECONDS_30 + times); break;
+			case ItemType.Rage60: RAGESECONDS_60 = Mathf.Max(0, RAGESECONDS_60 + times); break;
+			case ItemType.SteakAndChips: STEAKANDCHIPS = Mathf.Max(0, STEAKANDCHIPS + times); break;
+			case ItemType.DoubleUp: DOUBLEUP = Mathf.Max(0, DOUBLEUP + times); break;
+			case ItemType.DressUp: PLAYDRESSUP = Mathf.Max(0, PLAYDRESSUP + times); break;
+			case ItemType.FullOn: FULLON = Mathf.Max(0, FULLON + times); break;
+			case ItemType.Vile: VILE = Mathf.Max(0, VILE + times); break;
 		}
 		SaveItems();
 	}
