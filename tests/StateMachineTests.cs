@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class StateMachineTests
@@ -37,5 +39,37 @@ public class StateMachineTests
 		Assert.Same(b, machine.previousState);
 		machine.RevertState();
 		Assert.Same(b, machine.currentState);
+	}
+}
+
+public class TileComparerTests
+{
+	static Transform At(float x, float y)
+	{
+		Transform t = new GameObject("Tile").transform;
+		t.localPosition = new Vector3(x, y, 0);
+		return t;
+	}
+
+	[Fact]
+	public void LevelTilesSortLeftToRightAndAttackZoneTilesBottomToTop()
+	{
+		Engine.Reset(Harness.NewDataPath());
+		var level = new List<TiledLevelController.Tile>();
+		var locker = new List<Tiler.Tile>();
+		var zone = new List<TiledAttackZoneController.Tile>();
+		foreach (float v in new[] { 300f, -200f, 0f })
+		{
+			level.Add(new TiledLevelController.Tile { cachedTransform = At(v, -v) });
+			locker.Add(new Tiler.Tile { cachedTransform = At(v, -v) });
+			zone.Add(new TiledAttackZoneController.Tile { cachedTransform = At(-v, v) });
+		}
+		level.Sort(new TileComparer());
+		locker.Sort(new TileComparerTwo());
+		zone.Sort(new TileComparerAT());
+		Assert.Equal(new[] { -200f, 0f, 300f }, level.Select(t => t.cachedTransform.localPosition.x));
+		Assert.Equal(new[] { -200f, 0f, 300f }, locker.Select(t => t.cachedTransform.localPosition.x));
+		Assert.Equal(new[] { -200f, 0f, 300f }, zone.Select(t => t.cachedTransform.localPosition.y));
+		Assert.Equal(1, new TileComparer().Compare(level[0], level[0]));
 	}
 }
