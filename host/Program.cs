@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does the engine's part. It registers the scenes, loads the first, runs frames on the
-/// stand-in's clock for the seconds asked and applies the timed input, printing the log as it goes
-/// and the saved PlayerPrefs at the end.
+/// stand-in's clock for the seconds asked (or until the game quits) and applies the timed input,
+/// printing the log as it goes; at the end the app quits and the saved PlayerPrefs are printed.
 /// </summary>
 public static class Program
 {
@@ -39,6 +39,7 @@ public static class Program
 		Engine.output = Console.WriteLine;
 		Start(data, seed);
 		Run(seconds, inputs);
+		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.Save();
 
 		Console.WriteLine("== PlayerPrefs ==");
