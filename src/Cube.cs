@@ -35,9 +35,4 @@ public class Cube : MonoBehaviour
 		m_UVs = new float[] { frontU, frontV, frontWidth, frontHeight * m_Storeys, sideU, sideV, sideWidth, sideHeight * m_Storeys };
 	}
 	#endregion
-
-	#region Accessors
-	public int storeys { get { return m_Storeys; } }
-	public float[] uvs { get { return m_UVs; } }
-	#endregion
 }
