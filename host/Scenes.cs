@@ -145,19 +145,25 @@ public static class Scenes
 		Build.Text(dialogs, "CurrentCoins/Amount");
 	}
 
+	/// <summary>The settings page's toggles, their texts and the two volume sliders.</summary>
+	static void SettingsContent(Transform settings, GameObject target)
+	{
+		Build.Button(settings, "BloodSetting/Button", target, "BloodPressed");
+		Build.Button(settings, "VibrateSetting/Button", target, "VibratePressed");
+		Build.Button(settings, "Controls/Button", target, "ToggleControls");
+		foreach (string text in new[] { "BloodSetting", "VibrateSetting", "Controls" })
+			Build.Text(settings, text);
+		Build.Node(settings, "MusicVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+		Build.Node(settings, "EffectsVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+	}
+
 	static void MenuContent(Transform t, GameObject menu)
 	{
 		Transform sprites = t.FindChild("MenuSprites");
 		Build.Node(sprites, "Settings", typeof(SettingsMenu));
 		Build.Button(sprites, "CornerStuff/UpperLeftTrans/BackButton", menu, "BackPressed");
-		Build.Button(sprites, "Settings/BloodSetting/Button", menu, "BloodPressed");
-		Build.Button(sprites, "Settings/VibrateSetting/Button", menu, "VibratePressed");
-		Build.Button(sprites, "Settings/Controls/Button", menu, "ToggleControls");
+		SettingsContent(sprites.FindChild("Settings"), menu);
 		Build.Button(sprites, "Settings/Replay Video/Button", menu, "PlayTrailer");
-		foreach (string text in new[] { "Settings/BloodSetting", "Settings/VibrateSetting", "Settings/Controls" })
-			Build.Text(sprites, text);
-		Build.Node(sprites, "Settings/MusicVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
-		Build.Node(sprites, "Settings/EffectsVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
 
 		Build.Button(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/FacebookButton", menu, "FacebookLogin");
 		Build.Text(sprites, "CornerStuff/LowerLeftTrans/SocialNetwork/LoginBackground/FacebookButton/Status");
@@ -438,13 +444,7 @@ public static class Scenes
 		Build.Button(g, "PauseMenu/Buttons/Achievements", gui, "AchievmentsPressed");
 		Build.Button(g, "PauseMenu/Buttons/ShopButton", gui, "OpenShop");
 		Build.Button(g, "PauseMenu/Buttons/Back", gui, "BackPressed");
-		Build.Button(g, "PauseMenu/Settings/BloodSetting/Button", gui, "BloodPressed");
-		Build.Button(g, "PauseMenu/Settings/VibrateSetting/Button", gui, "VibratePressed");
-		Build.Button(g, "PauseMenu/Settings/Controls/Button", gui, "ToggleControls");
-		foreach (string text in new[] { "PauseMenu/Settings/BloodSetting", "PauseMenu/Settings/VibrateSetting", "PauseMenu/Settings/Controls" })
-			Build.Text(g, text);
-		Build.Node(g, "PauseMenu/Settings/MusicVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
-		Build.Node(g, "PauseMenu/Settings/EffectsVolumeLevel", typeof(tk2dSprite), typeof(tk2dSlider));
+		SettingsContent(g.FindChild("PauseMenu/Settings"), gui);
 		Build.Button(g, "PauseMenu/Achievements/SideMenu/StatsBackground", gui, "coStatsPressed");
 		Build.Button(g, "GameOverMenu/GameOver/Quit", gui, "QuitPressed");
 		Build.Button(g, "GameOverMenu/GameOver/PlayAgain", gui, "PlayAgain");
