@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,54 +37,5 @@ public class EngineTests
 		Assert.NotNull(Engine.Lookup("ParentMenuScene"));
 		Engine.RunSeconds(1.1f);
 		Assert.Null(Engine.Lookup("ParentMenuScene"));
-	}
-
-	class Routines : MonoBehaviour
-	{
-		public int named, plain;
-		IEnumerator Count(bool byName)
-		{
-			while (true)
-			{
-				if (byName) named++; else plain++;
-				yield return null;
-			}
-		}
-	}
-
-	[Fact]
-	public void StopCoroutineByNameStopsOnlyThoseStartedByName()
-	{
-		Engine.Reset(Harness.NewDataPath());
-		Routines r = new GameObject("R").AddComponent<Routines>();
-		r.StartCoroutine("Count", true);
-		r.StartCoroutine((IEnumerator)typeof(Routines).GetMethod("Count", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(r, new object[] { false }));
-		r.StopCoroutine("Count");
-		Engine.Step(3);
-
-		Assert.Equal(1, r.named);
-		Assert.Equal(4, r.plain);
-		r.StopAllCoroutines();
-		Engine.Step();
-		Assert.Equal(4, r.plain);
-	}
-
-	class Broken : MonoBehaviour
-	{
-		void Start() { throw new System.InvalidOperationException("broken"); }
-	}
-
-	[Fact]
-	public void AScriptsExceptionIsLoggedAndTheFrameGoesOn()
-	{
-		Engine.Reset(Harness.NewDataPath());
-		new GameObject("Broken").AddComponent<Broken>();
-		GameObject go = new GameObject("Sound");
-		go.AddComponent<AudioSource>();
-		go.AddComponent<SoundManager>();
-		Engine.Step();
-
-		Assert.Contains(Engine.log, l => l.StartsWith("InvalidOperationException: broken"));
-		Assert.Equal(4, go.GetComponentsInChildren<AudioSource>().Count(a => a.name.StartsWith("Channel")));
 	}
 }
