@@ -362,41 +362,14 @@ public static class Scenes
 			f.shadow = Build.Sprite(food.transform, "Shadow");
 			f.enabled = false;
 
-			Transform skulls = Build.Node(segment, "Skulls").transform;
-			skulls.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
-			skulls.localPosition = new Vector3(0.0f, 0.0f, 700.0f);
-			GameObject skull = Build.Node(skulls, "Row/Skull", typeof(tk2dSprite), typeof(BoxCollider));
-			skull.GetComponent<BoxCollider>().size = new Vector3(120.0f, 120.0f, 40.0f);
-			skull.GetComponent<tk2dSprite>().boxCollider = skull.GetComponent<BoxCollider>();
-			SkullController s = skull.AddComponent<SkullController>();
-			s.emitter = Build.Emitter(skull.transform, "Emitter");
-			s.effect1 = Build.Emitter(skull.transform, "Effect1");
-			s.effect2 = Build.Emitter(skull.transform, "Effect2");
-
-			Transform pickups = Build.Node(segment, "PickUps").transform;
-			pickups.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
-			pickups.localPosition = new Vector3(0.0f, 0.0f, 1300.0f);
 			string[] names = { "golden-hoof", "horse-in-it", "load-a-bull", "stomping-time" };
-			GameObject pickup = Build.Node(pickups, "Row/" + names[i], typeof(tk2dSprite), typeof(BoxCollider));
-			pickup.GetComponent<BoxCollider>().size = new Vector3(150.0f, 150.0f, 40.0f);
-			pickup.GetComponent<tk2dSprite>().boxCollider = pickup.GetComponent<BoxCollider>();
-			PickUpController p = pickup.AddComponent<PickUpController>();
-			p.emitter = Build.Emitter(pickup.transform, "Emitter");
-			p.effect1 = Build.Emitter(pickup.transform, "Effect1");
-			p.effect2 = Build.Emitter(pickup.transform, "Effect2");
-
+			RoadItem<SkullController>(segment, "Skulls", 700.0f, "Skull", new Vector3(120.0f, 120.0f, 40.0f), true);
+			RoadItem<PickUpController>(segment, "PickUps", 1300.0f, names[i], new Vector3(150.0f, 150.0f, 40.0f), true);
 			if (i == 3)
 			{
-				Transform holes = Build.Node(segment, "Holes").transform;
-				holes.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
-				holes.localPosition = new Vector3(0.0f, 0.0f, 1000.0f);
-				GameObject hole = Build.Node(holes, "Row/Hole", typeof(tk2dSprite), typeof(BoxCollider));
-				hole.GetComponent<BoxCollider>().size = new Vector3(200.0f, 100.0f, 40.0f);
+				HoleController hole = RoadItem<HoleController>(segment, "Holes", 1000.0f, "Hole", new Vector3(200.0f, 100.0f, 40.0f), false);
 				hole.transform.localPosition = new Vector3(250.0f, 0.0f, 0.0f);
-				hole.GetComponent<tk2dSprite>().boxCollider = hole.GetComponent<BoxCollider>();
-				HoleController h = hole.AddComponent<HoleController>();
-				h.size = 1.0f;
-				h.emitter = Build.Emitter(hole.transform, "Emitter");
+				hole.size = 1.0f;
 			}
 		}
 
@@ -479,6 +452,29 @@ public static class Scenes
 			tiler.objectsToTile[i] = Build.Sprite(tiler.transform, path.Substring(path.LastIndexOf('/') + 1) + (i + 1)).transform;
 		tiler.enabled = false;
 		return tiler;
+	}
+
+	/// <summary>
+	/// An item carried by a road segment, in a row of a group that undoes the segment's x scale,
+	/// with its collider, sprite and particles.
+	/// </summary>
+	static T RoadItem<T>(Transform segment, string group, float z, string name, Vector3 size, bool effects) where T : Component
+	{
+		Transform rows = Build.Node(segment, group).transform;
+		rows.localScale = new Vector3(1.0f / 1100.0f, 1.0f, 1.0f);
+		rows.localPosition = new Vector3(0.0f, 0.0f, z);
+		GameObject go = Build.Node(rows, "Row/" + name, typeof(tk2dSprite), typeof(BoxCollider));
+		go.GetComponent<BoxCollider>().size = size;
+		go.GetComponent<tk2dSprite>().boxCollider = go.GetComponent<BoxCollider>();
+		// The controllers share these inspector fields but no base that declares them.
+		dynamic item = go.AddComponent<T>();
+		item.emitter = Build.Emitter(go.transform, "Emitter");
+		if (effects)
+		{
+			item.effect1 = Build.Emitter(go.transform, "Effect1");
+			item.effect2 = Build.Emitter(go.transform, "Effect2");
+		}
+		return (T)item;
 	}
 
 	static System.Collections.Generic.List<GameObject> Tiles(Transform parent, string name)
