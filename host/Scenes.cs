@@ -373,32 +373,11 @@ public static class Scenes
 			}
 		}
 
-		Transform weapons = Build.Node(t, "3DStuff/Weapons").transform;
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject weapon = Build.Node(weapons, "Weapon" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
-			weapon.GetComponent<BoxCollider>().size = new Vector3(430.0f, 180.0f, 0.001f);
-			weapon.GetComponent<tk2dSprite>().boxCollider = weapon.GetComponent<BoxCollider>();
-			WeaponController w = weapon.AddComponent<WeaponController>();
-			w.emitter = Build.Emitter(weapon.transform, "Emitter");
-			WeaponPointer pointer = Build.Node(t, "2DStuff/Pointers/Pointer" + (i + 1), typeof(tk2dSprite), typeof(WeaponPointer)).GetComponent<WeaponPointer>();
-			pointer.target = weapon.transform;
-			w.weaponPointer = pointer;
-			w.enabled = false;
-		}
-
-		Transform zoneWeapons = Build.Node(t, "AttackZone/Weapons").transform;
-		for (int i = 0; i < 6; i++)
-		{
-			GameObject weapon = Build.Node(zoneWeapons, "ATWeapon" + (i + 1), typeof(tk2dSprite), typeof(BoxCollider));
-			weapon.GetComponent<tk2dSprite>().boxCollider = weapon.GetComponent<BoxCollider>();
-			ATWeaponController w = weapon.AddComponent<ATWeaponController>();
-			w.emitter = Build.Emitter(weapon.transform, "Emitter");
-			ATWeaponPointer pointer = Build.Node(t, "AttackZone/Pointers/Pointer" + (i + 1), typeof(tk2dSprite), typeof(ATWeaponPointer)).GetComponent<ATWeaponPointer>();
-			pointer.target = weapon.transform;
-			w.weaponPointer = pointer;
-			weapon.GetComponent<ATWeaponController>().enabled = false;
-		}
+		for (int i = 1; i <= 2; i++)
+			Weapon<WeaponController, WeaponPointer>(t, "3DStuff/Weapons/Weapon" + i, "2DStuff/Pointers/Pointer" + i)
+				.GetComponent<BoxCollider>().size = new Vector3(430.0f, 180.0f, 0.001f);
+		for (int i = 1; i <= 6; i++)
+			Weapon<ATWeaponController, ATWeaponPointer>(t, "AttackZone/Weapons/ATWeapon" + i, "AttackZone/Pointers/Pointer" + i);
 	}
 
 	/// <summary>
@@ -452,6 +431,24 @@ public static class Scenes
 			tiler.objectsToTile[i] = Build.Sprite(tiler.transform, path.Substring(path.LastIndexOf('/') + 1) + (i + 1)).transform;
 		tiler.enabled = false;
 		return tiler;
+	}
+
+	/// <summary>
+	/// A weapon of a pool, disabled until its run or attack zone begins, and the screen-edge pointer
+	/// that warns of it.
+	/// </summary>
+	static TWeapon Weapon<TWeapon, TPointer>(Transform t, string path, string pointerPath) where TWeapon : MonoBehaviour where TPointer : Component
+	{
+		GameObject go = Build.Node(t, path, typeof(tk2dSprite), typeof(BoxCollider));
+		go.GetComponent<tk2dSprite>().boxCollider = go.GetComponent<BoxCollider>();
+		// Both weapon kinds take these inspector fields, with no base that declares them.
+		dynamic weapon = go.AddComponent<TWeapon>();
+		weapon.emitter = Build.Emitter(go.transform, "Emitter");
+		dynamic pointer = Build.Node(t, pointerPath, typeof(tk2dSprite), typeof(TPointer)).GetComponent<TPointer>();
+		pointer.target = go.transform;
+		weapon.weaponPointer = pointer;
+		weapon.enabled = false;
+		return (TWeapon)weapon;
 	}
 
 	/// <summary>
