@@ -1124,6 +1124,7 @@ public class CustomGUI : MonoBehaviour {
 		cachedIAPFade.cachedRenderer.enabled = false;
 		cachedIAPAssetScroll.enabled = false;
 		TogglePauseAssets(true);
+		GameManager.Current.backID = 10;
 	}
 	
 	void BuyMoreCoins(tk2dButton sender){
@@ -1286,8 +1287,6 @@ public class CustomGUI : MonoBehaviour {
 
 			if(GoogleIAB.areSubscriptionsSupported()){
 				GoogleIAB.purchaseProduct(ID_ANDROID);
-				GoogleIABManager.purchaseSucceededEvent += HandleGoogleIABManagerconsumePurchaseSucceededEvent;
-				GoogleIABManager.purchaseFailedEvent += HandleGoogleIABManagerconsumePurchaseFailedEvent;
 			}
 			else{
 				Debug.Log(ID_ANDROID + ", Cant Make Payments!!");

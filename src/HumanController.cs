@@ -213,7 +213,9 @@ public class HumanController : BaseEntity<HumanController>
 
 
 
-        StartCoroutine(cachedBull.coRespawnHuman(cachedHuman));
+        // The tutorial's bull carries TutorialBull, which runs its own respawn.
+        if (cachedBull) StartCoroutine(cachedBull.coRespawnHuman(cachedHuman));
+        else StartCoroutine(GameObject.Find("3DStuff/Bull").GetComponent<TutorialBull>().coRespawnHuman(cachedHuman));
 
 
 

@@ -2008,6 +2008,7 @@ public class MainMenu : MonoBehaviour
 
 	void completionHandler (string error, object result)
 	{
+		cachedSocialFeedback [0].cachedButton.messageName = "FeedbackPressedShare";
 		if (error != null) {
 			Debug.LogError (error);
 			cachedSocialFeedback [1].cachedText.text = "Message not posted on Facebook!";

@@ -26,6 +26,9 @@ public class SocialAndBillingTests
 		Assert.Equal("Message Posted!", Alert);
 		Assert.True(GameManager.Current.POSTEDONFB);
 		Harness.Tap("Alert/Fade/AlertBacking", 0.5f);
+		Assert.False(Harness.Find<tk2dButton>(Menu + "Share/TwitterButton").enabled);
+		Harness.Tap(Menu + "SocialFeedback/Background", 0.5f);
+		Assert.True(Harness.Find<tk2dButton>(Menu + "Share/TwitterButton").enabled);
 		Harness.Tap(Menu + "CornerStuff/UpperLeftTrans/BackButton", 3.0f);
 
 		Harness.Tap(Menu + "CornerStuff/LowerRightTrans/ShareButton", 3.0f);

@@ -44,5 +44,6 @@ public class TutorialTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
 		Assert.NotNull(Harness.Bull);
 		Assert.Equal(9, GameManager.Current.backID);
+		Assert.Empty(Harness.Exceptions());
 	}
 }
