@@ -16,6 +16,7 @@ public static class Program
 		float seconds = 10.0f;
 		int seed = 0;
 		string data = ".";
+		RuntimePlatform platform = RuntimePlatform.Android;
 		List<HostInput> inputs = new List<HostInput>();
 		for (int i = 0; i < args.Length; i++)
 		{
@@ -24,6 +25,7 @@ public static class Program
 				case "--seconds": seconds = float.Parse(args[++i], CultureInfo.InvariantCulture); break;
 				case "--seed": seed = int.Parse(args[++i], CultureInfo.InvariantCulture); break;
 				case "--data": data = args[++i]; break;
+				case "--platform": platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i], true); break;
 				default:
 					try { inputs.Add(HostInput.Parse(args[i])); }
 					catch (FormatException e)
@@ -37,7 +39,7 @@ public static class Program
 		}
 
 		Engine.output = Console.WriteLine;
-		Start(data, seed);
+		Start(data, seed, platform);
 		Run(seconds, inputs);
 		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.Save();
@@ -48,11 +50,12 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Resets the engine, registers the scenes and loads the first one.</summary>
-	public static void Start(string dataPath, int seed = 0)
+	/// <summary>Resets the engine, registers the scenes and loads the first one on the platform given.</summary>
+	public static void Start(string dataPath, int seed = 0, RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		Engine.Reset(dataPath);
 		Engine.Seed(seed);
+		Application.platform = platform;
 		Scenes.Register();
 		Engine.LoadScene(Scenes.First);
 	}

@@ -58,6 +58,8 @@ public static class Scenes
 		GameObject social = Build.Root("SocialManager", typeof(SocialManager));
 		social.GetComponent<SocialManager>().leaderboardIDs = new TextAsset("");
 		social.GetComponent<SocialManager>().achievementIDs = new TextAsset("");
+		Build.Button(social.transform, "Achievements", social, "AchievementsPressed");
+		Build.Button(social.transform, "Leaderboards", social, "LeaderboardsPressed");
 
 		GameObject network = Build.Root("SocialNetwork");
 		SocialNetwork socialNetwork = network.AddComponent<SocialNetwork>();
@@ -119,9 +121,10 @@ public static class Scenes
 	/// <summary>
 	/// The shop's items (type and price), its dialog, feedback and coin counter, and the buttons
 	/// whose messages the scene sets: shared by the main menu and the in-game shop, each sending
-	/// to its own screen script.
+	/// to its own screen script. The buttons start switched off: the code switches them on when
+	/// their page shows.
 	/// </summary>
-	static void ShopContent(Transform locker, Transform dialogs, GameObject target)
+	static void ShopContent(Transform locker, Transform dialogs, GameObject target, string coinsMessage)
 	{
 		foreach (var item in s_ShopItems)
 		{
@@ -141,8 +144,18 @@ public static class Scenes
 		Build.Text(dialogs, "ShopDialog/No/TextMesh");
 		Build.Button(dialogs, "IAPFeedback/Background", target, "");
 		Build.Text(dialogs, "IAPFeedback/TextMesh");
-		Build.Button(dialogs, "CurrentCoins/Background", target, "");
-		Build.Text(dialogs, "CurrentCoins/Amount");
+		Build.Button(locker, "CurrentCoins/Background", target, coinsMessage);
+		Build.Text(locker, "CurrentCoins/Amount");
+		SwitchedOff(locker, "IAP", "IAPCoins", "CurrentCoins");
+		SwitchedOff(dialogs, "ShopDialog", "IAPFeedback");
+	}
+
+	/// <summary>Switches off the buttons under each path.</summary>
+	static void SwitchedOff(Transform parent, params string[] paths)
+	{
+		foreach (string path in paths)
+			foreach (tk2dButton button in parent.FindChild(path).GetComponentsInChildren<tk2dButton>())
+				button.enabled = false;
 	}
 
 	/// <summary>The settings page's toggles, their texts and the two volume sliders.</summary>
@@ -186,7 +199,7 @@ public static class Scenes
 			hooks.m_ObjectToTile.Add(hook.gameObject);
 		}
 		Mist(locker, "MetalBottom", 3);
-		ShopContent(locker, locker, menu);
+		ShopContent(locker, locker, menu, "BuyMoreCoinsMainMenu");
 		Build.Button(locker, "Achievements/SideMenu/StatsBackground", menu, "coStatsPressed");
 	}
 	#endregion
@@ -300,7 +313,13 @@ public static class Scenes
 
 		GameGui(gui, bull, tutorial);
 
+		// The attack zone's collider stands in for the bull's at the zone weapons' depth.
 		GameObject zoneBull = Build.Node(bull.transform, "AttackZoneBull", typeof(BoxCollider));
+		zoneBull.transform.localPosition = new Vector3(0.0f, 0.0f, 300.0f);
+		BoxCollider zoneBox = zoneBull.GetComponent<BoxCollider>();
+		zoneBox.isTrigger = true;
+		zoneBox.size = bull.GetComponent<BoxCollider>().size;
+		zoneBox.enabled = false;
 		zoneBull.AddComponent<AttackZoneBull>().bullMover = mover as TestBullMover;
 		zoneBull.GetComponent<AttackZoneBull>().enabled = false;
 
@@ -322,7 +341,7 @@ public static class Scenes
 
 	/// <summary>
 	/// The pools a run needs: humans on their lane, food, skull coins, pickups and holes on the road
-	/// segments, weapons in the bull's plane, and the attack zone's weapons. Humans, food and
+	/// segments, weapons at the bull's depth, and the attack zone's weapons. Humans, food and
 	/// weapons wait, disabled, until the run begins; the tutorial, which starts no run, has its
 	/// humans walking from the start.
 	/// </summary>
@@ -364,7 +383,9 @@ public static class Scenes
 
 			string[] names = { "golden-hoof", "horse-in-it", "load-a-bull", "stomping-time" };
 			RoadItem<SkullController>(segment, "Skulls", 700.0f, "Skull", new Vector3(120.0f, 120.0f, 40.0f), true);
-			RoadItem<PickUpController>(segment, "PickUps", 1300.0f, names[i], new Vector3(150.0f, 150.0f, 40.0f), true);
+			// PickUpController places a pickup at x 930 to 1600 in its row: the row puts that band across the road.
+			RoadItem<PickUpController>(segment, "PickUps", 1300.0f, names[i], new Vector3(150.0f, 150.0f, 40.0f), true)
+				.transform.parent.localPosition = new Vector3(-1265.0f, 0.0f, 0.0f);
 			if (i == 3)
 			{
 				HoleController hole = RoadItem<HoleController>(segment, "Holes", 1000.0f, "Hole", new Vector3(200.0f, 100.0f, 40.0f), false);
@@ -374,8 +395,12 @@ public static class Scenes
 		}
 
 		for (int i = 1; i <= 2; i++)
-			Weapon<WeaponController, WeaponPointer>(t, "3DStuff/Weapons/Weapon" + i, "2DStuff/Pointers/Pointer" + i)
-				.GetComponent<BoxCollider>().size = new Vector3(430.0f, 180.0f, 0.001f);
+		{
+			WeaponController weapon = Weapon<WeaponController, WeaponPointer>(t, "3DStuff/Weapons/Weapon" + i, "2DStuff/Pointers/Pointer" + i);
+			weapon.GetComponent<BoxCollider>().size = new Vector3(430.0f, 180.0f, 0.001f);
+			// At the bull's depth: a weapon keeps its z when it respawns.
+			weapon.transform.localPosition = new Vector3(0.0f, 0.0f, -300.0f);
+		}
 		for (int i = 1; i <= 6; i++)
 			Weapon<ATWeaponController, ATWeaponPointer>(t, "AttackZone/Weapons/ATWeapon" + i, "AttackZone/Pointers/Pointer" + i);
 	}
@@ -402,11 +427,12 @@ public static class Scenes
 		Build.Button(g, "GameOverMenu/GameOver/PlayAgain", gui, "PlayAgain");
 		Build.Button(g, "GameOverMenu/GameOver/DoubleUpButton", gui, "DoubleUpPressed");
 		Build.Button(g, "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton", gui, "");
-		if (!tutorial) Build.Button<tk2dSlicedSprite>(g, "Feedback/Background", gui, "");
+		if (!tutorial) Build.Button<tk2dSlicedSprite>(g, "Feedback/Background", gui, "").enabled = false;
 		Build.Text(g, "Feedback/Background/TextMesh");
 		Mist(g, "GeneralAssets/Mist", 3);
-		ShopContent(Build.Node(g, "MeatLockerEntered").transform, g, gui);
+		ShopContent(Build.Node(g, "MeatLockerEntered").transform, g, gui, "BuyMoreCoins");
 		Build.Button(g, "CurrentCoins/Background", gui, "BuyMoreCoins");
+		Build.Text(g, "CurrentCoins/Amount");
 		for (int i = 1; i <= 3; i++)
 			Build.Button(g, "BottomLeft/Fence/BullHornBacking/BullHorn/Pickup" + i, bull, "coPickupPressed");
 		for (int i = 1; i <= 4; i++)
@@ -416,6 +442,9 @@ public static class Scenes
 			hatSprite.spriteId = hatSprite.GetSpriteIdByName(i.ToString());
 		}
 		Build.Button(g.parent, "HatSelection/Random", bull, "RandomiseHatSelection");
+		// The pages' buttons start switched off: the code switches them on when their page shows.
+		SwitchedOff(g, "TopRight/Fence/SoundButton", "PauseMenu", "GameOverMenu", "CurrentCoins");
+		SwitchedOff(g.parent, "HatSelection");
 	}
 
 	/// <summary>A strip of count sprites that a CloudTiler scrolls along x.</summary>

@@ -61,6 +61,7 @@ public class ContinueTests
 		Assert.Equal(0, PlayerPrefs.GetInt("LIVES"));
 		Harness.Tap(Gui + "IAPFeedback/Background", 6.0f);
 		Assert.True(PlayerPrefs.GetInt("LatestScore") > 0);
+		Assert.False(HostInput.Tap(Gui + "GameOverMenu/GameOver/DoubleUpButton"));
 		Assert.Empty(Harness.Exceptions());
 	}
 

@@ -35,4 +35,18 @@ public class HostTests
 		Assert.Equal(9, GameManager.Current.backID);
 		Assert.Empty(Harness.Exceptions());
 	}
+
+	[Fact]
+	public void OnADesktopPlatformTheArrowKeysSteer()
+	{
+		string data = Harness.NewDataPath();
+		Engine.Reset(data);
+		PlayerPrefs.SetInt("Tutorial", 1);
+		PlayerPrefs.SetInt("VideoPlayed", 1);
+		PlayerPrefs.Save();
+		Program.Main(new[] { "--platform", "OSXEditor", "--data", data, "--seconds", "16",
+			"3 tap MainMenu/MenuSprites/MenuButtons/PlayButton", "14 hold RightArrow" });
+		Engine.output = null;
+		Assert.True(Harness.Bull.transform.localPosition.x > 0);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,52 @@ public class PauseTests
 		Assert.Equal("You have sucessfully bought Rage15", Harness.Text(Gui + "IAPFeedback/TextMesh"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RAGESECONDS_15"));
 		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
+	public void TheButtonsOfAHiddenPageIgnorePresses()
+	{
+		Harness.ToRun();
+		Assert.False(HostInput.Tap(Gui + "GameOverMenu/GameOver/PlayAgain"));
+		Assert.False(HostInput.Tap(Pause + "Buttons/Quit"));
+		Harness.Tap(Gui + "TopRight/Fence/PauseButton", 1.0f);
+		Harness.Tap(Pause + "Buttons/Settings", 1.5f);
+		Assert.False(HostInput.Tap(Pause + "Settings/BloodSetting/Button"));
+		Assert.False(PlayerPrefs.HasKey("Blood"));
+		Assert.NotNull(Engine.Lookup("GameScene"));
+	}
+
+	[Fact]
+	public void TheInGameShopShowsTheBalanceAndCreditsACoinPackOnce()
+	{
+		Harness.ToRun(("total_coins", 1500));
+		Harness.Tap(Gui + "TopRight/Fence/PauseButton", 1.0f);
+		Harness.Tap(Pause + "Buttons/ShopButton", 2.0f);
+		Assert.Equal("1,500", Harness.Text(Gui + "MeatLockerEntered/CurrentCoins/Amount"));
+		Harness.Tap(Gui + "MeatLockerEntered/CurrentCoins/Background", 0.5f);
+		for (int i = 0; i < 2; i++)
+		{
+			Harness.Tap(Gui + "MeatLockerEntered/IAPCoins/20,000/Button", 0.5f);
+			Assert.Equal("20,000 coins not Purchased!!", Harness.Text(Gui + "IAPFeedback/TextMesh"));
+			Harness.Tap(Gui + "IAPFeedback/Background", 0.5f);
+		}
+		Assert.Equal(2, Engine.log.Count(l => l.StartsWith("***FAILED")));
+		GoogleIAB.succeedNextPurchaseForTest();
+		Harness.Tap(Gui + "MeatLockerEntered/IAPCoins/20,000/Button", 0.5f);
+		Assert.Equal(21500, PlayerPrefs.GetInt("total_coins"));
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
+	public void TheBackKeyResumesAfterTheShopIsLeft()
+	{
+		TestBullMover bull = Harness.ToRun();
+		Harness.Tap(Gui + "TopRight/Fence/PauseButton", 1.0f);
+		Harness.Tap(Pause + "Buttons/ShopButton", 2.0f);
+		Harness.Tap(Pause + "Buttons/Back", 1.0f);
+		Assert.Equal(10, GameManager.Current.backID);
+		Harness.Back(1.0f);
+		Assert.False(bull.paused);
 	}
 
 	[Fact]

@@ -111,21 +111,54 @@ public class RunTests
 	{
 		TestBullMover bull = Harness.ToRun();
 		Assert.Equal(3, bull.lifesAvailable.Count);
-		WeaponController weapon = Pool<WeaponController>();
-		int avoided = PlayerPrefs.GetInt("WEAPONS_AVOIDED");
-		weapon.transform.position = new Vector3(0, -5000, 0);
-		Engine.Step(2);
-		Assert.Equal(avoided + 1, PlayerPrefs.GetInt("WEAPONS_AVOIDED"));
-
-		for (int i = 0; i < 3; i++)
+		// Steered to the left edge, the bull meets the weapons that fly in from the left.
+		Input.acceleration = new Vector3(-0.6f, 0, 0);
+		int lives = 3;
+		for (int i = 0; i < 60 * 90 && lives > 0; i++)
 		{
-			Harness.OntoBull(weapon);
+			Engine.Step();
+			Assert.InRange(bull.lifesAvailable.Count, lives - 1, lives);
+			lives = bull.lifesAvailable.Count;
 		}
 		Assert.Empty(bull.lifesAvailable);
 		Assert.Equal(9, GameManager.Current.backID);
-		Harness.OntoBull(weapon);
+		Assert.True(PlayerPrefs.GetInt("WEAPONS_AVOIDED") > 0);
+
+		for (int i = 0; i < 60 * 30 && GameManager.Current.backID == 9; i++) Engine.Step();
 		Assert.Equal("No Lives Left!!", Harness.Text(Gui + "GameOverMenu/GameOver/ContinuePlaying/ContinuePlayingBackground/ContinueButton/AmountBackground/Amount"));
 		Assert.Equal(0, GameManager.Current.backID);
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	/// <summary>Runs down the middle of the road until a pickup lies in a slot.</summary>
+	static void RunUntilAPickupIsCollected(TestBullMover bull)
+	{
+		for (int i = 0; i < 60 * 15 && bull.pickUpsUsed.Count == 0; i++) Engine.Step();
+		Assert.Single(bull.pickUpsUsed);
+		Engine.RunSeconds(1.0f);
+	}
+
+	[Fact]
+	public void APickupOnTheRoadGoesIntoASlotAndWorksWhenItsSlotIsPressed()
+	{
+		TestBullMover bull = Harness.ToRun();
+		RunUntilAPickupIsCollected(bull);
+		Harness.Tap(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn/golden-hoof", 2.0f);
+		Assert.Equal(2f, bull.scoreMultiplier);
+		Assert.Empty(bull.pickUpsUsed);
+	}
+
+	[Fact]
+	public void TheTimeChallengeCountsTheZoneWeaponsThatHitTheBull()
+	{
+		TestBullMover bull = Harness.ToRun();
+		foreach (PickUpController p in Object.FindObjectsOfType(typeof(PickUpController))) p.name = "time-challenge";
+		RunUntilAPickupIsCollected(bull);
+		Harness.Tap(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn/time-challenge", 1.0f);
+		AttackZoneBull zone = Harness.Find<AttackZoneBull>("GameScene/3DStuff/Bull/AttackZoneBull");
+		Assert.True(zone.enabled);
+		for (int i = 0; i < 60 * 18 && zone.weaponsHit == 0; i++) Engine.Step();
+		Assert.Equal("1", Harness.Text("GameScene/AttackZone/Hit/Count"));
 		Assert.Empty(Harness.Exceptions());
 	}
 

@@ -51,12 +51,27 @@ public class SocialAndBillingTests
 	}
 
 	[Fact]
+	public void TheAchievementsButtonSignsInThenShowsTheLists()
+	{
+		Harness.ToMainMenu();
+		Harness.Tap("SocialManager/Achievements", 0.5f);
+		Assert.True(Social.localUser.authenticated);
+		Assert.Equal(1, PlayerPrefs.GetInt("alreadySignedInToGP"));
+		Assert.DoesNotContain("Social.ShowAchievementsUI", Engine.log);
+		Harness.Tap("SocialManager/Achievements", 0.5f);
+		Harness.Tap("SocialManager/Leaderboards", 0.5f);
+		Assert.Contains("Social.ShowAchievementsUI", Engine.log);
+		Assert.Contains("Social.ShowLeaderboardUI", Engine.log);
+	}
+
+	[Fact]
 	public void CoinsAndRemoveAdsStayUnpaidUnlessBillingSaysOtherwise()
 	{
 		Harness.ToMainMenu(("total_coins", 500));
 		Assert.Contains("You have already purchased 0 items", Engine.log);
 		Assert.Equal(0, PlayerPrefs.GetInt("RemoveAds"));
 		Harness.Tap(Locker + "CurrentCoins/Background", 2.0f);
+		Assert.Equal(7, GameManager.Current.backID);
 		Harness.Tap(Locker + "IAPCoins/20,000/Button", 0.5f);
 		Assert.Equal("20,000 coins not Purchased!!", Harness.Text(Locker + "IAPFeedback/TextMesh"));
 		Assert.Equal(500, PlayerPrefs.GetInt("total_coins"));
@@ -93,11 +108,12 @@ public class SocialAndBillingTests
 	{
 		TestBullMover bull = Harness.ToRun(("alreadySignedInToGP", 1));
 		bull.tileMover.enabled = false;
+		foreach (WeaponController w in Object.FindObjectsOfType(typeof(WeaponController))) w.enabled = false;
 		HoleController hole = Object.FindObjectOfType(typeof(HoleController)) as HoleController;
 		tk2dButton horn = Harness.Find<tk2dButton>(Harness.Gui + "BottomLeft/Fence/BullHornBacking/BullHorn");
 		for (int i = 0; i < 100; i++)
 		{
-			while (bull.isJumping) Engine.Step();
+			for (int f = 0; f < 600 && bull.isJumping; f++) Engine.Step();
 			horn.Press();
 			Engine.Step();
 			Harness.OntoBull(hole);
