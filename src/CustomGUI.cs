@@ -19,6 +19,7 @@ public class CustomGUI : MonoBehaviour {
 	private tk2dGuiElement[] m_GeneralAssets;
 	private CloudTiler m_CloudTiler;
 	private TestBullMover m_Bull;
+	private TutorialBull m_TutorialBull;
 	private tk2dGuiElement[] m_UIAssets;
 	private tk2dTextMesh m_ScoreText;
 	private tk2dTextMesh m_MultiplierText;
@@ -200,8 +201,13 @@ public class CustomGUI : MonoBehaviour {
 	public IEnumerator PausePressed(tk2dButton sender){
 		GameManager.Current.backID = 0;
 		PlaySound("button-pressed", 0.5f);
-		cachedBull.Pause();
-		cachedBull.tileMover.enabled = false;
+		if(cachedBull){
+			cachedBull.Pause();
+			cachedBull.tileMover.enabled = false;
+		}
+		else{
+			cachedTutorialBull.Pause();
+		}
 		cachedPauseButton.enabled = false;
 		foreach(tk2dGuiElement element in cachedPauseAssets){
 			if(element.cachedRenderer){
@@ -223,7 +229,12 @@ public class CustomGUI : MonoBehaviour {
 			}
 		}
 		gameMaster.cachedOrthoCam.enabled = false;
-		cachedBull.enabled = false;
+		if(cachedBull){
+			cachedBull.enabled = false;
+		}
+		else{
+			cachedTutorialBull.enabled = false;
+		}
 		cachedCloudTiler.enabled = true;
 		GameManager.Current.backID = 10;
 		Debug.Log("Pause");
@@ -260,9 +271,15 @@ public class CustomGUI : MonoBehaviour {
 		
 		cachedCloudTiler.enabled = false;
 		gameMaster.cachedOrthoCam.enabled = true;
-		cachedBull.enabled = true;
-		cachedBull.Resume();
-		cachedBull.tileMover.enabled = true;
+		if(cachedBull){
+			cachedBull.enabled = true;
+			cachedBull.Resume();
+			cachedBull.tileMover.enabled = true;
+		}
+		else{
+			cachedTutorialBull.enabled = true;
+			cachedTutorialBull.Resume();
+		}
 		cachedPauseButton.enabled = true;
 		Debug.Log("Resume");
 		GameManager.Current.backID = 9;
@@ -318,7 +335,9 @@ public class CustomGUI : MonoBehaviour {
 			PlayerPrefs.SetInt("Controls", 2);
 		}
 		PlayerPrefs.Save();
-		cachedBull.controlType = GameManager.Current.controlType;
+		if(cachedBull){
+			cachedBull.controlType = GameManager.Current.controlType;
+		}
 		cachedControlsText.Commit();
 	}
 	
@@ -2439,6 +2458,14 @@ public class CustomGUI : MonoBehaviour {
 				m_Bull = GameObject.Find("Bull").GetComponent<TestBullMover>();
 			}
 			return m_Bull;
+		}
+	}
+	public TutorialBull cachedTutorialBull{
+		get{
+			if(m_TutorialBull == null){
+				m_TutorialBull = GameObject.Find("Bull").GetComponent<TutorialBull>();
+			}
+			return m_TutorialBull;
 		}
 	}
 	public tk2dGuiElement[] cachedUIAssets{

@@ -99,6 +99,10 @@ public class PauseTests
 		GoogleIAB.succeedNextPurchaseForTest();
 		Harness.Tap(Gui + "MeatLockerEntered/IAPCoins/20,000/Button", 0.5f);
 		Assert.Equal(21500, PlayerPrefs.GetInt("total_coins"));
+		Harness.Tap(Gui + "IAPFeedback/Background", 0.5f);
+		Harness.Tap(Pause + "Buttons/Back", 1.0f);
+		Harness.Tap(Pause + "Buttons/Back", 1.0f);
+		Assert.Equal(10, GameManager.Current.backID);
 		Assert.Empty(Harness.Exceptions());
 	}
 

@@ -46,4 +46,19 @@ public class TutorialTests
 		Assert.Equal(9, GameManager.Current.backID);
 		Assert.Empty(Harness.Exceptions());
 	}
+
+	[Fact]
+	public void TheBackKeyPausesAndResumesTheTutorial()
+	{
+		Harness.ToMainMenu();
+		Harness.Tap("MainMenu/MenuSprites/MenuButtons/PlayButton", 12.0f);
+		Assert.True(Harness.Find<TutorialBull>("GameScene/3DStuff/Bull").gameHasBegun);
+		Harness.Back(1.0f);
+		Assert.Contains("Pause", Engine.log);
+		Assert.Equal(10, GameManager.Current.backID);
+		Harness.Back(1.0f);
+		Assert.Contains("Resume", Engine.log);
+		Assert.Equal(9, GameManager.Current.backID);
+		Assert.Empty(Harness.Exceptions());
+	}
 }
