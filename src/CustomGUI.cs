@@ -361,8 +361,8 @@ public class CustomGUI : MonoBehaviour {
 		int latest = PlayerPrefs.GetInt("LatestScore");
 		int pb = PlayerPrefs.GetInt("PB");
 		
-		cachedHighScoresSprites[1].cachedText.text = latest.ToString("#,#",CultureInfo.InvariantCulture);
-		cachedHighScoresSprites[2].cachedText.text = pb.ToString("#,#",CultureInfo.InvariantCulture);
+		cachedHighScoresSprites[1].cachedText.text = latest.ToString("#,0",CultureInfo.InvariantCulture);
+		cachedHighScoresSprites[2].cachedText.text = pb.ToString("#,0",CultureInfo.InvariantCulture);
 		
 		cachedHighScoresSprites[1].cachedText.Commit();
 		cachedHighScoresSprites[2].cachedText.Commit();
@@ -760,7 +760,7 @@ public class CustomGUI : MonoBehaviour {
 		
 		cachedGameOverAssets[4].cachedText.text = cachedHumanScoreText.text ;
 		cachedGameOverAssets[5].cachedText.text = cachedScoreText.text;
-		cachedGameOverAssets[6].cachedText.text = TotalScore.ToString("#,#",CultureInfo.InvariantCulture);
+		cachedGameOverAssets[6].cachedText.text = TotalScore.ToString("#,0",CultureInfo.InvariantCulture);
 		cachedGameOverAssets[7].cachedText.text = coins.ToString();
 		
 		cachedGameOverAssets[7].cachedText.Commit();
@@ -771,6 +771,7 @@ public class CustomGUI : MonoBehaviour {
 	}
 	IEnumerator coTournamentFinishedSubmitScore ()
 	{
+		Listeners(false);
 		int humans;
 		int.TryParse (cachedHumanScoreText.text, out humans);
 		
@@ -801,7 +802,7 @@ public class CustomGUI : MonoBehaviour {
 	public void PlayerDead(){
 		alreadyResumed = false;
 		ToggleContinue(true);
-		StartCoroutine(coContinue());
+		StartCoroutine("coContinue");
 	}
 
 	
@@ -989,7 +990,7 @@ public class CustomGUI : MonoBehaviour {
 		PlayerPrefs.SetInt("LatestScore",previousScore);
 		PlayerPrefs.Save();
 		FinaliseCoins(2);
-		cachedGameOverAssets[6].cachedText.text = previousScore.ToString("#,#",CultureInfo.InvariantCulture);
+		cachedGameOverAssets[6].cachedText.text = previousScore.ToString("#,0",CultureInfo.InvariantCulture);
 		cachedGameOverAssets[6].cachedText.Commit();
 		foreach(tk2dGuiElement element in cachedDoubleUpAsssets){
 			if(element.cachedButton){
@@ -1021,7 +1022,7 @@ public class CustomGUI : MonoBehaviour {
 			cachedBull.rageBull.enabled = !on;
 		}
 		if(!on){
-			StartCoroutine(cachedBull.coAnimateBull());
+			cachedBull.StartCoroutine("coAnimateBull");
 		}
 		foreach(HumanController human in humans){
 			human.enabled = !on;

@@ -884,7 +884,7 @@ public class TestBullMover : MonoBehaviour
 			SoundManager.Current.cachedBackgroundDrumRoll.mute = true;
 			
 			this.StartCoroutine(this.coStart(true));
-			this.StartCoroutine(this.coBreath());
+			this.StartCoroutine("coBreath");
 		}
 		
 		private IEnumerator coStart(bool showText)
@@ -1020,8 +1020,12 @@ public class TestBullMover : MonoBehaviour
 				human.enabled = true;
 			}
 			
-			this.StartCoroutine(this.cachedGameMaster.YMovement(1.0f, Random.Range(-1.0f, 1.0f)));
-			this.StartCoroutine(this.cachedGameMaster.XMovement(1.0f, Random.Range(-1.0f, 1.0f)));
+			// The bend's movement loops restart themselves, so a continue leaves the running ones.
+			if(showText == true)
+			{
+				this.StartCoroutine(this.cachedGameMaster.YMovement(1.0f, Random.Range(-1.0f, 1.0f)));
+				this.StartCoroutine(this.cachedGameMaster.XMovement(1.0f, Random.Range(-1.0f, 1.0f)));
+			}
 			
 			foreach(var element in this.cachedGUI.cachedUIAssets)
 			{
@@ -1031,8 +1035,9 @@ public class TestBullMover : MonoBehaviour
 				}
 			}
 			
-			// The life icons are added to lifesAvailable here. Running this twice would duplicate
-			// entries.
+			// The life icons are added to lifesAvailable here, after it is emptied, so a continue
+			// that runs this again does not duplicate entries.
+			this.lifesAvailable.Clear();
 			foreach(var element in this.cachedLifes)
 			{
 				this.lifesAvailable.Add(element);
@@ -1054,8 +1059,8 @@ public class TestBullMover : MonoBehaviour
 			{
 				SoundManager.Current.PlayMusicBullRunning();
 			}
-			this.StartCoroutine(this.coAnimateBull());
-			this.StartCoroutine(this.coSpeedFlash());
+			this.StartCoroutine("coAnimateBull");
+			this.StartCoroutine("coSpeedFlash");
 		}
 		
 		#region COLLISIONS
@@ -1914,15 +1919,18 @@ public class TestBullMover : MonoBehaviour
 			{
 				// Each collected pickup fans out 55 degrees further: the first sits at 0, the
 				// second at -55, the third at -110. pickupsCollected is lowered again in
-				// WhichBonus so freed slots are reused.
+				// WhichBonus so freed slots are reused. The slot is taken before it animates, so a
+				// pickup collected during the animation gets the next one.
 				var endRot = this.pickupsCollected * -55.0f;
 				
-				yield return this.StartCoroutine(this.coAnimatedCollected(this.pickUpsAvailable[0], endRot, this.pickUpNameString, -180f, true));
+				var pickUp = this.pickUpsAvailable[0];
 				
-				this.pickUpsUsed.Add(this.pickUpsAvailable[0]);
-				this.pickUpsAvailable.Remove(this.pickUpsAvailable[0]);
+				this.pickUpsUsed.Add(pickUp);
+				this.pickUpsAvailable.Remove(pickUp);
 				
 				this.pickupsCollected++;
+				
+				yield return this.StartCoroutine(this.coAnimatedCollected(pickUp, endRot, this.pickUpNameString, -180f, true));
 			}
 			else
 			{
@@ -2098,11 +2106,10 @@ public class TestBullMover : MonoBehaviour
 					foreach(var element in this.pickUpsUsed)
 					{
 						var val = element.cachedTransform.localEulerAngles.z; 
-						// The switch matches the angle as text. It relies on the slots being at
-						// exact whole angles: 0, 305 (that is -55) and 250 (that is -110), as set
-						// by pickUpCollected's count * -55. A slot at any other fractional angle
-						// is left where it is.
-						switch(val.ToString())
+						// The switch matches the angle, rounded to whole degrees, as text: 0, 305
+						// (that is -55) and 250 (that is -110), as set by pickUpCollected's
+						// count * -55.
+						switch(Mathf.RoundToInt(val).ToString())
 						{
 						case "0":
 							yield return 0;
@@ -2141,7 +2148,7 @@ public class TestBullMover : MonoBehaviour
 					foreach(var element in this.pickUpsUsed)
 					{
 						var val = element.cachedTransform.localEulerAngles.z; 
-						switch(val.ToString())
+						switch(Mathf.RoundToInt(val).ToString())
 						{
 						case "0":
 							yield return 0;
@@ -2182,7 +2189,7 @@ public class TestBullMover : MonoBehaviour
 				foreach(var element in this.pickUpsUsed)
 				{
 					var val = element.cachedTransform.localEulerAngles.z; 
-					switch(val.ToString())
+					switch(Mathf.RoundToInt(val).ToString())
 					{
 					case "0":
 						yield return 0;
@@ -2988,8 +2995,8 @@ public class TestBullMover : MonoBehaviour
 				
 				this.cachedGameMaster.cachedPersCam.transform.localPosition = new Vector3(this.cachedGameMaster.cachedPersCam.transform.localPosition.x, val, -1001.0f);
 				
-				// t never goes above the 0.3 s duration, so this emit condition cannot be met.
-				if(t >= 0.4f)
+				// The jump effect is emitted on landing, at the end of the descent.
+				if(t >= duration)
 				{
 					this.jumpEffect.Emit();
 				}
@@ -3396,6 +3403,8 @@ public class TestBullMover : MonoBehaviour
 			// borderRight past 1, because finalValue is not clamped.
 			if(original < this.cachedRageGauge.size.x)
 			{
+				var eased = original / this.cachedRageGauge.size.x;
+				
 				while(t < duration)
 				{
 					t += Time.deltaTime;
@@ -3406,7 +3415,9 @@ public class TestBullMover : MonoBehaviour
 					
 					var val = tk2dEasing.Ease(original / this.cachedRageGauge.size.x, finalValue / this.cachedRageGauge.size.x, t / duration);
 					
-					this.cachedRageGauge.borderRight = val;
+					// Only the step since the last frame is added, so tweens that overlap add up.
+					this.cachedRageGauge.borderRight += val - eased;
+					eased = val;
 					
 					// The rage button only arms here, on the frame the eased fill reaches 1. It
 					// can run on several frames of the same tween, so the glow coroutine may be
@@ -3637,8 +3648,7 @@ public class TestBullMover : MonoBehaviour
 				SoundManager.Current.StopMusicBullRunning();
 			}
 			
-			// String-based StopCoroutine only affects coroutines started by name. These were
-			// started from IEnumerator values.
+			// String-based StopCoroutine only affects coroutines started by name, as these are.
 			this.StopCoroutine("coAnimateBull");
 			this.StopCoroutine("coBreath");
 			this.StopCoroutine("coSpeedFlash");
@@ -3728,8 +3738,8 @@ public class TestBullMover : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// Lives are rebuilt from all three icons and lifesLost is cleared. This assumes
-		/// lifesAvailable is empty after GameOver.
+		/// Lives are rebuilt from all three icons and lifesLost is cleared. coStart then
+		/// rebuilds lifesAvailable afresh.
 		/// </summary>
 		public void ContinuePlaying()
 		{
@@ -3764,7 +3774,7 @@ public class TestBullMover : MonoBehaviour
 			
 			StartCoroutine(this.coStart(false));
 			
-			StartCoroutine(this.coBreath());
+			StartCoroutine("coBreath");
 		}
 		
 		private void Run(bool right)
@@ -3986,6 +3996,7 @@ public class TestBullMover : MonoBehaviour
 				if(this.recalibrateTime > 1.0f)
 				{
 					this.originalZ = this.tiltAngleZ;
+					this.recalibrateTime = 0.0f;
 				}
 				
 				// A jump fires only when z rises more than 0.5 above the rest value within about
@@ -4034,7 +4045,7 @@ public class TestBullMover : MonoBehaviour
 				
 				if(Input.GetKeyUp(KeyCode.B))
 				{
-					this.StartCoroutine(this.coBreath());
+					this.StartCoroutine("coBreath");
 				}
 			}
 		}

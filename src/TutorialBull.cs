@@ -772,6 +772,7 @@ using Random = System.Random;
             PlaySound("CoinCollected");
             // At multiplier 1 the flash reads "10-points"; at 1.5 it reads "15-points".
             new ScreenFlash((10f * scoreMultiplier).ToString() + "-points");
+            coins++;
             GameManager.Current.IncreaseStat("coins", coins);
         }
 
@@ -978,11 +979,13 @@ using Random = System.Random;
             {
                 // Slots fan out at -55 degree steps (0, -55, -110), each spinning in from -180.
                 float endRot = pickupsCollected * -55f;
-                yield return StartCoroutine(coAnimatedCollected(pickUpsAvailable[0], endRot, pickUpNameString, -180f, true));
-                // The slot moves from available to used only after the 0.5 s animation ends.
-                pickUpsUsed.Add(pickUpsAvailable[0]);
-                pickUpsAvailable.Remove(pickUpsAvailable[0]);
+                // The slot moves from available to used before the 0.5 s animation, so a pickup
+                // collected meanwhile takes the next slot.
+                tk2dGuiElement pickUp = pickUpsAvailable[0];
+                pickUpsUsed.Add(pickUp);
+                pickUpsAvailable.Remove(pickUp);
                 pickupsCollected++;
+                yield return StartCoroutine(coAnimatedCollected(pickUp, endRot, pickUpNameString, -180f, true));
             }
             else
             {
@@ -1225,7 +1228,7 @@ using Random = System.Random;
                 }
                 float valY = tk2dEasing.Ease(100f, -140f, t / duration);
                 cachedGameMaster.cachedPersCam.transform.localPosition = new Vector3(cachedGameMaster.cachedPersCam.transform.localPosition.x, valY, -1001f);
-                if (t >= 0.4f)
+                if (t >= duration)
                 {
                     jumpEffect.Emit();
                 }
@@ -1573,6 +1576,7 @@ using Random = System.Random;
             float finalValue = original + (rageBoost ? (addition * 2) : addition);
             if (original < cachedRageGauge.size.x)
             {
+                float eased = original / cachedRageGauge.size.x;
                 while (t < duration)
                 {
                     t += Time.deltaTime;
@@ -1581,7 +1585,9 @@ using Random = System.Random;
                         t = duration;
                     }
                     float gaugeSize = tk2dEasing.Ease(original / cachedRageGauge.size.x, finalValue / cachedRageGauge.size.x, t / duration);
-                    cachedRageGauge.borderRight = gaugeSize;
+                    // Only the step since the last frame is added, so tweens that overlap add up.
+                    cachedRageGauge.borderRight += gaugeSize - eased;
+                    eased = gaugeSize;
                     // Reaching a fill of 1 enables the rage button, marks rage as on, starts the
                     // repeating glow and turns on sparks. With rageOn set, humans, food and coins
                     // stop filling the gauge.
@@ -1915,8 +1921,8 @@ using Random = System.Random;
                 // Flick detection compares each Z reading with the baseline originalZ, which is
                 // first captured in Start.
                 tiltAngleZ = Input.acceleration.z;
-                // recalibrateTime resets only when the reading matches the baseline exactly; any
-                // other reading keeps it growing.
+                // recalibrateTime resets when the reading matches the baseline exactly and after
+                // each recalibration; any other reading keeps it growing.
                 if(tiltAngleZ != originalZ)
                 {
                 	recalibrateTime += Time.deltaTime;
@@ -1940,6 +1946,7 @@ using Random = System.Random;
                 if(recalibrateTime > 1f)
                 {
                 	originalZ = tiltAngleZ;
+                	recalibrateTime = 0;
                 }
                 // A jump needs Z to rise more than 0.5 above the baseline while jumpTime is still
                 // under 0.1 s. A slow tilt builds jumpTime past 0.1 before it crosses and is

@@ -31,6 +31,29 @@ public class ContinueTests
 	}
 
 	[Fact]
+	public void AContinuedRunHasThreeLivesOneBreathLoopAndOnlyTheNewCountdown()
+	{
+		TestBullMover bull = IntoAHole(("LIVES", 6));
+		Harness.Tap(Offer, 3.1f);
+		Assert.Equal(3, bull.lifesAvailable.Count);
+		// One breath loop turns the puff 10 degrees a frame; the run's first loop, left running, doubled it.
+		Transform breath = bull.cachedBreathLeft.transform;
+		for (int i = 0; i < 30; i++)
+		{
+			float before = breath.localEulerAngles.z;
+			Engine.Step();
+			Assert.NotEqual(20, Mathf.RoundToInt(before - breath.localEulerAngles.z + 360) % 360);
+		}
+		Harness.OntoBull(Object.FindObjectsOfType(typeof(HoleController)).Cast<HoleController>().First());
+		// The first death's countdown would have ended now.
+		Engine.RunSeconds(1.5f);
+		Assert.Equal(0, PlayerPrefs.GetInt("LatestScore"));
+		Engine.RunSeconds(4.0f);
+		Assert.True(PlayerPrefs.GetInt("LatestScore") > 0);
+		Assert.Empty(Harness.Exceptions());
+	}
+
+	[Fact]
 	public void WithoutLivesThreeCostTwoHundredThousandCoins()
 	{
 		IntoAHole(("total_coins", 250000));
