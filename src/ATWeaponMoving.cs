@@ -24,7 +24,9 @@ public class ATWeaponMoving : OscillatingState<ATWeaponController>
 
 		// Each exit branch counts one avoided weapon and returns it to idle. The x check is
 		// separate from the y check, so a weapon past both limits in one frame is counted twice.
-		if ((obstacle.cachedTransform.position.y + obstacle.cachedSprite.size.y) < -screenHeight)
+		// The top and bottom limits count only for a weapon heading that way, since the top and
+		// bottom spawn points (y 1200 and -1200) lie beyond them.
+		if (obstacle.yMoveSpeed < 0f && (obstacle.cachedTransform.position.y + obstacle.cachedSprite.size.y) < -screenHeight)
 		{
 			GameManager.Current.WEAPONS_AVOIDED += 1;
 			GameManager.Current.IncreaseStat("WEAPONS_AVOIDED", GameManager.Current.WEAPONS_AVOIDED);
@@ -36,7 +38,7 @@ public class ATWeaponMoving : OscillatingState<ATWeaponController>
 			obstacle.cachedBull.cachedGUI.cachedAttackZoneBull.WeaponMissed();
 			obstacle.stateMachine.ChangeState(Singleton<ATWeaponIdle>.Instance);
 		}
-		else if((obstacle.cachedTransform.position.y + obstacle.cachedSprite.size.y) > screenHeight)
+		else if(obstacle.yMoveSpeed > 0f && (obstacle.cachedTransform.position.y + obstacle.cachedSprite.size.y) > screenHeight)
 		{
 			GameManager.Current.WEAPONS_AVOIDED += 1;
 			GameManager.Current.IncreaseStat("WEAPONS_AVOIDED", GameManager.Current.WEAPONS_AVOIDED);

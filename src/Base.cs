@@ -540,12 +540,13 @@ public class Base : MonoBehaviour {
 					while (rightX < xMax && count < 5)
 					{
 						RaycastHit hit;
-						Vector3 raycastStart = new Vector3(coll.transform.position.x - coll.center.x + coll.size.x / 2 - s_PlatformPadding, coll.transform.position.y - coll.center.y, coll.transform.position.z);
-						if (Physics.Raycast(new Vector3(raycastStart.x - s_PlatformPadding * 5.0f, raycastStart.y, raycastStart.z - 1), new Vector3(0, 0, 1), out hit, 2))
+						Vector3 raycastStart = new Vector3(coll.transform.position.x + coll.center.x + coll.size.x / 2 - s_PlatformPadding, coll.transform.position.y + coll.center.y, coll.transform.position.z);
+						// Mirrors the left search: 10 units beyond the collider's right edge.
+						if (Physics.Raycast(new Vector3(raycastStart.x + s_PlatformPadding * 2.0f, raycastStart.y, raycastStart.z - 1), new Vector3(0, 0, 1), out hit, 2))
 						{
 							coll = (BoxCollider)hit.collider;
 							tk2dSlicedSprite sprite = coll.GetComponent<tk2dSlicedSprite>();
-							rightX = sprite.cachedTransform.parent.parent.localPosition.x - sprite.cachedTransform.localPosition.x - coll.center.x + coll.size.x / 2 - s_PlatformPadding;
+							rightX = sprite.cachedTransform.parent.parent.localPosition.x + sprite.cachedTransform.localPosition.x + coll.center.x + coll.size.x / 2 - s_PlatformPadding;
 						}
 						else
 						{

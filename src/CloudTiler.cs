@@ -245,7 +245,7 @@ public class CloudTiler : MonoBehaviour
 						if (Repeated != null)
 							Repeated(this);
 						//and mark when we reach our last repeat (okay)
-						if (m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
+						if (numberOfSingleRepeats != -1 && m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
 							ReachedFinalRepeat(this);
 					}
 					else
@@ -301,7 +301,7 @@ public class CloudTiler : MonoBehaviour
 						if (Repeated != null)
 							Repeated(this);
 						//and mark when we reach our last repeat (okay)
-						if (m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
+						if (numberOfSingleRepeats != -1 && m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
 							ReachedFinalRepeat(this);
 					}
 					else
@@ -380,7 +380,7 @@ public class CloudTiler : MonoBehaviour
 						if (Repeated != null)
 							Repeated(this);
 						//and mark when we reach our last repeat (okay)
-						if (m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
+						if (numberOfSingleRepeats != -1 && m_NumRepeats > numberOfSingleRepeats && ReachedFinalRepeat != null)
 							ReachedFinalRepeat(this);
 					}
 					else
@@ -532,6 +532,11 @@ public class CloudTiler : MonoBehaviour
 				}
 			}
 		}
+		
+		// A wrap in the last pass changed the queue, so the rest are walked from a fresh head.
+		queueRunner = cachedObjectQueue.GetEnumerator();
+		queueRunner.MoveNext();
+		currObject = (Transform) queueRunner.Current;
 		
 		//rearang all the rest of the objects
 		int currPositionOffset = 1;

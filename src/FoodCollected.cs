@@ -29,6 +29,7 @@ public class FoodCollected : State<FoodController>
 	{		
 		obstacle.cachedSprite.cachedRenderer.enabled = true;
 		obstacle.cachedRenderer.enabled = true;
+		obstacle.cachedShadowSprite.enabled = true;
 		if(!obstacle.ShouldOverlap() && obstacle.cachedCollider)
 			obstacle.cachedCollider.enabled = true;
 				

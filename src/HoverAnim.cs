@@ -41,9 +41,9 @@ public class HoverAnim : MonoBehaviour {
 		m_CurrHover += m_HoverSpeed * Time.deltaTime * (m_HoverUp ? 1 : -1);
 		
 		//check to toggle hover directions
-		if (m_CurrHover >= speed)
+		if (m_CurrHover >= 1)
 		{
-			m_CurrHover = speed;
+			m_CurrHover = 1;
 			m_HoverUp = false;
 		}
 		else if (m_CurrHover <= 0)

@@ -58,13 +58,14 @@ public class HumanAnimations : MonoBehaviour
 	private void OnEnable()
 	{
 		// Ids are looked up once per component from the names set in the inspector. Each enable
-		// starts the blink loop again.
+		// starts the blink loop again, in place of one left waiting from before.
 		if (m_MouthOpenId == -1)
 			cachedBody.TryGetSpriteIdByName(mouthOpen, out m_MouthOpenId);
 		if (m_MouthClosedId == -1)
 			cachedBody.TryGetSpriteIdByName(mouthClosed, out m_MouthClosedId);
 		
-		StartCoroutine(coBlink());
+		StopCoroutine("coBlink");
+		StartCoroutine("coBlink");
 	}
 	
 	private IEnumerator coBlink()

@@ -140,6 +140,8 @@ public class ObjectSpawner
     bool SpawnObject(SpawnEntry entry)
     {
         GameObject newGo = null;
+        // Reported back, so the spawn timer only restarts once something was placed.
+        bool spawned = false;
         
         foreach (BaseEntity entity in m_EntitiesPool)
         {
@@ -160,6 +162,7 @@ public class ObjectSpawner
                         { 
                             entity.Reset();
                             entity.transform.localScale = new Vector3(spawnScale, spawnScale, spawnScale);
+                            spawned = true;
                             break;
                         }
                     }
@@ -169,6 +172,7 @@ public class ObjectSpawner
                     entity.TrySpawn();
                     entity.Reset();
                     entity.transform.localScale = new Vector3(spawnScale, spawnScale, spawnScale);
+                    spawned = true;
                 }
 
                 // Only the first match is used. Because newGo is now set, a failed placement never
@@ -186,7 +190,6 @@ public class ObjectSpawner
 
             var entity = newGo.GetComponent<BaseEntity>();
             
-            bool spawned = false;
 
             if (!entity.ShouldOverlap())
             {
@@ -219,7 +222,7 @@ public class ObjectSpawner
             m_ObjectPool.Add(newGo);
             m_EntitiesPool.Add(entity);
         }
-        return true;
+        return spawned;
     }
     #endregion
 

@@ -3,17 +3,17 @@ using UnityEngine;
 public class PickUpIdle : State<PickUpController>
 {	
 	/// <summary>
-	/// Hands over to PickUpMoving straight away. The collider stays on when the pickup may overlap
-	/// others.
+	/// Hands over to PickUpMoving straight away, then hides the pickup until the moving state
+	/// shows it. The collider stays on when the pickup may overlap others.
 	/// </summary>
 	public override void Enter(PickUpController obstacle)
 	{
+		obstacle.stateMachine.ChangeState(Singleton<PickUpMoving>.Instance);
+		
 		obstacle.cachedRenderer.enabled = false;
 		
 		if (!obstacle.ShouldOverlap() && obstacle.cachedCollider)
 			obstacle.cachedCollider.enabled = false;
-		
-		obstacle.stateMachine.ChangeState(Singleton<PickUpMoving>.Instance);
 	}
 	
 	public override void Execute(PickUpController obstacle)

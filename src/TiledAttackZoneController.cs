@@ -51,7 +51,7 @@ public class TiledAttackZoneController : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		// Store these so we have the initial values
-		m_InitialLayerSpeeds[0] = m_LayerSpeeds[0];
+		m_InitialLayerSpeeds = (float[])m_LayerSpeeds.Clone();
 		
 		// Camera.main must exist when Start runs, and each layer list needs at least one tile,
 		// because AddPartToLayer copies the last entry.
@@ -258,9 +258,9 @@ public class TiledAttackZoneController : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		
-		// Easing only runs while layer 0 is non-negative. A negative base speed freezes the
-		// current speeds.
-		if(m_LayerSpeeds[0] >= 0)
+		// Easing only runs while layer 0 is non-negative, or when it started out negative.
+		// Otherwise a negative base speed freezes the current speeds.
+		if(m_LayerSpeeds[0] >= 0 || m_InitialLayerSpeeds[0] < 0)
 		{
 			if(m_BeginSlowdown)
 			{

@@ -355,9 +355,9 @@ public class TiledLevelController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// When speed slot 0 is negative, all easing stops, so slowdown only works for
-		// rightward-moving scenes.
-		if(m_LayerSpeeds[0] >= 0)
+		// When speed slot 0 turns negative in a scene whose initial slot 0 speed is not, all
+		// easing stops; a scene that starts out moving left eases either way.
+		if(m_LayerSpeeds[0] >= 0 || m_InitialLayerSpeeds[0] < 0)
 		{
 			if(m_BeginSlowdown)
 			{

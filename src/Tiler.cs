@@ -29,7 +29,7 @@ public class Tiler : MonoBehaviour
 	
 	private void Start () 
 	{
-		m_InitialLayerSpeeds[0] = m_LayerSpeeds[0];
+		m_InitialLayerSpeeds = (float[])m_LayerSpeeds.Clone();
 		
 		int neededParts = CalculateNeededParts();
 		
@@ -240,7 +240,7 @@ public class Tiler : MonoBehaviour
 	
     private void Update ()
     {	
-		if ( m_LayerSpeeds[0] >= 0.0f)
+		if ( m_LayerSpeeds[0] >= 0.0f || m_InitialLayerSpeeds[0] < 0.0f )
 		{
 			if ( m_BeginSlowdown )
 			{	

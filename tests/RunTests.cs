@@ -169,17 +169,34 @@ public class RunTests
 		Assert.All(bull.pickUpsUsed, p => Assert.True(p.cachedButton.enabled));
 	}
 
+	/// <summary>One frame of the attack zone: a weapon counts as avoided only after a flight across the screen.</summary>
+	static void Fly(ATWeaponController[] weapons, int[] flying)
+	{
+		int[] avoided = weapons.Select(w => w.weaponsAvoided).ToArray();
+		Engine.Step();
+		for (int w = 0; w < weapons.Length; w++)
+		{
+			if (weapons[w].weaponsAvoided > avoided[w]) Assert.True(flying[w] > 60, "a zone weapon was avoided after " + flying[w] + " frames");
+			flying[w] = weapons[w].stateMachine.currentState == Singleton<ATWeaponMoving>.Instance ? flying[w] + 1 : 0;
+		}
+	}
+
 	[Fact]
 	public void TheTimeChallengeCountsTheZoneWeaponsThatHitTheBull()
 	{
 		TestBullMover bull = Harness.ToRun();
 		foreach (PickUpController p in Object.FindObjectsOfType(typeof(PickUpController))) p.name = "time-challenge";
 		RunUntilAPickupIsCollected(bull);
+		float challenge = Time.time;
 		Harness.Tap(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn/time-challenge", 1.0f);
 		AttackZoneBull zone = Harness.Find<AttackZoneBull>("GameScene/3DStuff/Bull/AttackZoneBull");
 		Assert.True(zone.enabled);
-		for (int i = 0; i < 60 * 18 && zone.weaponsHit == 0; i++) Engine.Step();
+		ATWeaponController[] weapons = Object.FindObjectsOfType(typeof(ATWeaponController)).Cast<ATWeaponController>().ToArray();
+		// Flights already under way count as long ones.
+		int[] flying = weapons.Select(w => w.stateMachine.currentState == Singleton<ATWeaponMoving>.Instance ? 100 : 0).ToArray();
+		for (int i = 0; i < 60 * 18 && zone.weaponsHit == 0; i++) Fly(weapons, flying);
 		Assert.Equal("1", Harness.Text("GameScene/AttackZone/Hit/Count"));
+		while (Time.time < challenge + 19.5f) Fly(weapons, flying);
 		Assert.Empty(Harness.Exceptions());
 	}
 
