@@ -108,11 +108,6 @@ public class AttackZoneBull : MonoBehaviour
 				tk2dGuiElement2.cachedRenderer.enabled = true;
 			}
 		}
-		// The counts were zeroed in OnDisable, so the texts start from them.
-		cachedAttackZoneCounters[1].cachedText.text = weaponsAvoidedText.ToString();
-		cachedAttackZoneCounters[1].cachedText.Commit();
-		cachedAttackZoneCounters[3].cachedText.text = weaponsHit.ToString();
-		cachedAttackZoneCounters[3].cachedText.Commit();
 	}
 
 	private void OnDisable()
