@@ -32,7 +32,6 @@ public class Alert : MonoBehaviour
 
         if ( on )
         {
-            listOfEnabledButtons.Clear();
             // The scan covers all active box colliders in the scene, including the alert's own
             // backing, which line 58 turns back on afterwards.
             BoxCollider[] scripts = (BoxCollider[])(FindObjectsOfType( typeof(BoxCollider) ));
@@ -46,13 +45,16 @@ public class Alert : MonoBehaviour
             }
         }
 
-        // On hide this re-enables exactly the colliders recorded at show time; ones destroyed
-        // meanwhile are skipped by the null check.
+        // On hide this re-enables exactly the colliders recorded while shown; ones destroyed
+        // meanwhile are skipped by the null check. The record is emptied only then, so an alert
+        // shown over another keeps the first one's colliders.
         foreach ( BoxCollider bc in listOfEnabledButtons )
         {
             if ( bc != null )
                 bc.enabled = !on;
         }
+        if ( !on )
+            listOfEnabledButtons.Clear();
 
         alertText.text = text;
         alertText.Commit();
@@ -75,7 +77,6 @@ public class Alert : MonoBehaviour
 
         if ( on )
         {
-            listOfEnabledButtons.Clear();
             BoxCollider[] scripts = (BoxCollider[])(FindObjectsOfType( typeof(BoxCollider) ));
 
             foreach ( BoxCollider bc in scripts )
@@ -92,6 +93,8 @@ public class Alert : MonoBehaviour
             if ( bc != null )
                 bc.enabled = !on;
         }
+        if ( !on )
+            listOfEnabledButtons.Clear();
 
         alertText.text = text;
         alertText.Commit();

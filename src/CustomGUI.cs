@@ -845,7 +845,7 @@ public class CustomGUI : MonoBehaviour {
 		}
 	
 		int coins = PlayerPrefs.GetInt("total_coins");
-		cachedTotalCoins.text = coins.ToString("#,#",CultureInfo.InvariantCulture);
+		cachedTotalCoins.text = coins.ToString("#,0",CultureInfo.InvariantCulture);
 		foreach(tk2dGuiElement element in cachedBuyMoreCoinsAssets){
 			if(element.cachedRenderer){
 				element.cachedRenderer.enabled = on;
@@ -953,7 +953,7 @@ public class CustomGUI : MonoBehaviour {
 			}
 			float newCoinsToAdd = tk2dEasing.Ease(0,coinsToAdd,t/duration);
 			coins = previousCoins + newCoinsToAdd;
-			cachedTotalCoins.text = coins.ToString("#,#",CultureInfo.InvariantCulture);
+			cachedTotalCoins.text = coins.ToString("#,0",CultureInfo.InvariantCulture);
 			cachedTotalCoins.Commit();
 			
 			if(SoundManager.Current){
@@ -1103,7 +1103,7 @@ public class CustomGUI : MonoBehaviour {
 			}
 			if(element.cachedText){
 				int coins = PlayerPrefs.GetInt("total_coins");
-				element.cachedText.text = coins.ToString("#,#",CultureInfo.InvariantCulture);
+				element.cachedText.text = coins.ToString("#,0",CultureInfo.InvariantCulture);
 				element.cachedText.Commit();
 			}
 		}
@@ -1163,7 +1163,7 @@ public class CustomGUI : MonoBehaviour {
 			}
 			if(element.cachedText){
 				int coins = PlayerPrefs.GetInt("total_coins");
-				element.cachedText.text = coins.ToString("#,#",CultureInfo.InvariantCulture);
+				element.cachedText.text = coins.ToString("#,0",CultureInfo.InvariantCulture);
 				element.cachedText.Commit();
 			}
 		}
@@ -1218,7 +1218,7 @@ public class CustomGUI : MonoBehaviour {
 			}
 			if(element.cachedText){
 				int coins = PlayerPrefs.GetInt("total_coins");
-				element.cachedText.text = coins.ToString("#,#",CultureInfo.InvariantCulture);
+				element.cachedText.text = coins.ToString("#,0",CultureInfo.InvariantCulture);
 				element.cachedText.Commit();
 			}
 		}
@@ -1417,7 +1417,7 @@ public class CustomGUI : MonoBehaviour {
 		int coins = PlayerPrefs.GetInt ("total_coins");
 		foreach (tk2dGuiElement element in cachedBuyMoreCoinsAssets) {
 			if (element.cachedText) {
-				element.cachedText.text = coins.ToString ("#,#", CultureInfo.InvariantCulture);
+				element.cachedText.text = coins.ToString ("#,0", CultureInfo.InvariantCulture);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1447,7 +1447,7 @@ public class CustomGUI : MonoBehaviour {
 			}
 			if (element.cachedText) {
 				int coins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = coins.ToString ("#,#", CultureInfo.InvariantCulture);
+				element.cachedText.text = coins.ToString ("#,0", CultureInfo.InvariantCulture);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1719,7 +1719,7 @@ public class CustomGUI : MonoBehaviour {
 			GameManager.Current.UseOneOffItem(OneOffItemType.BOUGHTFIRSTITEM);
 		}
 		else{
-			cachedTotalCoins.text = MoneySpent(currentCoins).ToString("#,#",CultureInfo.InvariantCulture);
+			cachedTotalCoins.text = MoneySpent(currentCoins).ToString("#,0",CultureInfo.InvariantCulture);
 			cachedTotalCoins.Commit();
 		}
 		GameManager.Current.ApplyItem(currentItem);
@@ -1950,7 +1950,7 @@ public class CustomGUI : MonoBehaviour {
 	
 	void ConfirmBuy3Lives(tk2dButton sender){
 		PlaySound("button-pressed", 0.5f);
-		cachedTotalCoins.text = MoneySpent(200000).ToString("#,#",CultureInfo.InvariantCulture);
+		cachedTotalCoins.text = MoneySpent(200000).ToString("#,0",CultureInfo.InvariantCulture);
 		cachedTotalCoins.Commit();
 		GameManager.Current.ApplyItem(ItemType.Revive3x);
 		ShowFeedback("You bought 3 more lives! Press this text to continue your game", true, 340);
@@ -2031,7 +2031,7 @@ public class CustomGUI : MonoBehaviour {
 				element.cachedButton.enabled = false;
 			}
 		}
-		cachedTotalCoins.text = PlayerPrefs.GetInt("total_coins").ToString("#,#",CultureInfo.InvariantCulture);
+		cachedTotalCoins.text = PlayerPrefs.GetInt("total_coins").ToString("#,0",CultureInfo.InvariantCulture);
 		cachedTotalCoins.Commit();
 		pause = false;
 		ToggleContinuePlayingAssets(true);

@@ -68,8 +68,9 @@ public class LoadingScene : MonoBehaviour
 				t = duration;
 			}
 
-			// Bounce-out ease moves y from -1400 at t = 0 to 0 at t = duration; x and z are kept.
-			cachedSprite.cachedTransform.localPosition = new Vector3(cachedSprite.cachedTransform.localPosition.x, tk2dEasing.Ease(EasingDirection.Out, EasingType.Bounce, -1400f, 0f, t / duration), cachedSprite.cachedTransform.localPosition.z);
+			// Bounce-out ease moves y down from its start at 1400 at t = 0 to 0 at t = duration; x
+			// and z are kept.
+			cachedSprite.cachedTransform.localPosition = new Vector3(cachedSprite.cachedTransform.localPosition.x, tk2dEasing.Ease(EasingDirection.Out, EasingType.Bounce, 1400f, 0f, t / duration), cachedSprite.cachedTransform.localPosition.z);
 			yield return 0;
 		}
 

@@ -232,7 +232,7 @@ public class MainMenu : MonoBehaviour
 		if (currentCoins == 0) {
 			GameManager.Current.UseOneOffItem (OneOffItemType.BOUGHTFIRSTITEM);
 		} else {
-			cachedTotalCoins.text = MoneySpent (currentCoins).ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+			cachedTotalCoins.text = MoneySpent (currentCoins).ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 			cachedTotalCoins.Commit ();
 		}
 		GameManager.Current.ApplyItem (currentItem);
@@ -536,7 +536,7 @@ public class MainMenu : MonoBehaviour
 			int newTotalCoins = PlayerPrefs.GetInt ("total_coins");
 			foreach (tk2dGuiElement element in cachedBuyMoreCoinsAssets) {
 				if (element.cachedText) {
-					element.cachedText.text = newTotalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+					element.cachedText.text = newTotalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 					element.cachedText.Commit ();
 				}
 			}
@@ -628,7 +628,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -706,7 +706,7 @@ public class MainMenu : MonoBehaviour
 		foreach (tk2dGuiElement element in cachedBuyMoreCoinsAssets) {
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins", 0);
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -766,7 +766,9 @@ public class MainMenu : MonoBehaviour
 		cachedLogoButton.enabled = cachedLogoButton.cachedRenderer.enabled = on;
 
 		canJump = on;
-		StartCoroutine (coJump ());
+		// Started by name, so a loop from an earlier toggle is stopped first.
+		StopCoroutine ("coJump");
+		StartCoroutine ("coJump");
 		cachedSprites [8].cachedRenderer.enabled = on;
 		cachedSprites [10].cachedRenderer.enabled = on;
 		cachedSprites [11].cachedRenderer.enabled = on;
@@ -814,8 +816,8 @@ public class MainMenu : MonoBehaviour
 	{
 		int latestscore = PlayerPrefs.GetInt ("LatestScore", 0);
 		int scoreToGo = PlayerPrefs.GetInt ("PB", 0);
-		cachedHighScoresSprites [1].cachedText.text = latestscore.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
-		cachedHighScoresSprites [2].cachedText.text = scoreToGo.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+		cachedHighScoresSprites [1].cachedText.text = latestscore.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
+		cachedHighScoresSprites [2].cachedText.text = scoreToGo.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 		cachedHighScoresSprites [1].cachedText.Commit ();
 		cachedHighScoresSprites [2].cachedText.Commit ();
 	}
@@ -1529,7 +1531,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1750,7 +1752,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1791,7 +1793,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1861,7 +1863,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (element.cachedText) {
 				int totalCoins = PlayerPrefs.GetInt ("total_coins");
-				element.cachedText.text = totalCoins.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat);
+				element.cachedText.text = totalCoins.ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat);
 				element.cachedText.Commit ();
 			}
 		}
@@ -1894,7 +1896,7 @@ public class MainMenu : MonoBehaviour
 	void CheckLogInStatus ()
 	{
 		if (FacebookAndroid.isSessionValid ()) {
-			if (_userId != null) {
+			if (!string.IsNullOrEmpty (_userId)) {
 				if (cachedSocialNetWorkAssets [3].cachedText) {
 					cachedSocialNetWorkAssets [3].cachedText.text = _userId;
 				}
@@ -1992,7 +1994,7 @@ public class MainMenu : MonoBehaviour
 	void PostMessage ()
 	{
 		string message = string.Empty;
-		message = "Been Playing BullHit! Its Awesome! My Personal Best is: " + PlayerPrefs.GetInt ("PB").ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat) + ". Get it here: http://play.google.com/store/apps/details?id=uk.co.solvofen.BullHit #Bullhit";
+		message = "Been Playing BullHit! Its Awesome! My Personal Best is: " + PlayerPrefs.GetInt ("PB").ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat) + ". Get it here: http://play.google.com/store/apps/details?id=uk.co.solvofen.BullHit #Bullhit";
 		SocialManager.Current.postCompleted = completionHandler;
 		SocialManager.Current.FacebookPressed (message);
 	}
@@ -2074,7 +2076,7 @@ public class MainMenu : MonoBehaviour
 	void TwitterShare (tk2dButton sender)
 	{
 		PlaySound ("button-pressed", 0.5f);
-		string tweetText = "Been Playing BullHit! Its Awesome! My Personal Best is: " + PlayerPrefs.GetInt ("PB").ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat) + ". Get it here: http://play.google.com/store/apps/details?id=uk.co.solvofen.BullHit #Bullhit";
+		string tweetText = "Been Playing BullHit! Its Awesome! My Personal Best is: " + PlayerPrefs.GetInt ("PB").ToString ("#,0", CultureInfo.InvariantCulture.NumberFormat) + ". Get it here: http://play.google.com/store/apps/details?id=uk.co.solvofen.BullHit #Bullhit";
 		Tweet (tweetText);
 	}
 

@@ -24,10 +24,11 @@ public class SettingsMenu : MonoBehaviour
 		if ( SoundManager.Current )
 		{
 			cachedMusicVolSlider.SliderChangedEvent += MusicVolChanged;
-			cachedMusicVolSlider.SetSelectedNum ( Mathf.FloorToInt( cachedMusicVolSlider.numberOfMarkers * SoundManager.Current.musicVolume ) );
+			// The handlers store marker n as (n + 1) / markers, so the marker shown is one less.
+			cachedMusicVolSlider.SetSelectedNum ( Mathf.RoundToInt( cachedMusicVolSlider.numberOfMarkers * SoundManager.Current.musicVolume ) - 1 );
 			
 			cachedEffectsVolSlider.SliderChangedEvent += SoundEffectVolChanged;
-			cachedEffectsVolSlider.SetSelectedNum ( Mathf.FloorToInt( cachedEffectsVolSlider.numberOfMarkers * SoundManager.Current.soundEffectVolume ) );			
+			cachedEffectsVolSlider.SetSelectedNum ( Mathf.RoundToInt( cachedEffectsVolSlider.numberOfMarkers * SoundManager.Current.soundEffectVolume ) - 1 );			
 		}
 	}
 	

@@ -28,7 +28,7 @@ public class SoundManager : MonoBehaviour {
 
 	/// <summary>
 	/// Logs when no instance exists but still returns null. The most recently awakened manager
-	/// replaces any earlier one.
+	/// replaces any earlier one, which is destroyed.
 	/// </summary>
 	public static SoundManager Current {
 		get {
@@ -40,6 +40,9 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	void Awake() {
+		if(s_Inst != null && s_Inst != this) {
+			Destroy(s_Inst.gameObject);
+		}
 		s_Inst = this;
 	}
 
@@ -68,7 +71,7 @@ public class SoundManager : MonoBehaviour {
 			m_SoundChannels[i].mute = m_IsMuted;
 		}
 
-		// The drum roll's mute is never set here or in isMuted, so it keeps its own setting.
+		// The drum roll's mute is not set here, so it keeps its own setting; isMuted only mutes it.
 		cachedAudioSource.mute = m_IsMuted;
 		cachedAudioSource.volume = m_MusicVolume;
 		cachedBullRunningSound.mute = m_IsMuted;
@@ -85,6 +88,7 @@ public class SoundManager : MonoBehaviour {
 			// This is a tenth of the main music volume, read once at startup. The musicVolume
 			// setter does not update it.
 			this.BackgroundMusic.volume = this.cachedAudioSource.volume / 10f;
+			this.BackgroundMusic.mute = m_IsMuted;
 		}
 	}
 
@@ -101,6 +105,8 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public void PlayMusic(AudioClip music, float crossFadeTime) {
 		if(crossFadeTime == 0) {
+			// A fade-out leaves the volume at 0, so it is put back first.
+			cachedAudioSource.volume = m_MusicVolume;
 			cachedAudioSource.clip = music;
 			cachedAudioSource.Play();
 		}
@@ -321,6 +327,10 @@ public class SoundManager : MonoBehaviour {
 			cachedBullRunningSound.mute = m_IsMuted;
 			cachedBackgroundSoundEffect.mute = m_IsMuted;
 			cachedBackgroundWind.mute = m_IsMuted;
+			// The drum roll is unmuted only by rage, so here it is only muted.
+			if(m_IsMuted) {
+				cachedBackgroundDrumRoll.mute = true;
+			}
 
 			// Unlike soundEffectVolume, this has no null check, so it needs Start to have run
 			// first.

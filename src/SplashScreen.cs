@@ -106,7 +106,7 @@ public class SplashScreen : MonoBehaviour
 	
 	IEnumerator SetAnimation ()
 	{
-		int rand = Random.Range ( 1, 2 );
+		int rand = Random.Range ( 1, 3 );
 		
 		switch ( rand )
 		{	case 1:

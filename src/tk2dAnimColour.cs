@@ -98,13 +98,16 @@ public class tk2dAnimColour : tk2dAnimation
         switch (m_LoopType)
         {
             case LoopType.Reset:
-                // Reset also returns both endpoints to white and arms any Start pause. An OnLoop
-                // pause then replaces it.
+                // Reset also arms any Start pause; an OnLoop pause then replaces it. The endpoints
+                // Reset returns to white are put back, so every loop tweens the same colours.
                 if (m_Time == m_Duration)
                 {
                     m_Time = 0;
                     OnLoop();
+                    Color fromColour = m_FromColour, toColour = m_ToColour;
                     Reset ();
+                    m_FromColour = fromColour;
+                    m_ToColour = toColour;
                     
                     foreach (tk2dPause pause in m_Pauses)
                     {

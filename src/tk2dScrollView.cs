@@ -56,8 +56,9 @@ public class tk2dScrollView : tk2dGuiElement {
 			{
 				m_Collider = GetComponent<BoxCollider>();
 				// The z of -1001 places the collider in front of the content, so it is hit ahead
-				// of it.
-				m_Collider.center = new Vector3(0,0,-1001);
+				// of it. Without a collider yet, Awake adds one.
+				if (m_Collider)
+					m_Collider.center = new Vector3(0,0,-1001);
 			}
 			return m_Collider;
 		}
@@ -238,6 +239,9 @@ public class tk2dScrollView : tk2dGuiElement {
 		
 		// Disable buttons if applicable
 		ToggleButtons(false);
+		
+		// A scroll cut off here starts afresh once enabled again.
+		isScrolling = false;
 	}
 	
 	/// <summary>
@@ -740,9 +744,9 @@ public class tk2dScrollView : tk2dGuiElement {
 		// Use whichever time is longer. This is the length of time that should be tweened
 		timeSeconds = Mathf.Max(t_x, t_y);
 		
-		// This is the distance covered under constant deceleration, v*t - a*t*t/2. With v = 2000
-		// and t = 0.5, x = 1000 - 0.5 * 4000 * 0.25 = 500.
-		float x = currentVelocity.x * t_x - 0.5f * (deceleration / (deceleration / m_Deceleration)) * (t_x * t_x);
+		// This is the distance covered under constant deceleration, v*t - a*t*t/2, with a against
+		// the direction of v. With v = 2000 and t = 0.5, x = 1000 - 0.5 * 4000 * 0.25 = 500.
+		float x = currentVelocity.x * t_x - 0.5f * Mathf.Sign(currentVelocity.x) * (deceleration / (deceleration / m_Deceleration)) * (t_x * t_x);
 		float adjustedInitialPosX = 0;
 		if (pagingVals.x == 0)
 		{
@@ -756,7 +760,7 @@ public class tk2dScrollView : tk2dGuiElement {
 			adjustedInitialPosX = Mathf.RoundToInt((initialPos.x + x) / pagingVals.x) * pagingVals.x;
 		}
 		
-		float y = currentVelocity.y * t_y - 0.5f * (deceleration / (deceleration / m_Deceleration)) * (t_y * t_y);
+		float y = currentVelocity.y * t_y - 0.5f * Mathf.Sign(currentVelocity.y) * (deceleration / (deceleration / m_Deceleration)) * (t_y * t_y);
 		float adjustedInitialPosY = 0;
 		if (pagingVals.y == 0)
 		{

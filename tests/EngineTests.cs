@@ -13,11 +13,13 @@ public class EngineTests
 		GameObject go = new GameObject("SoundManager");
 		AudioSource music = go.AddComponent<AudioSource>();
 		SoundManager sound = go.AddComponent<SoundManager>();
+		sound.BackgroundMusic = new GameObject("BackgroundMusic").AddComponent<AudioSource>();
 		Engine.Step();
 
 		Assert.Same(sound, SoundManager.Current);
 		Assert.Equal(0.5f, music.volume);
 		Assert.True(music.mute);
+		Assert.True(sound.BackgroundMusic.mute);
 		Assert.Equal(0.2f, sound.cachedBullRunningSound.volume, 3);
 		AudioSource[] channels = go.GetComponentsInChildren<AudioSource>().Where(a => a.name.StartsWith("Channel")).ToArray();
 		Assert.Equal(4, channels.Length);

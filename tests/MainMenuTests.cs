@@ -7,11 +7,13 @@ public class MainMenuTests
 	const string Locker = Menu + "MeatLockerEntered/";
 
 	[Fact]
-	public void TheSoundButtonMutesAndUnmutes()
+	public void ANewPlayerSeesNoCoinsAndTheSoundButtonMutesAndUnmutes()
 	{
 		Harness.ToMainMenu();
+		Assert.Equal("0", Harness.Text(Locker + "CurrentCoins/Amount"));
 		Harness.Tap(Menu + "CornerStuff/UpperRightTrans/SoundButton", 0.1f);
 		Assert.True(SoundManager.Current.isMuted);
+		Assert.True(SoundManager.Current.cachedBackgroundDrumRoll.mute);
 		Assert.Equal(1, PlayerPrefs.GetInt("sound_muted"));
 		Harness.Tap(Menu + "CornerStuff/UpperRightTrans/SoundButton", 0.1f);
 		Assert.False(SoundManager.Current.isMuted);
@@ -45,6 +47,13 @@ public class MainMenuTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Blood"));
 		Assert.True(GameManager.Current.isBloodOn);
 		Assert.Empty(Harness.Exceptions());
+
+		// The next start shows the marker chosen.
+		PlayerPrefs.Save();
+		Engine.Reset(Application.persistentDataPath);
+		Program.Start(Application.persistentDataPath);
+		Engine.RunSeconds(2.5f);
+		Assert.Equal(4, Harness.Find<tk2dSlider>(Menu + "Settings/MusicVolumeLevel").selectedNum);
 	}
 
 	[Fact]

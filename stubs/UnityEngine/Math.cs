@@ -182,6 +182,7 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float v, float lo, float hi) { return v < lo ? lo : v > hi ? hi : v; }
 		public static int Clamp(int v, int lo, int hi) { return v < lo ? lo : v > hi ? hi : v; }
