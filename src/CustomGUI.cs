@@ -1022,6 +1022,8 @@ public class CustomGUI : MonoBehaviour {
 			cachedBull.rageBull.enabled = !on;
 		}
 		if(!on){
+			// The bull's own loop ran on through the zone, so it is replaced, not doubled.
+			cachedBull.StopCoroutine("coAnimateBull");
 			cachedBull.StartCoroutine("coAnimateBull");
 		}
 		foreach(HumanController human in humans){
