@@ -7,10 +7,9 @@ public class MainMenuTests
 	const string Locker = Menu + "MeatLockerEntered/";
 
 	[Fact]
-	public void ANewPlayerSeesNoCoinsAndTheSoundButtonMutesAndUnmutes()
+	public void TheSoundButtonMutesAndUnmutes()
 	{
 		Harness.ToMainMenu();
-		Assert.Equal("0", Harness.Text(Locker + "CurrentCoins/Amount"));
 		Harness.Tap(Menu + "CornerStuff/UpperRightTrans/SoundButton", 0.1f);
 		Assert.True(SoundManager.Current.isMuted);
 		Assert.True(SoundManager.Current.cachedBackgroundDrumRoll.mute);

@@ -36,10 +36,10 @@ public class PauseTests
 	[Fact]
 	public void ThePauseMenusPagesShowScoresSettingsObjectivesAndTheShop()
 	{
-		TestBullMover bull = Harness.ToRun(("LatestScore", 0), ("PB", 900), ("OBJECTIVE_NUMBER", 2));
+		TestBullMover bull = Harness.ToRun(("LatestScore", 500), ("PB", 900), ("OBJECTIVE_NUMBER", 2));
 		Harness.Tap(Gui + "TopRight/Fence/PauseButton", 1.0f);
 		Harness.Tap(Pause + "Buttons/HighScore", 1.5f);
-		Assert.Equal("0", Harness.Text(Pause + "HighScore/LatestScore/Latest"));
+		Assert.Equal("500", Harness.Text(Pause + "HighScore/LatestScore/Latest"));
 		Assert.Equal("900", Harness.Text(Pause + "HighScore/PersonalBest/PB"));
 		Assert.Equal(11, GameManager.Current.backID);
 		Harness.Tap(Pause + "Buttons/Back", 1.5f);

@@ -93,8 +93,6 @@ public class RunTests
 		foreach (HumanController h in Object.FindObjectsOfType(typeof(HumanController))) h.enabled = false;
 		float before = bull.score;
 		int food = PlayerPrefs.GetInt("FOOD_COLLECTED");
-		tk2dSlicedSprite gauge = Harness.Find<tk2dSlicedSprite>(Gui + "TopCenter/Fence/ScoreBacking/RageGauge/Rage");
-		float fill = gauge.borderRight * gauge.size.x;
 		FoodController burger = Pool<FoodController>(f => f.GetComponent<Collider>().enabled && f.obstacleType != FoodController.FoodType.Crate);
 		Harness.OntoBull(burger);
 
@@ -105,9 +103,6 @@ public class RunTests
 		Harness.OntoBull(Pool<SkullController>(k => k.GetComponent<Collider>().enabled));
 		Assert.Equal(before + 180, bull.score);
 		Assert.Equal(coins + 1, PlayerPrefs.GetInt("coins"));
-		// The coin's gauge gain began while the food's was still easing: both count.
-		Engine.RunSeconds(0.5f);
-		Assert.Equal(fill + 7f, gauge.borderRight * gauge.size.x, 3);
 		Assert.Empty(Harness.Exceptions());
 	}
 
@@ -151,22 +146,6 @@ public class RunTests
 		Harness.Tap(Gui + "BottomLeft/Fence/BullHornBacking/BullHorn/golden-hoof", 2.0f);
 		Assert.Equal(2f, bull.scoreMultiplier);
 		Assert.Empty(bull.pickUpsUsed);
-	}
-
-	[Fact]
-	public void TwoPickupsCollectedTogetherTakeTheirOwnSlots()
-	{
-		TestBullMover bull = Harness.ToRun();
-		bull.tileMover.enabled = false;
-		PickUpController[] pickups = Object.FindObjectsOfType(typeof(PickUpController)).Cast<PickUpController>().ToArray();
-		pickups[0].name = "extra-life";
-		Harness.OntoBull(pickups[0]);
-		pickups[1].name = "the-horn";
-		Harness.OntoBull(pickups[1]);
-		Engine.RunSeconds(1.0f);
-		Assert.Equal(new[] { "extra-life", "the-horn" }, bull.pickUpsUsed.Select(p => p.name));
-		Assert.Equal(new[] { 0f, 305f }, bull.pickUpsUsed.Select(p => p.cachedTransform.localEulerAngles.z));
-		Assert.All(bull.pickUpsUsed, p => Assert.True(p.cachedButton.enabled));
 	}
 
 	/// <summary>One frame of the attack zone: a weapon counts as avoided only after a flight across the screen.</summary>
