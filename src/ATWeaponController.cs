@@ -123,9 +123,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 		{
 			case 0:
 				
-				var newX = 1500.0f;
-				var newY = 650.0f;	
-				position = new Vector3(newX, newY, cachedTransform.localPosition.z);
+				position = new Vector3(1500.0f, 650.0f, cachedTransform.localPosition.z);
 				moveSpeed = -400f;
 				yMoveSpeed = -400f;
 				
@@ -134,9 +132,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 				break;
 			case 1:
-				var newX1 = -1500.0f;
-				var newY1 = 650.0f;
-				position = new Vector3(newX1, newY1, cachedTransform.localPosition.z);
+				position = new Vector3(-1500.0f, 650.0f, cachedTransform.localPosition.z);
 				moveSpeed = 400f;
 				yMoveSpeed = -400f;
 				
@@ -147,9 +143,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 				break;
 			case 2:
-				var newX2 = -1500.0f;
-				var newY2 = -650.0f;
-				position = new Vector3(newX2, newY2, cachedTransform.localPosition.z);
+				position = new Vector3(-1500.0f, -650.0f, cachedTransform.localPosition.z);
 				moveSpeed = 400f;
 				yMoveSpeed = 400f;
 				
@@ -158,9 +152,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 				break;
 			case 3:
-				var newX3 = 1500.0f;
-				var newY3 = -650.0f;
-				position = new Vector3(newX3, newY3, cachedTransform.localPosition.z);
+				position = new Vector3(1500.0f, -650.0f, cachedTransform.localPosition.z);
 				moveSpeed = -400f;
 				yMoveSpeed = 400f;
 				
@@ -169,9 +161,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 				break;
 			case 4:
-				var newX4 = 0.0f;
-				var newY4 = -1200.0f;
-				position = new Vector3(newX4, newY4, cachedTransform.localPosition.z);
+				position = new Vector3(0.0f, -1200.0f, cachedTransform.localPosition.z);
 				moveSpeed = 0f;
 				yMoveSpeed = 400f;
 				
@@ -180,9 +170,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 300f);
 				break;
 			case 5:
-				var newX5 = 0.0f;
-				var newY5 = 1200.0f;
-				position = new Vector3(newX5, newY5, cachedTransform.localPosition.z);
+				position = new Vector3(0.0f, 1200.0f, cachedTransform.localPosition.z);
 				moveSpeed = 0f;
 				yMoveSpeed = -400f;
 				
@@ -191,9 +179,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 60f);
 				break;
 			case 6:
-				var newX6 = 1500.0f;
-				var newY6 = 0.0f;
-				position = new Vector3(newX6, newY6, cachedTransform.localPosition.z);
+				position = new Vector3(1500.0f, 0.0f, cachedTransform.localPosition.z);
 				moveSpeed = -1000f;
 				yMoveSpeed = 0f;
 				
@@ -202,9 +188,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 330f);
 				break;
 			case 7:
-				var newX7 = -1500.0f;
-				var newY7 = 0.0f;
-				position = new Vector3(newX7, newY7, cachedTransform.localPosition.z);
+				position = new Vector3(-1500.0f, 0.0f, cachedTransform.localPosition.z);
 				moveSpeed = 1000f;
 				yMoveSpeed = 0f;
 				
@@ -213,9 +197,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 				cachedTransform.localEulerAngles = new Vector3 (0f, 0f, 30f);
 				break;
 			default:
-				var newX10 = 1500.0f;
-				var newY10 = 650.0f;
-				position = new Vector3(newX10, newY10, cachedTransform.localPosition.z);
+				position = new Vector3(1500.0f, 650.0f, cachedTransform.localPosition.z);
 				moveSpeed = -400f;
 				yMoveSpeed = -400f;
 				
@@ -315,7 +297,7 @@ public class ATWeaponController : BaseEntity<ATWeaponController>
 	{
 		// A weapon is free to reuse only while idle. Note that entering the idle state immediately
 		// starts a respawn.
-		return (stateMachine.currentState == Singleton<ATWeaponIdle>.Instance) ? true : false;
+		return stateMachine.currentState == Singleton<ATWeaponIdle>.Instance;
 	}
 	
 	public override void SetIdle ()

@@ -297,7 +297,7 @@ public class HumanController : BaseEntity<HumanController>
 
     {
 
-        return stateMachine.currentState == (State<HumanController>)Singleton<HumanIdle>.Instance;
+        return stateMachine.currentState == Singleton<HumanIdle>.Instance;
 
     } 
 

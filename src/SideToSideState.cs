@@ -13,7 +13,7 @@ public abstract class SideToSideState<T> : State<T> where T : BaseEntity
     /// </summary>
     public void RestartOscillation (T objectType)
     {
-        objectType.oscillatingMoveUp = UnityEngine.Random.Range(0, 1) == 0 ? true : false;
+        objectType.oscillatingMoveUp = UnityEngine.Random.Range(0, 1) == 0;
         objectType.oscillatingVelocity = 2.0f;
         objectType.oscillatingMoveSpeed = 0.5f;
         objectType.oscillatingMaxMoveSpeed = 1.0f;

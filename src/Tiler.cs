@@ -80,33 +80,33 @@ public class Tiler : MonoBehaviour
 		
 		go.renderer.sharedMaterial = layer[0].renderer.sharedMaterial;
 		
-		tk2dSprite c = go.GetComponent<tk2dSprite>();
-		tk2dSprite px = layer[layer.Count-1].GetComponent<tk2dSprite>();
+		tk2dSprite partSprite = go.GetComponent<tk2dSprite>();
+		tk2dSprite lastPartSprite = layer[layer.Count-1].GetComponent<tk2dSprite>();
 		
-		c.collection = px.collection;
+		partSprite.collection = lastPartSprite.collection;
 		
 		int start = GetStartIndex( layer );
 		
-		int x = px.spriteId + 1;
+		int spriteIndex = lastPartSprite.spriteId + 1;
 		
-		if ( x == start + m_TilesInSet )
+		if ( spriteIndex == start + m_TilesInSet )
 		{
-			x = start;
+			spriteIndex = start;
 		}
 		
 		string newId = string.Empty;
 
-		int ndsid = 0;
+		int partCurrentNumber = 0;
 		
-		newId = c.cachedTransform.name.Split ( new char[] { 'n' } )[0] + "nds";
+		newId = partSprite.cachedTransform.name.Split ( new char[] { 'n' } )[0] + "nds";
 		
-		string t = px.collection.spriteDefinitions[px.spriteId].name.Split ( new char[] { 's' } )[1];
-		int.TryParse ( t, out ndsid );
+		string partNumber = lastPartSprite.collection.spriteDefinitions[lastPartSprite.spriteId].name.Split ( new char[] { 's' } )[1];
+		int.TryParse ( partNumber, out partCurrentNumber );
 		
-		ndsid++;
-		if ( ndsid == 8 ) { ndsid = 0; }
+		partCurrentNumber++;
+		if ( partCurrentNumber == 8 ) { partCurrentNumber = 0; }
 		
-		c.spriteId = c.GetSpriteIdByName( newId + ndsid );
+		partSprite.spriteId = partSprite.GetSpriteIdByName( newId + partCurrentNumber );
 		
 		layer.Add ( go );
 	}

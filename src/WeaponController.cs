@@ -125,8 +125,7 @@ public class WeaponController : BaseEntity<WeaponController> {
             if (canTarget && t >= duration - 3f)
 		    {
                 weaponPointer.target = cachedTransform;
-			    SoundManager soundManger = SoundManager.Current;
-			    if (soundManger)
+			    if (SoundManager.Current)
                     SoundManager.Current.PlaySound(SoundManager.Current.cachedSoundBox.GetSoundForKey("weapon-appear"));
                 canTarget = false;
 			}
@@ -136,8 +135,7 @@ public class WeaponController : BaseEntity<WeaponController> {
 
 	    // call scary sound
         if (isStabby) {
-            var soundManger = SoundManager.Current;
-	        if (soundManger)
+	        if (SoundManager.Current)
                 SoundManager.Current.PlaySound(SoundManager.Current.cachedSoundBox.GetSoundForKey("StabbyManScream"), 0.4f);
         }
 
@@ -154,17 +152,13 @@ public class WeaponController : BaseEntity<WeaponController> {
         switch(i)
         {
         case 0: //spawn right
-			float xRight = 1500f;
-			float yRight = 650f;
-			pos = new Vector3(xRight, yRight, cachedTransform.localPosition.z);
+			pos = new Vector3(1500f, 650f, cachedTransform.localPosition.z);
 			moveSpeed = -400f;
 			yMoveSpeed = -400;
 			cachedTransform.localScale = new Vector3(size,size, 1);
 			break;
         case 1: //spawn left
-			float xLeft = -1500f;
-			float yLeft = 650f;
-			pos = new Vector3(xLeft, yLeft, cachedTransform.localPosition.z);
+			pos = new Vector3(-1500f, 650f, cachedTransform.localPosition.z);
 			moveSpeed = 400f;
 			yMoveSpeed = -400;
 			cachedTransform.localScale = new Vector3(-size,size,1);
