@@ -100,12 +100,11 @@ public class AttackZoneBull : MonoBehaviour
 		{
 			maxX = 800f;
 		}
-		tk2dGuiElement[] array = cachedAttackZoneCounters;
-		foreach (tk2dGuiElement tk2dGuiElement2 in array)
+		foreach (tk2dGuiElement counter in cachedAttackZoneCounters)
 		{
-			if ((bool)tk2dGuiElement2.cachedRenderer)
+			if (counter.cachedRenderer)
 			{
-				tk2dGuiElement2.cachedRenderer.enabled = true;
+				counter.cachedRenderer.enabled = true;
 			}
 		}
 	}
@@ -117,11 +116,10 @@ public class AttackZoneBull : MonoBehaviour
 		// Weapon controllers keep their own avoided counts. These are summed and zeroed here,
 		// before the score is sent.
 		m_ATWeaponController = (ATWeaponController[])UnityEngine.Object.FindObjectsOfType(typeof(ATWeaponController));
-		ATWeaponController[] array = m_ATWeaponController;
-		foreach (ATWeaponController aTWeaponController in array)
+		foreach (ATWeaponController weapon in m_ATWeaponController)
 		{
-			weaponsAvoided += aTWeaponController.weaponsAvoided;
-			aTWeaponController.weaponsAvoided = 0;
+			weaponsAvoided += weapon.weaponsAvoided;
+			weapon.weaponsAvoided = 0;
 		}
 		SendDataToMainScore(weaponsAvoided, weaponsHit);
 		weaponsAvoidedText = 0;
@@ -129,8 +127,8 @@ public class AttackZoneBull : MonoBehaviour
 		weaponsHit = 0;
 		// Puts the flags back to the bottom-edge state to match the reset position, so the next
 		// enable starts on the bottom edge.
-		m_MoveOnX = (movingBottom = true);
-		movingLeft = (movingRight = (movingTop = (m_MoveOnY = false)));
+		m_MoveOnX = movingBottom = true;
+		movingLeft = movingRight = movingTop = m_MoveOnY = false;
 	}
 
 	/// <summary>
@@ -154,23 +152,23 @@ public class AttackZoneBull : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		BaseEntity component = other.GetComponent<BaseEntity>();
+		BaseEntity entity = other.GetComponent<BaseEntity>();
 		// Exact type match, so subclasses of ATWeaponController are not counted as hits.
-		if ((bool)component && component.GetType() == typeof(ATWeaponController))
+		if (entity && entity.GetType() == typeof(ATWeaponController))
 		{
-			BullInjured(component);
+			BullInjured(entity);
 		}
 	}
 
 	private void BullInjured(BaseEntity entity)
 	{
-		ATWeaponController aTWeaponController = (ATWeaponController)entity;
-		aTWeaponController.stateMachine.ChangeState(Singleton<ATWeaponIdle>.Instance);
+		ATWeaponController weapon = (ATWeaponController)entity;
+		weapon.stateMachine.ChangeState(Singleton<ATWeaponIdle>.Instance);
 		StartCoroutine(bullMover.coBullHit());
 		weaponsHit++;
 		cachedAttackZoneCounters[3].cachedText.text = weaponsHit.ToString();
 		cachedAttackZoneCounters[3].cachedText.Commit();
-		if ((bool)SoundManager.Current)
+		if (SoundManager.Current)
 		{
 			SoundManager.Current.PlaySound(SoundManager.Current.cachedSoundBox.GetSoundForKey("WeaponHit"));
 		}
@@ -211,8 +209,8 @@ public class AttackZoneBull : MonoBehaviour
 				}
 				if (bullMover.cachedTransform.localPosition.x <= -801f)
 				{
-					bullMover.cachedTransform.localPosition = new Vector3(0f - maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
-					MoveUpLeft(right: false);
+					bullMover.cachedTransform.localPosition = new Vector3(-maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
+					MoveUpLeft(false);
 				}
 			}
 			else if (movingRight)
@@ -242,14 +240,14 @@ public class AttackZoneBull : MonoBehaviour
 			}
 			else
 			{
-				bullMover.cachedTransform.localPosition += new Vector3(0f - speed, 0f, 0f);
+				bullMover.cachedTransform.localPosition += new Vector3(-speed, 0f, 0f);
 			}
 		}
 		if (!movingTop)
 		{
-			if (bullMover.cachedTransform.localPosition.x <= 0f - (maxX + 1f))
+			if (bullMover.cachedTransform.localPosition.x <= -(maxX + 1f))
 			{
-				bullMover.cachedTransform.localPosition = new Vector3(0f - maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
+				bullMover.cachedTransform.localPosition = new Vector3(-maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
 				movingLeft = true;
 				MoveUpLeft(false);
 			}
@@ -275,13 +273,13 @@ public class AttackZoneBull : MonoBehaviour
 			bullMover.cachedTransform.localEulerAngles = new Vector3(0f, 0f, 180f);
 			if (!movingBottom && !movingRight)
 			{
-				bullMover.cachedTransform.localPosition += new Vector3(0f - speed, 0f, 0f);
+				bullMover.cachedTransform.localPosition += new Vector3(-speed, 0f, 0f);
 			}
 			if (!movingBottom)
 			{
-				if (bullMover.cachedTransform.localPosition.x <= 0f - (maxX + 1f))
+				if (bullMover.cachedTransform.localPosition.x <= -(maxX + 1f))
 				{
-					bullMover.cachedTransform.localPosition = new Vector3(0f - maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
+					bullMover.cachedTransform.localPosition = new Vector3(-maxX, bullMover.cachedTransform.localPosition.y, bullMover.cachedTransform.localPosition.z);
 					movingLeft = true;
 					MoveUpLeft(true);
 				}
@@ -332,7 +330,7 @@ public class AttackZoneBull : MonoBehaviour
 		else
 		{
 			bullMover.cachedTransform.localEulerAngles = new Vector3(0f, 0f, 90f);
-			bullMover.cachedTransform.localPosition += new Vector3(0f, 0f - speed, 0f);
+			bullMover.cachedTransform.localPosition += new Vector3(0f, -speed, 0f);
 			if (bullMover.cachedTransform.localPosition.y <= -490f)
 			{
 				bullMover.cachedTransform.localPosition = new Vector3(bullMover.cachedTransform.localPosition.x, -490f, bullMover.cachedTransform.localPosition.z);
@@ -348,7 +346,7 @@ public class AttackZoneBull : MonoBehaviour
 		if (right)
 		{
 			bullMover.cachedTransform.localEulerAngles = new Vector3(0f, 0f, 270f);
-			bullMover.cachedTransform.localPosition += new Vector3(0f, 0f - speed, 0f);
+			bullMover.cachedTransform.localPosition += new Vector3(0f, -speed, 0f);
 			if (bullMover.cachedTransform.localPosition.y <= -490f)
 			{
 				bullMover.cachedTransform.localPosition = new Vector3(bullMover.cachedTransform.localPosition.x, -490f, bullMover.cachedTransform.localPosition.z);
@@ -390,7 +388,7 @@ public class AttackZoneBull : MonoBehaviour
 				// Time.deltaTime inside FixedUpdate is the fixed step. At a step of 0.02 and
 				// TiltSpeed 5 the factor is 0.1, so |acceleration.x| must exceed 0.1 to move the
 				// bull.
-				tiltAngle = 0f - Input.acceleration.x;
+				tiltAngle = -Input.acceleration.x;
 				tiltAngle *= Time.deltaTime;
 				tiltAngle *= TiltSpeed;
 				if (tiltAngle < -0.01f)
@@ -405,13 +403,13 @@ public class AttackZoneBull : MonoBehaviour
 			else if (Input.touchCount > 0)
 			{
 				Touch touch = Input.GetTouch(0);
-				Vector3 vector = Camera.main.ScreenToWorldPoint(touch.position);
+				Vector3 touchPoint = Camera.main.ScreenToWorldPoint(touch.position);
 				// World x between -1 and 1 is a dead band. Only the first touch counts.
-				if (vector.x > 1f)
+				if (touchPoint.x > 1f)
 				{
 					MoveAlongBottom(true);
 				}
-				else if (vector.x < -1f)
+				else if (touchPoint.x < -1f)
 				{
 					MoveAlongBottom(false);
 				}

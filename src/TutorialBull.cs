@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
-using Random = System.Random;
 
     
     /// <summary>
@@ -181,8 +178,7 @@ using Random = System.Random;
                     t = duration;
                 }
                 float value = tk2dEasing.Ease(1, 0, t / duration);
-                tk2dTextMesh text = cachedTutorialText;
-                Color color = cachedTutorialButton.color = text.color = new Color(value, value, value, value);
+                cachedTutorialButton.color = cachedTutorialText.color = new Color(value, value, value, value);
                 cachedTutorialText.Commit();
                 yield return 0;
             }
@@ -198,8 +194,7 @@ using Random = System.Random;
             // Pausing here stops scrolling and every paused-aware animation while the next prompt
             // is shown.
             Pause();
-            tk2dTextMesh text2 = cachedTutorialText;
-            Color color2 = cachedTutorialButton.color = text2.color = new Color(1, 1, 1, 1);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(1, 1, 1, 1);
             cachedTutorialText.text = "Well Done! Now Tilt your device to the left or press the left side of the screen to steer the Bull Left.";
             cachedTutorialText.Commit();
             // messageName selects the handler for the next button press, which chains RightDone,
@@ -215,8 +210,7 @@ using Random = System.Random;
         private void RightDone()
         {
             cachedTutorialButton.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(0, 0, 0, 0);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(0, 0, 0, 0);
             cachedTutorialText.Commit();
             StartCoroutine(coTutorialTiltLeft());
         }
@@ -236,8 +230,7 @@ using Random = System.Random;
                 yield return 0;
             }
             Pause();
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(1, 1, 1, 1);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(1, 1, 1, 1);
             cachedTutorialText.text = "Excellent!! Now Flick your device up to make the Bull Jump.";
             cachedTutorialText.Commit();
             cachedTutorialButton.messageName = "LeftDone";
@@ -251,8 +244,7 @@ using Random = System.Random;
         private void LeftDone()
         {
             cachedTutorialButton.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(0, 0, 0, 0);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(0, 0, 0, 0);
             cachedTutorialText.Commit();
             StartCoroutine(coTutorialTiltJump());
         }
@@ -262,7 +254,7 @@ using Random = System.Random;
             Resume();
             // All three flags are on: steering works both ways, and coJump counts landings into
             // jumpCount.
-            leftTilt = (rightTilt = (jump = true));
+            leftTilt = rightTilt = jump = true;
             // The horn button is enabled only for the steps that teach jumping and dodging.
             hornButton.enabled = true;
             // jumpCount rises when a jump lands, not when it starts, so the step ends after a full
@@ -273,20 +265,18 @@ using Random = System.Random;
             }
             Pause();
             hornButton.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(1, 1, 1, 1);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(1, 1, 1, 1);
             cachedTutorialText.text = "Awesome!! Move away from the Warning Sign to Avoid the weapons!";
             cachedTutorialText.Commit();
             cachedTutorialButton.messageName = "JumpDone";
             cachedTutorialButton.enabled = true;
-            leftTilt = (rightTilt = (jump = false));
+            leftTilt = rightTilt = jump = false;
         }
 
         private void JumpDone()
         {
             cachedTutorialButton.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(0,0,0,0);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(0,0,0,0);
             cachedTutorialText.Commit();
             StartCoroutine(coTutorialTiltAvoid());
         }
@@ -299,7 +289,7 @@ using Random = System.Random;
             weapon.isTutorial = true;
             weapon.enabled = true;
             Resume();
-            leftTilt = (rightTilt = (jump = true));
+            leftTilt = rightTilt = jump = true;
             hornButton.enabled = true;
             // The weapon counts dodges itself, and two are needed to finish the step.
             while (weapon.weaponAvoidedTutorial < 2)
@@ -309,21 +299,19 @@ using Random = System.Random;
             Pause();
             weapon.isTutorial = false;
             weapon.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(1, 1, 1, 1);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(1, 1, 1, 1);
             cachedTutorialText.text = "Brilliant Job! You are now ready to get your revenge!";
             cachedTutorialText.Commit();
             cachedTutorialButton.messageName = "AvoidDone";
             cachedTutorialButton.enabled = true;
-            leftTilt = (rightTilt = (jump = false));
+            leftTilt = rightTilt = jump = false;
             hornButton.enabled = false;
         }
 
         private void AvoidDone()
         {
             cachedTutorialButton.enabled = false;
-            tk2dTextMesh text = cachedTutorialText;
-            Color color = cachedTutorialButton.color = text.color = new Color(0, 0, 0, 0);
+            cachedTutorialButton.color = cachedTutorialText.color = new Color(0, 0, 0, 0);
             cachedTutorialText.Commit();
             StartCoroutine(coTutorialFinished());
         }
@@ -368,7 +356,7 @@ using Random = System.Random;
             // The game master is the grandparent of this bull, the same object cachedGameMaster
             // reads. Destroy takes effect at the end of the frame, so the preference write and
             // AnimOut below still run before this coroutine goes away with it.
-            GameObject gameMaster = base.gameObject.transform.parent.parent.gameObject;
+            GameObject gameMaster = gameObject.transform.parent.parent.gameObject;
             Destroy(gameMaster);
             // Marks the tutorial as done. PlayerPrefs holds the value in memory until it is saved;
             // OnApplicationPause saves it, and Unity also writes prefs on quit.
@@ -394,11 +382,8 @@ using Random = System.Random;
         /// </summary>
         private IEnumerator coWaitBeforeStart()
         {
-            tk2dGuiElement[] hats = cachedHatSelection;
-            tk2dGuiElement[] array = hats;
-            for (int i = 0; i < array.Length; i++)
+            foreach (tk2dGuiElement element in cachedHatSelection)
             {
-                tk2dGuiElement element = array[i];
                 if (element.cachedButton)
                 {
                     element.cachedButton.enabled = false;
@@ -437,11 +422,8 @@ using Random = System.Random;
             rageBull.cachedSprite.cachedRenderer.enabled = true;
             rageBull.targetObject = cachedTransform.gameObject;
             rageBull.messageName = "Rage";
-            tk2dGuiElement[] pickups = cachedPickups;
-            tk2dGuiElement[] array = pickups;
-            for (int i = 0; i < array.Length; i++)
+            foreach (tk2dGuiElement element in cachedPickups)
             {
-                tk2dGuiElement element = array[i];
                 pickUpsAvailable.Add(element);
             }
             StartCoroutine(coStart(true));
@@ -455,14 +437,10 @@ using Random = System.Random;
         /// </summary>
         private IEnumerator coStart(bool showText)
         {
-            Camera persCam = cachedGameMaster.cachedPersCam;
-            cachedGameMaster.cachedOrthoCam.enabled = (persCam.enabled = (cachedGameMaster.cachedUICam.enabled = true));
+            cachedGameMaster.cachedOrthoCam.enabled = cachedGameMaster.cachedPersCam.enabled = cachedGameMaster.cachedUICam.enabled = true;
             cachedGUI.Begin();
-            tk2dGuiElement[] UIAssets = cachedGUI.cachedUIAssets;
-            tk2dGuiElement[] array = UIAssets;
-            for (int i = 0; i < array.Length; i++)
+            foreach (tk2dGuiElement element in cachedGUI.cachedUIAssets)
             {
-                tk2dGuiElement element = array[i];
                 if (element.cachedRenderer)
                 {
                     element.cachedRenderer.enabled = true;
@@ -490,21 +468,15 @@ using Random = System.Random;
             {
                 food.enabled = true;
             }
-            tk2dGuiElement[] buttons = cachedGUI.cachedUIAssets;
-            tk2dGuiElement[] array2 = buttons;
-            for (int i = 0; i < array2.Length; i++)
+            foreach (tk2dGuiElement button in cachedGUI.cachedUIAssets)
             {
-                tk2dGuiElement button = array2[i];
                 if (button.cachedButton)
                 {
                     button.cachedButton.enabled = true;
                 }
             }
-            tk2dGuiElement[] lives = cachedLifes;
-            tk2dGuiElement[] array3 = lives;
-            for (int i = 0; i < array3.Length; i++)
+            foreach (tk2dGuiElement element in cachedLifes)
             {
-                tk2dGuiElement element = array3[i];
                 lifesAvailable.Add(element);
                 if (element.cachedRenderer)
                 {
@@ -557,35 +529,35 @@ using Random = System.Random;
                 }
                 else if (entity.GetType() == typeof(HumanController))
                 {
-                    HumanController human2 = (HumanController)entity;
+                    HumanController humanController = (HumanController)entity;
                     // Base points per type, times scoreMultiplier: Normal 100, African 300,
                     // Trucker 500, Fat 800, Small 1000. A Fat human at multiplier 2 adds 1600.
-                    switch (human2.humanType)
+                    switch (humanController.humanType)
                     {
                     case HumanType.Normal:
                         AddPointsToScore(100f * scoreMultiplier);
                         GameManager.Current.normalHuman++;
-                        GameManager.Current.IncreaseStat(human2.humanType.ToString(), GameManager.Current.normalHuman);
+                        GameManager.Current.IncreaseStat(humanController.humanType.ToString(), GameManager.Current.normalHuman);
                         break;
                     case HumanType.Fat:
                         AddPointsToScore(800f * scoreMultiplier);
                         GameManager.Current.fatHuman++;
-                        GameManager.Current.IncreaseStat(human2.humanType.ToString(), GameManager.Current.fatHuman);
+                        GameManager.Current.IncreaseStat(humanController.humanType.ToString(), GameManager.Current.fatHuman);
                         break;
                     case HumanType.Trucker:
                         AddPointsToScore(500f * scoreMultiplier);
                         GameManager.Current.truckerHuman++;
-                        GameManager.Current.IncreaseStat(human2.humanType.ToString(), GameManager.Current.truckerHuman);
+                        GameManager.Current.IncreaseStat(humanController.humanType.ToString(), GameManager.Current.truckerHuman);
                         break;
                     case HumanType.African:
                         AddPointsToScore(300f * scoreMultiplier);
                         GameManager.Current.africanHuman++;
-                        GameManager.Current.IncreaseStat(human2.humanType.ToString(), GameManager.Current.africanHuman);
+                        GameManager.Current.IncreaseStat(humanController.humanType.ToString(), GameManager.Current.africanHuman);
                         break;
                     case HumanType.Small:
                         AddPointsToScore(1000f * scoreMultiplier);
                         GameManager.Current.smallHuman++;
-                        GameManager.Current.IncreaseStat(human2.humanType.ToString(), GameManager.Current.smallHuman);
+                        GameManager.Current.IncreaseStat(humanController.humanType.ToString(), GameManager.Current.smallHuman);
                         break;
                     }
                     humansKilled++;
@@ -604,7 +576,7 @@ using Random = System.Random;
                     }
                     human.Died();
                     trampledEffect.Emit();
-                    WhichHead(human2.humanType);
+                    WhichHead(humanController.humanType);
                     // The flash and blood are placed at the human's local x.
                     StartCoroutine(coFlash(cachedHumanFlash, other.transform.localPosition.x));
                     // WaitForSeconds runs on scaled time, so the 2 s respawn delay is not held by
@@ -1398,19 +1370,13 @@ using Random = System.Random;
             while (animate)
             {
                 yield return new WaitForSeconds(0.1f);
-                tk2dSprite[] array = cachedSpeedFlash;
-                tk2dSprite[] array2 = array;
-                for (int i = 0; i < array2.Length; i++)
+                foreach (tk2dSprite lines in cachedSpeedFlash)
                 {
-                    tk2dSprite lines = array2[i];
                     lines.cachedRenderer.enabled = true;
                 }
                 yield return new WaitForSeconds(0.1f);
-                tk2dSprite[] array3 = cachedSpeedFlash;
-                tk2dSprite[] array4 = array3;
-                for (int j = 0; j < array4.Length; j++)
+                foreach (tk2dSprite lines in cachedSpeedFlash)
                 {
-                    tk2dSprite lines = array4[j];
                     lines.cachedRenderer.enabled = false;
                 }
             }
@@ -2026,7 +1992,7 @@ using Random = System.Random;
             {
                 if (m_Transform == null)
                 {
-                    m_Transform = base.transform;
+                    m_Transform = transform;
                 }
                 return m_Transform;
             }
@@ -2410,7 +2376,7 @@ using Random = System.Random;
             {
                 if (m_Head == null)
                 {
-                    m_Head = base.transform.FindChild("Head").GetComponent<tk2dSprite>();
+                    m_Head = transform.FindChild("Head").GetComponent<tk2dSprite>();
                 }
                 return m_Head;
             }
@@ -2422,7 +2388,7 @@ using Random = System.Random;
             {
                 if (m_Ring == null)
                 {
-                    m_Ring = base.transform.FindChild("Head/Ring").GetComponent<tk2dSprite>();
+                    m_Ring = transform.FindChild("Head/Ring").GetComponent<tk2dSprite>();
                 }
                 return m_Ring;
             }
@@ -2434,7 +2400,7 @@ using Random = System.Random;
             {
                 if (m_Back == null)
                 {
-                    m_Back = base.transform.FindChild("Back").GetComponent<tk2dSprite>();
+                    m_Back = transform.FindChild("Back").GetComponent<tk2dSprite>();
                 }
                 return m_Back;
             }
@@ -2446,7 +2412,7 @@ using Random = System.Random;
             {
                 if (m_RightArm == null)
                 {
-                    m_RightArm = base.transform.FindChild("ArmRight").GetComponent<tk2dSprite>();
+                    m_RightArm = transform.FindChild("ArmRight").GetComponent<tk2dSprite>();
                 }
                 return m_RightArm;
             }
@@ -2458,7 +2424,7 @@ using Random = System.Random;
             {
                 if (m_LeftArm == null)
                 {
-                    m_LeftArm = base.transform.FindChild("ArmLeft").GetComponent<tk2dSprite>();
+                    m_LeftArm = transform.FindChild("ArmLeft").GetComponent<tk2dSprite>();
                 }
                 return m_LeftArm;
             }
