@@ -66,7 +66,7 @@ public class MainMenu : MonoBehaviour
 		}
 		itemList.Sort ((a, b) => a.price.CompareTo (b.price));
 		for (int i = 0; i < itemList.Count; i++) {
-			itemList [i].transform.localPosition = new Vector3 ((int)i * 940, -165, -20);
+			itemList [i].transform.localPosition = new Vector3 (i * 940, -165, -20);
 		}
 	}
 
@@ -1088,7 +1088,7 @@ public class MainMenu : MonoBehaviour
 				if (t >= duration) {
 					t = duration;
 				}
-				var val = (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -270, -400, t / duration);
+				var val = tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -270, -400, t / duration);
 				cachedRunningMan.cachedTransform.localPosition = new Vector3 (cachedRunningMan.cachedTransform.localPosition.x, val, cachedRunningMan.cachedTransform.localPosition.z);
 				yield return 0;
 			}
@@ -1100,7 +1100,7 @@ public class MainMenu : MonoBehaviour
 				if (t >= duration) {
 					t = duration;
 				}
-				var val = (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Lerp, -400, -270, t / duration);
+				var val = tk2dEasing.Ease (EasingDirection.Out, EasingType.Lerp, -400, -270, t / duration);
 				cachedRunningMan.cachedTransform.localPosition = new Vector3 (cachedRunningMan.cachedTransform.localPosition.x, val, cachedRunningMan.cachedTransform.localPosition.z);
 				yield return 0;
 			}
@@ -1111,11 +1111,11 @@ public class MainMenu : MonoBehaviour
 	void CheckObjectiveNumber ()
 	{
 		int objectiveNumber = GameManager.Current.OBJECTIVE_NUMBER;
-		int multiplier = (int)(objectiveNumber * 2);
-		int maximum = (int)(objectiveNumber * 20);
-		int humanNumber = (int)maximum - PlayerPrefs.GetInt ("HUMANS_HIT");
-		int weaponNumber = (int)maximum - PlayerPrefs.GetInt ("WEAPONS_AVOIDED");
-		int foodNumber = (int)maximum - PlayerPrefs.GetInt ("FOOD_COLLECTED");
+		int multiplier = objectiveNumber * 2;
+		int maximum = objectiveNumber * 20;
+		int humanNumber = maximum - PlayerPrefs.GetInt ("HUMANS_HIT");
+		int weaponNumber = maximum - PlayerPrefs.GetInt ("WEAPONS_AVOIDED");
+		int foodNumber = maximum - PlayerPrefs.GetInt ("FOOD_COLLECTED");
 		cachedAchievementAssets [0].cachedText.text = "Objective " + objectiveNumber.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat) + ":";
 		cachedAchievementAssets [0].cachedText.Commit ();
 		cachedAchievementAssets [1].cachedText.text = "Complete the objectives to multiply your score by  " + multiplier.ToString ("#,#", CultureInfo.InvariantCulture.NumberFormat) + "!!";
@@ -1172,10 +1172,10 @@ public class MainMenu : MonoBehaviour
 			}
 			foreach (tk2dGuiElement element in cachedSprites) {
 				if (element.cachedSprite) {
-					element.cachedSprite.color = new Color (element.cachedSprite.color.r, element.cachedSprite.color.g, element.cachedSprite.color.b, (float)tk2dEasing.Ease (0, 1, t / duration));
+					element.cachedSprite.color = new Color (element.cachedSprite.color.r, element.cachedSprite.color.g, element.cachedSprite.color.b, tk2dEasing.Ease (0, 1, t / duration));
 				}
 				if (element.cachedText) {
-					element.cachedText.color = new Color ((float)tk2dEasing.Ease (0, 1, t / duration), (float)tk2dEasing.Ease (0, 1, t / duration), (float)tk2dEasing.Ease (0, 1, t / duration), (float)tk2dEasing.Ease (0, 1, t / duration));
+					element.cachedText.color = new Color (tk2dEasing.Ease (0, 1, t / duration), tk2dEasing.Ease (0, 1, t / duration), tk2dEasing.Ease (0, 1, t / duration), tk2dEasing.Ease (0, 1, t / duration));
 					element.cachedText.Commit ();
 				}
 			}			
@@ -1202,7 +1202,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedMenuSpritesTransform.localPosition = new Vector3 ((float)tk2dEasing.Ease (-2300, 0, t / duration), cachedMenuSpritesTransform.localPosition.y, cachedMenuSpritesTransform.localPosition.z);
+			cachedMenuSpritesTransform.localPosition = new Vector3 (tk2dEasing.Ease (-2300, 0, t / duration), cachedMenuSpritesTransform.localPosition.y, cachedMenuSpritesTransform.localPosition.z);
 			yield return 0;
 		}
 	}
@@ -1218,7 +1218,7 @@ public class MainMenu : MonoBehaviour
 				if (t >= dur) {
 					t = dur;
 				}
-				var val = (float)tk2dEasing.Ease (1, 0.5f, t / dur);
+				var val = tk2dEasing.Ease (1, 0.5f, t / dur);
 				sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, val);
 				yield return 0;
 			}
@@ -1228,7 +1228,7 @@ public class MainMenu : MonoBehaviour
 				if (t >= dur) {
 					t = dur;
 				}
-				var val = (float)tk2dEasing.Ease (0.5f, 1, t / dur);
+				var val = tk2dEasing.Ease (0.5f, 1, t / dur);
 				sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, val);
 				yield return 0;
 			}
@@ -1256,7 +1256,7 @@ public class MainMenu : MonoBehaviour
 				t = duration;
 			}
 			
-			cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 1200, 550, t / duration), cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.z);
+			cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 1200, 550, t / duration), cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 		
@@ -1266,7 +1266,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -1400, -50, t / duration), cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.z);
+			cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -1400, -50, t / duration), cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 		if (titleName != "high-score-title") {
@@ -1276,8 +1276,8 @@ public class MainMenu : MonoBehaviour
 				if (t >= duration) {
 					t = duration;
 				}
-				cachedGeneralMenuOptionSprites [3].cachedTransform.localPosition = new Vector3 ((float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -400, +400, t / duration), (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 390, -390, t / duration), cachedGeneralMenuOptionSprites [3].cachedTransform.localPosition.z);
-				cachedGeneralMenuOptionSprites [4].cachedTransform.localPosition = new Vector3 ((float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -1030, -2060, t / duration), (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 115, -300, t / duration), cachedGeneralMenuOptionSprites [4].cachedTransform.localPosition.z);
+				cachedGeneralMenuOptionSprites [3].cachedTransform.localPosition = new Vector3 (tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -400, +400, t / duration), tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 390, -390, t / duration), cachedGeneralMenuOptionSprites [3].cachedTransform.localPosition.z);
+				cachedGeneralMenuOptionSprites [4].cachedTransform.localPosition = new Vector3 (tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -1030, -2060, t / duration), tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 115, -300, t / duration), cachedGeneralMenuOptionSprites [4].cachedTransform.localPosition.z);
 				yield return 0;
 			}
 			cachedGeneralMenuOptionSprites [3].cachedRenderer.enabled = cachedGeneralMenuOptionSprites [4].cachedRenderer.enabled = false;
@@ -1356,7 +1356,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 550, 1200, t / duration), cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.z);
+			cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 550, 1200, t / duration), cachedGeneralMenuOptionSprites [0].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 		
@@ -1366,7 +1366,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -50, -1400, t / duration), cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.z);
+			cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition = new Vector3 (cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -50, -1400, t / duration), cachedGeneralMenuOptionSprites [2].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 		foreach (tk2dGuiElement element in cachedGeneralMenuOptionSprites) {
@@ -1390,7 +1390,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (1, 0, t / duration);
+			var val = tk2dEasing.Ease (1, 0, t / duration);
 			cachedMeatLockerSprites [0].cachedText.color = new Color (cachedMeatLockerSprites [0].cachedText.color.r, cachedMeatLockerSprites [0].cachedText.color.g, cachedMeatLockerSprites [0].cachedText.color.b, val);
 			cachedMeatLockerSprites [0].cachedText.Commit ();
 			yield return 0;
@@ -1415,8 +1415,8 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -855, -680, t / duration), cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.z);
-			cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 950, 530, t / duration), cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.z);
+			cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -855, -680, t / duration), cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.z);
+			cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 950, 530, t / duration), cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 			t = 0;
@@ -1425,11 +1425,11 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (0, 1, t / duration);
+			var val = tk2dEasing.Ease (0, 1, t / duration);
 			cachedMeatLockerEnteredSprites[9].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[9].cachedSprite.color.r,cachedMeatLockerEnteredSprites[9].cachedSprite.color.g,cachedMeatLockerEnteredSprites[9].cachedSprite.color.b, val);
 			cachedMeatLockerEnteredSprites[10].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[10].cachedSprite.color.r,cachedMeatLockerEnteredSprites[10].cachedSprite.color.g,cachedMeatLockerEnteredSprites[10].cachedSprite.color.b, val);
 			cachedMeatLockerEnteredSprites[11].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[11].cachedSprite.color.r,cachedMeatLockerEnteredSprites[11].cachedSprite.color.g,cachedMeatLockerEnteredSprites[11].cachedSprite.color.b, val);
-			cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 2000, 0, t / duration), cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.z);
+			cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 2000, 0, t / duration), cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.z);
 			yield return 0;
 		}
 	}
@@ -1444,13 +1444,13 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (1, 0, t / duration);
-			var val2 = (float)tk2dEasing.Ease (0, 6, t / duration);
+			var val = tk2dEasing.Ease (1, 0, t / duration);
+			var val2 = tk2dEasing.Ease (0, 6, t / duration);
 			cachedMeatLockerEnteredSprites[9].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[9].cachedSprite.color.r,cachedMeatLockerEnteredSprites[9].cachedSprite.color.g,cachedMeatLockerEnteredSprites[9].cachedSprite.color.b, val);
 			cachedMeatLockerEnteredSprites[10].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[10].cachedSprite.color.r,cachedMeatLockerEnteredSprites[10].cachedSprite.color.g,cachedMeatLockerEnteredSprites[10].cachedSprite.color.b, val);
 			cachedMeatLockerEnteredSprites[11].cachedSprite.color = new Color(cachedMeatLockerEnteredSprites[11].cachedSprite.color.r,cachedMeatLockerEnteredSprites[11].cachedSprite.color.g,cachedMeatLockerEnteredSprites[11].cachedSprite.color.b, val);
 			cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localEulerAngles = new Vector3 (cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localEulerAngles.x, cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localEulerAngles.y, val2);
-			cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition = new Vector3 ((float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Lerp, -0, -4000, t / duration), cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.y, cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.z);
+			cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition = new Vector3 (tk2dEasing.Ease (EasingDirection.Out, EasingType.Lerp, -0, -4000, t / duration), cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.y, cachedMeatLockerEnteredSprites [3].cachedTransform.parent.transform.localPosition.z);
 			yield return 0;
 		}
 		t = 0;
@@ -1460,8 +1460,8 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -680, -855, t / duration), cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.z);
-			cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.x, (float)tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 530, 950, t / duration), cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.z);
+			cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, -680, -855, t / duration), cachedMeatLockerEnteredSprites [0].cachedTransform.localPosition.z);
+			cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition = new Vector3 (cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.x, tk2dEasing.Ease (EasingDirection.Out, EasingType.Bounce, 530, 950, t / duration), cachedMeatLockerEnteredSprites [1].cachedTransform.localPosition.z);
 			yield return 0;
 		}
 		foreach (tk2dGuiElement element in cachedMeatLockerSprites) {
@@ -1482,7 +1482,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (0, 1, t / duration);
+			var val = tk2dEasing.Ease (0, 1, t / duration);
 			cachedMeatLockerSprites [0].cachedText.color = new Color (cachedMeatLockerSprites [0].cachedText.color.r, cachedMeatLockerSprites [0].cachedText.color.g, cachedMeatLockerSprites [0].cachedText.color.b, val);
 			cachedMeatLockerSprites [0].cachedText.Commit ();
 			yield return 0;
@@ -1650,7 +1650,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (-2200, -1200, t / duration);
+			var val = tk2dEasing.Ease (-2200, -1200, t / duration);
 			cachedStatsAssets [0].cachedTransform.parent.localPosition = new Vector3 (cachedStatsAssets [0].cachedTransform.parent.localPosition.x, val, cachedStatsAssets [0].cachedTransform.parent.localPosition.z);
 			yield return 0;
 		}
@@ -1660,7 +1660,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (0, 1, t / duration);
+			var val = tk2dEasing.Ease (0, 1, t / duration);
 			foreach (tk2dGuiElement element in cachedStatsAssets) {
 				if (element.cachedText) {
 					element.cachedText.color = new Color (val, val, val, val);
@@ -1687,7 +1687,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (1, 0, t / duration);
+			var val = tk2dEasing.Ease (1, 0, t / duration);
 			foreach (tk2dGuiElement element in cachedStatsAssets) {
 				if (element.cachedText) {
 					element.cachedText.color = new Color (val, val, val, val);
@@ -1702,7 +1702,7 @@ public class MainMenu : MonoBehaviour
 			if (t >= duration) {
 				t = duration;
 			}
-			var val = (float)tk2dEasing.Ease (-1200, -2200, t / duration);
+			var val = tk2dEasing.Ease (-1200, -2200, t / duration);
 			cachedStatsAssets [0].cachedTransform.parent.localPosition = new Vector3 (cachedStatsAssets [0].cachedTransform.parent.localPosition.x, val, cachedStatsAssets [0].cachedTransform.parent.localPosition.z);
 			yield return 0;
 		}
